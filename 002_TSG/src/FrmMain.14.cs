@@ -23,6 +23,11 @@ namespace TSG
             Query_IQ_To_Dongle = 0x08,   //IQ Arb. 存入Dongle
             Set_Config_Array = 0x09,
             Preset_To_Dongle = 0x0A,   //切换预设
+            Set_SN_From_Dongle = 0x0B,   //寫入序號
+
+            //封包的結尾 (Data_Link_Escape, End_Of_Text)
+            Data_Link_Escape = 0x10,
+            End_Of_Text = 0x03,
 
             //返回自dongle (除錯用,當接收到Dongle回傳值為0x81~時代表已接收到Dongle回傳)
             Set_Configuration_From_Dongle = 0x81,   //派送Setting參數包至Dongle，返回自dongle (除錯用,當接收到Dongle回傳值為0x81時代表已接收到Dongle回傳)

@@ -674,8 +674,8 @@ public partial class frmMain
                         API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData, pBuffer, iBuffer, ref iBuffer, sp_devinfo_data);
                         // SP_DEVICE_INTERFACE_DETAIL_DATA begins with a 4-byte cbSize field, so
                         // the device path string starts 4 bytes into the buffer. The pointer is
-                        // cast through int, so this arithmetic assumes a 32-bit process.
-                        IntPtr pDevicePathName = (IntPtr)((int)pBuffer + 4);
+                        // cast through long, so this arithmetic holds in a 64-bit process too.
+                        IntPtr pDevicePathName = (IntPtr)((long)pBuffer + 4);
                         string strDevicePath = Marshal.PtrToStringAuto(pDevicePathName);
 
                         // The handle is opened for shared read and write so other handles to the

@@ -10,8 +10,6 @@ using System.Management;
 using DevComponents.Instrumentation;
 
 using API;
-using TChart;
-using Series_Data;
 
 namespace TSG
 {

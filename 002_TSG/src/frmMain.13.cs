@@ -333,7 +333,7 @@ namespace TSG
         private void Set_Mode_Panel()
         {
             // Start and stop show the same value because a single frequency is output at a time.
-            lblStart_Freq.Text = Convert.ToString(Return_Legal_Double_Number("Start Freq", (double)FreqArray[FreqIndex], MeasurementPara.Start_Freq.Unit)) + MeasurementPara.Start_Freq.Unit;
+            lblStart_Freq.Text = Convert.ToString(Return_Legal_Double_Number("Start Freq", FreqArray[FreqIndex], MeasurementPara.Start_Freq.Unit)) + MeasurementPara.Start_Freq.Unit;
             lblStop_Freq.Text = lblStart_Freq.Text;
             lblAmplitude.Text = Convert.ToString(10-(int)Cur_TSG_AMP) + MeasurementPara.Amplitude.Unit;
         }
@@ -346,12 +346,12 @@ namespace TSG
         private void Create_TSA_Amp_Cal_File()
         {
             //檢查有無amp_ofst.dat
-            if (!File.Exists(Default_Path + @"\Triarchy Tech\TSA Spectrum Analyzer\amp_ofst.dat"))
+            if (!File.Exists(Default_Path + @"\Zenverix Tech\TSA Spectrum Analyzer\amp_ofst.dat"))
             {
                 //複製amp_ofst.dat用lic.dat輔助
-                if (File.Exists(Default_Path + @"\Triarchy Tech\TSA Spectrum Analyzer\lic.dat"))
+                if (File.Exists(Default_Path + @"\Zenverix Tech\TSA Spectrum Analyzer\lic.dat"))
                 {
-                    File.Copy(Default_Path + @"\Triarchy Tech\TSA Spectrum Analyzer\lic.dat", Default_Path + @"\Triarchy Tech\TSA Spectrum Analyzer\amp_ofst.dat");
+                    File.Copy(Default_Path + @"\Zenverix Tech\TSA Spectrum Analyzer\lic.dat", Default_Path + @"\Zenverix Tech\TSA Spectrum Analyzer\amp_ofst.dat");
                 }
             }
         }

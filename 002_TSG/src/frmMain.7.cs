@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
-using TSG33_Dongle;
 using System.Runtime.InteropServices;
 using System.Collections.Generic; 
 using System.IO;

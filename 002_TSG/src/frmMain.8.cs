@@ -113,7 +113,7 @@ namespace TSG
                                 DongleArray[this.cboTSG_SN.SelectedIndex].IQ_Amplitude_Shift = (Value)btnSencond_Function_Button_S1[1].Tag;
                                 DongleArray[this.cboTSG_SN.SelectedIndex].IQ_Phase_Shift = (Value)btnSencond_Function_Button_S1[2].Tag;
 
-                                Modify_SystemPara_File(Default_Path + @"\Triarchy Tech\TSG Signal Generator\Calibration" + @"\" + this.cboTSG_SN.Text + @"\system_para.txt", DongleArray[this.cboTSG_SN.SelectedIndex]);
+                                Modify_SystemPara_File(Default_Path + @"\Zenverix Tech\TSG Signal Generator\Calibration" + @"\" + this.cboTSG_SN.Text + @"\system_para.txt", DongleArray[this.cboTSG_SN.SelectedIndex]);
 
                                 Update_Amp_Value_Label(this.cboTSG_SN.SelectedIndex);
                             }
@@ -395,7 +395,7 @@ namespace TSG
             #region Create calibration file.
 
             // The calibration folder file must exist before system_para.txt is read below.
-            Create_Empty_Cal_File(Default_Path + @"\Triarchy Tech\TSG Signal Generator\Calibration" + @"\" + cboTSG_SN.Text);            
+            Create_Empty_Cal_File(Default_Path + @"\Zenverix Tech\TSG Signal Generator\Calibration" + @"\" + cboTSG_SN.Text);            
 
             #endregion
 
@@ -405,7 +405,7 @@ namespace TSG
                       
             //=== 1. Set device information and move the image of block diagram.
 
-            Read_SystemPara_File(Default_Path + @"\Triarchy Tech\TSG Signal Generator\Calibration" + @"\" + cboTSG_SN.Text + @"\system_para.txt", DongleArray[SelectedIndex]);
+            Read_SystemPara_File(Default_Path + @"\Zenverix Tech\TSG Signal Generator\Calibration" + @"\" + cboTSG_SN.Text + @"\system_para.txt", DongleArray[SelectedIndex]);
             
             //Label lblDevice[0] & lblLink_Status[0]
             lblDevice[0].Text = Return_TSG_Model(TSGDongle[SelectedIndex].Serial_Number);

@@ -1,0 +1,10 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Alignment of axis labels.
+    /// </summary>
+    public enum EAxisLabelAlign
+    {
+        laDefault
+    }
+}

@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Date-time steps of GetDateTimeStep; no member is named by the program.
+    /// </summary>
+    public enum EDateTimeStep
+    {
+    }
+}

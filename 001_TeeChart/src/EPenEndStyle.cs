@@ -1,0 +1,10 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// End styles of the chart pens.
+    /// </summary>
+    public enum EPenEndStyle
+    {
+        esSquare
+    }
+}

@@ -1,0 +1,12 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Alignment of the chart titles.
+    /// </summary>
+    public enum ETitleAlignment
+    {
+        taLeftJustify,
+        taCenter,
+        taRightJustify
+    }
+}

@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Event interface of the chart control; no wrapper here raises an event.
+    /// </summary>
+    public interface ITChartEvents_Event
+    {
+    }
+}

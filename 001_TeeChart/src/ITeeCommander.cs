@@ -1,0 +1,10 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Dispatch interface of the command toolbar control, implemented by TeeCommanderClass.
+    /// </summary>
+    public interface ITeeCommander
+    {
+        void AboutBox();
+    }
+}

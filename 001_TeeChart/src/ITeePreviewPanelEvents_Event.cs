@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Event interface of the preview panel control.
+    /// </summary>
+    public interface ITeePreviewPanelEvents_Event
+    {
+    }
+}

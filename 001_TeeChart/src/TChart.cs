@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Coclass interface of the chart control.
+    /// </summary>
+    public interface TChart : ITChart
+    {
+    }
+}

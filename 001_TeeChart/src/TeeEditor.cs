@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Coclass interface of the editor dialog component.
+    /// </summary>
+    public interface TeeEditor : ITeeEditor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TeeChart
+{
+    /// <summary>
+    /// Coclass interface of the print previewer dialog.
+    /// </summary>
+    public interface TeePreviewer : ITeePreviewer
+    {
+    }
+}
