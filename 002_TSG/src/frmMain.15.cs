@@ -239,10 +239,10 @@ namespace TSG
                                                        "\\Zenverix Tech\\TSG Signal Generator\\Analog Mod\\BT 2.1.txt" };
         private string[] Digital_Mod_Demo_File_Path = { "\\Zenverix Tech\\TSG Signal Generator\\Digital Mod\\802.11b.txt", "\\Zenverix Tech\\TSG Signal Generator\\Digital Mod\\802.11g.txt",
                                                         "\\Zenverix Tech\\TSG Signal Generator\\Digital Mod\\802.11n.txt" };
-        private string[] Phase_Mod_Demo_File_Path = { "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-Preamble.txt", "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-MAP.txt",
-                                                      "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-Full.txt" };
-        private string[] LF_Output_Demo_File_Path = { "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\BT 1.0.txt", "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\BT EDR.txt",
-                                                      "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\BT 2.0.txt" };
+        private string[] Phase_Mod_Demo_File_Path = { "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-WiMAX.txt", "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-Preamble.txt",
+                                                      "\\Zenverix Tech\\TSG Signal Generator\\Phase Mod\\802.16e-MAP.txt" };
+        private string[] LF_Output_Demo_File_Path = { "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\802.16e-Full.txt", "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\BT 1.0.txt",
+                                                      "\\Zenverix Tech\\TSG Signal Generator\\LF Output\\BT EDR.txt" };
         private string[] ConfigFileSuffixName = { "_Mode.txt", "_Hopping.txt", "_Pattern.txt", "_RawData.txt", "_SystemPara.txt" };
         private string SettingGroupFolderName = "Group";
         private string DefaultFolderPath = "";

@@ -1150,9 +1150,9 @@ namespace TSG
             }
             else
             {
-                // Returns the text between the last backslash and the last dot; e.g.
+                // Returns the text between the last separator and the last dot; e.g.
                 // "C:\\a\\3.txt" gives "3".
-                return (FilePathString.Substring(FilePathString.LastIndexOf("\\") + 1, FilePathString.Substring(FilePathString.LastIndexOf("\\") + 1).Length - FilePathString.Substring(FilePathString.LastIndexOf(".")).Length));
+                return (FilePathString.Substring(FilePathString.LastIndexOfAny(new[] { '\\', '/' }) + 1, FilePathString.Substring(FilePathString.LastIndexOfAny(new[] { '\\', '/' }) + 1).Length - FilePathString.Substring(FilePathString.LastIndexOf(".")).Length));
             }
         }
         #endregion
