@@ -254,7 +254,7 @@ namespace TSG
                 
                 Create_Cal_Directory(tsg_serial_number);
 
-                if (Last_TSG_SN == TSGDongle[x].Serial_Number)
+                if (Last_TSG_SN == tsg_serial_number)
                 {
                     Index_of_Last_TSG_SN = x;
                     
