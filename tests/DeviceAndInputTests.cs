@@ -70,6 +70,13 @@ namespace TSG.Tests
             });
         }
 
+        /// <summary>Waits until the default generator, analyzer and attenuator are all listed, so no list rebuild closes the input box later.</summary>
+        public void WaitForAllDevices()
+        {
+            WaitForGenerator();
+            WaitFor(() => Get<Label[]>("lblLink_Status")[2].Text == "Connected" && Get<Label[]>("lblLink_Status")[3].Text == "Connected", "analyzer and attenuator");
+        }
+
         public bool Selected(Button button)
         {
             return Do(() => button.BackColor == Color.Orange);
@@ -86,8 +93,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
-                app.WaitFor(() => app.Get<Label[]>("lblLink_Status")[2].Text == "Connected" && app.Get<Label[]>("lblLink_Status")[3].Text == "Connected", "analyzer and attenuator");
+                app.WaitForAllDevices();
                 Assert.Equal(new[] { "VSG6G1", "TSA4G1", "Attenuator" }, app.Do(() => new[] { 0, 2, 3 }.Select(i => app.Get<Label[]>("lblDevice")[i].Text).ToArray()));
                 app.Click(app.Button("btnSencond_Function_Button_F0", 4));
 
@@ -121,7 +127,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
+                app.WaitForAllDevices();
                 app.Click(app.Get<Button[]>("btnSystem")[3]);
                 app.Click(app.Button("btnSencond_Function_Button_S3", 6));
                 Assert.Equal("Last_setting ON", app.Caption("btnSencond_Function_Button_S3", 6).Replace("  ", " "));
@@ -131,7 +137,7 @@ namespace TSG.Tests
 
                 foreach (string expected in new[] { "Single Freq with Pulse Mod", "Single Freq w/o Pulse Mod" })
                 {
-                    File.WriteAllText(app.DeviceList, "TSA TA41800000001\n");
+                    File.WriteAllText(app.DeviceList, "TSA TA41800000001\nATT AT90000001001\n");
                     app.WaitFor(() => app.Get<Label[]>("lblLink_Status")[0].Text == "-", "the generator to go");
                     Assert.False(app.Do(() => app.Get<Panel>("pnlFunction").Enabled));
                     File.WriteAllText(app.DeviceList, App.DefaultDevices);
@@ -154,7 +160,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
+                app.WaitForAllDevices();
                 for (int k = 5; k >= 0; k--)
                 {
                     app.Click(app.Button("btnSencond_Function_Button_F0", k));
@@ -175,7 +181,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
+                app.WaitForAllDevices();
                 app.Click(app.Button("btnSencond_Function_Button_F0", 1));
                 app.Click(app.Get<Button[]>("btnFunction")[1]);
                 app.Click(app.Button("btnSencond_Function_Button_F1", 2));
@@ -209,7 +215,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
+                app.WaitForAllDevices();
                 app.Click(app.Button("btnSencond_Function_Button_F0", 1));
                 app.Click(app.Get<Button[]>("btnFunction")[1]);
 
@@ -254,7 +260,7 @@ namespace TSG.Tests
             var app = new App();
             using (app)
             {
-                app.WaitForGenerator();
+                app.WaitForAllDevices();
                 app.Click(app.Button("btnSencond_Function_Button_F0", 1));
                 app.Click(app.Get<Button[]>("btnFunction")[1]);
                 app.Click(app.Button("btnSencond_Function_Button_F1", 3));
