@@ -150,6 +150,7 @@ namespace TSG
 
                                 // The requested total is split into the three stage values before
                                 // they are sent.
+                                ATTDongleArray.Var_Att_90dB_Value = (Value)btnSencond_Function_Button_F4[3].Tag;
                                 Return_ATT_Each_Value(Convert.ToUInt32(((Value)btnSencond_Function_Button_F4[3].Tag).Num), ref ATT_1, ref ATT_2, ref ATT_3);
 
                                 TX_Buffer[1] = Convert.ToByte(16);
