@@ -483,11 +483,10 @@ namespace TSG
                             lblRepeat_Time.Text = "-";
                             lblDuration_Time.Text = "-";
 
-                            // Splitting on both newline characters leaves an empty entry between
-                            // the two lines, so index 2 is the second text line; the button text
-                            // must have two lines or this throws.
+                            // The last entry is the second text line, whether a new line is CR LF
+                            // or LF.
                             string[] Temp_Array = btnSencond_Function_Button_F0[0].Text.Split(Environment.NewLine.ToCharArray());
-                            lblMode.Text = Temp_Array[0] + " " + Temp_Array[2];
+                            lblMode.Text = Temp_Array[0] + " " + Temp_Array[Temp_Array.Length - 1];
                             lblIQTime.Text = "-";
 
                             // While measuring, the function, link and system panels are locked so

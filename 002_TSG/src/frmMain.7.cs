@@ -738,12 +738,12 @@ namespace TSG
                 Return_Best_IQ_Step_Time_Unit(ref Temp_IQ_Step_Time, ref Temp_IQ_Unit);
                 lblIQTime.Text = Temp_IQ_Step_Time.ToString("0.00") + Temp_IQ_Unit;
 
-                // The mode label is built from the first and third lines of the mode button text,
-                // so each F0 button caption must contain at least three parts once it is split on
-                // CR and LF.
+                // The mode label is built from the first and last lines of the mode button text,
+                // which splits into three parts where a new line is CR LF and into two where it
+                // is LF.
                 string[] Temp_Function_Text = btnSencond_Function_Button_F0[DongleArray[_DongleIndex].Working_Mode].Text.Split(Environment.NewLine.ToCharArray());
 
-                lblMode.Text = Temp_Function_Text[0] + " " + Temp_Function_Text[2];
+                lblMode.Text = Temp_Function_Text[0] + " " + Temp_Function_Text[Temp_Function_Text.Length - 1];
             }
         }
 
