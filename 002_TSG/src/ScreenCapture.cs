@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Windows.Forms;
 
 namespace ScreenCapture
@@ -11,15 +12,19 @@ namespace ScreenCapture
     public class ScreenCapture
     {
         /// <summary>
-        /// Draws the control behind the handle into a bitmap and saves it in the given format.
+        /// Copies the screen pixels of the window behind the handle, its child controls included,
+        /// into a bitmap and saves it in the given format. The file is written by GDI+, which
+        /// MONO_IOMAP does not reach, so a Windows-style path is turned into this system's
+        /// separators first.
         /// </summary>
         public void CaptureWindowToFile(IntPtr handle, string filename, ImageFormat format)
         {
             Control control = Control.FromHandle(handle);
             using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
             {
-                control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
-                bitmap.Save(filename, format);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    graphics.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, control.Size);
+                bitmap.Save(filename.Replace('\\', Path.DirectorySeparatorChar), format);
             }
         }
     }

@@ -22,7 +22,7 @@ public partial class frmMain
         /// </summary>
         private void Save_Setting_File(string FolderPath, string strTSG_SN_Text)
             {
-            string FolderName = FolderPath.Substring(FolderPath.LastIndexOf(@"\") + 1);
+            string FolderName = FolderPath.Substring(FolderPath.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             // The suffix [4] file is deleted up front and recreated only when an IQ pattern is
             // set, so a folder saved without one never keeps stale system parameters.
             File.Delete(FolderPath + "\\" + FolderName + ConfigFileSuffixName[4]);
@@ -398,9 +398,9 @@ public partial class frmMain
 
                     foreach (string csFile in csFileList)
                         {
-                        // Only the file-name part, from the last backslash on, is matched, so
+                        // Only the file-name part, from the last separator on, is matched, so
                         // folder names in the path cannot cause a match.
-                        if(csFile.Substring(csFile.LastIndexOf(@"\")).Contains(PartFileName))
+                        if(csFile.Substring(csFile.LastIndexOfAny(new[] { '\\', '/' })).Contains(PartFileName))
                             {
                             File.Delete(csFile);
                             }
