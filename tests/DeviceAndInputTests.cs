@@ -85,7 +85,7 @@ namespace TSG.Tests
 
     public class DeviceAndInputTests
     {
-        const string Two = "TSG TG42800000002\nTSG TG62800000001\nTSA TA41800000001\n";
+        const string Two = "TSG TG42800000002\nTSG TG62800000001\nTSA TA61800000002\nTSA TA41800000001\n";
 
         [Fact]
         public void Devices_ListedUnpluggedAndSelected()
@@ -97,11 +97,12 @@ namespace TSG.Tests
                 Assert.Equal(new[] { "VSG6G1", "TSA4G1", "Attenuator" }, app.Do(() => new[] { 0, 2, 3 }.Select(i => app.Get<Label[]>("lblDevice")[i].Text).ToArray()));
                 app.Click(app.Button("btnSencond_Function_Button_F0", 4));
 
-                // A generator plugged in ahead of the selected one and the attenuator unplugged:
-                // the selected generator stays selected with its settings.
+                // A generator and an analyzer plugged in ahead of the selected ones and the
+                // attenuator unplugged: the selected devices stay selected, with their settings.
                 File.WriteAllText(app.DeviceList, Two);
-                app.WaitFor(() => app.Get<ComboBox>("cboTSG_SN").Items.Count == 2 && app.Get<Label[]>("lblLink_Status")[3].Text == "-", "the new lists");
+                app.WaitFor(() => app.Get<ComboBox>("cboTSG_SN").Items.Count == 2 && app.Get<ComboBox>("cboTSA_SN").Items.Count == 2 && app.Get<Label[]>("lblLink_Status")[3].Text == "-", "the new lists");
                 Assert.Equal("TG62800000", app.Do(() => app.Get<ComboBox>("cboTSG_SN").Text));
+                Assert.Equal("TA41800000", app.Do(() => app.Get<ComboBox>("cboTSA_SN").Text));
                 Assert.True(app.Selected(app.Button("btnSencond_Function_Button_F0", 4)));
 
                 app.Do(() => app.Get<ComboBox>("cboTSG_SN").SelectedIndex = 0);

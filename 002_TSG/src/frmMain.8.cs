@@ -315,7 +315,7 @@ namespace TSG
             {
                 cboTSA_SN.Items.Add(TSADongle[x].Serial_Number.Substring(0, 10));
 
-                if (Last_TSA_SN == TSADongle[x].Serial_Number)
+                if (Last_TSA_SN == TSADongle[x].Serial_Number.Substring(0, 10))
                 {
                     index_of_last_tsa_sn = x;
                 }
@@ -349,7 +349,7 @@ namespace TSG
             {
                 cboATT_SN.Items.Add(ATTDongle[x].Serial_Number.Substring(0, 10));
 
-                if (Last_ATT_SN == ATTDongle[x].Serial_Number)
+                if (Last_ATT_SN == ATTDongle[x].Serial_Number.Substring(0, 10))
                 {
                     index_of_last_att_sn = x;
                 }
