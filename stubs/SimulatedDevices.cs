@@ -104,12 +104,7 @@ namespace Stubs
                     {
                         int at = 6, count = n;
                         if (block == 0) { configArray.Clear(); at = 8; count = n - 2; }
-                        for (int i = 0; i < count; i++)
-                        {
-                            int index = block * 38 + i;
-                            while (configArray.Count < index) configArray.Add(0);
-                            if (index < configArray.Count) configArray[index] = p[at + i]; else configArray.Add(p[at + i]);
-                        }
+                        for (int i = 0; i < count; i++) Store(configArray, block * 38 + i, p[at + i]);
                     }
                     break;
                 default:
@@ -138,10 +133,15 @@ namespace Stubs
             {
                 int index = block * 13 + i / 4;
                 if (index >= total) break;
-                uint v = Get(p, at + i, 4);
-                while (list.Count < index) list.Add(0);
-                if (index < list.Count) list[index] = v; else list.Add(v);
+                Store(list, index, Get(p, at + i, 4));
             }
+        }
+
+        /// <summary>Puts v at index, filling any gap before it with zeros.</summary>
+        static void Store<T>(List<T> list, int index, T v)
+        {
+            while (list.Count < index) list.Add(default(T));
+            if (index < list.Count) list[index] = v; else list.Add(v);
         }
 
         internal static byte[] Ack(byte id)
