@@ -51,7 +51,7 @@ namespace TSG.Tests
         /// <summary>A button's caption on one line.</summary>
         public string Caption(string array, int index)
         {
-            return Do(() => Button(array, index).Text.Replace(Environment.NewLine, " ").Trim());
+            return Caption(Button(array, index));
         }
 
         /// <summary>Drags the knob with the mouse through the given dial positions (0..19, clockwise from the bottom).</summary>

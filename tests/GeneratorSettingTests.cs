@@ -35,7 +35,7 @@ namespace TSG.Tests
         {
             Click(Btn(group, index));
             Do(() => Get<TextBox>("txtInput").Text = text);
-            Click(Get<Button[]>("btnEnter")[unit]);
+            UnitKey(unit);
         }
 
         /// <summary>A little-endian field of the generator's stored configuration.</summary>

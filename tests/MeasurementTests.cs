@@ -23,25 +23,12 @@ namespace TSG.Tests
             return app.Do(() => F11(app, i).Text.Replace(Environment.NewLine, " "));
         }
 
-        static string Text(App app, string label)
-        {
-            return app.Do(() => app.Get<Label>(label).Text);
-        }
-
         /// <summary>Opens the panel, as the S11,S21 function button does.</summary>
         static void OpenPanel(App app)
         {
             app.WaitForGenerator();
             app.WaitFor(() => app.Get<ComboBox>("cboTSA_SN").SelectedIndex == 0, "the analyzer to be listed");
             app.Click(app.Get<Button[]>("btnFunction").First(b => b.Text == "S11,S21"));
-        }
-
-        /// <summary>Presses a value button, types the text and presses the Enter or unit key.</summary>
-        static void Enter(App app, int button, string text, int key)
-        {
-            app.Click(F11(app, button));
-            app.Do(() => app.Get<TextBox>("txtInput").Text = text);
-            app.Click(app.Get<Button[]>("btnEnter")[key]);
         }
 
         /// <summary>The analyzer's offset files. The program only looks for them; the analyzer
@@ -77,34 +64,34 @@ namespace TSG.Tests
 
                 app.Click(F11(app, 1));
                 Assert.Equal("Mode S21 with gain", Caption(app, 1));
-                Assert.Equal("Please connect -30dB Att!", Text(app, "lblMessage"));
+                Assert.Equal("Please connect -30dB Att!", app.Label("lblMessage"));
                 app.Click(F11(app, 1));
                 Assert.Equal("Mode S11", Caption(app, 1));
                 Assert.False(app.Do(() => app.Get<Panel>("pnlMessage").Visible));
                 app.Click(F11(app, 1));
                 Assert.Equal("Mode S21 with loss", Caption(app, 1));
 
-                Enter(app, 2, "6", 4);
-                Enter(app, 3, "1.5", 0);
-                Enter(app, 4, "1800", 1);
-                Enter(app, 5, "-10", 0);
-                Enter(app, 7, "2", 4);
+                app.Enter("F11", 2, "6", 4);
+                app.Enter("F11", 3, "1.5", 0);
+                app.Enter("F11", 4, "1800", 1);
+                app.Enter("F11", 5, "-10", 0);
+                app.Enter("F11", 7, "2", 4);
                 Assert.Equal(new[] { "Loss Input 6 dB", "Center Freq 1.5 GHz", "Span 1800 MHz", "Amplitude -10 dBm", "Cal Count 2 " },
                              new[] { 2, 3, 4, 5, 7 }.Select(i => Caption(app, i)));
 
                 // A 618 analyzer reads 20 dB higher from 5 GHz up: the amplitude caption follows a
                 // new centre frequency.
-                Enter(app, 3, "5.5", 0);
+                app.Enter("F11", 3, "5.5", 0);
                 Assert.Equal("Amplitude 10 dBm", Caption(app, 5));
-                Enter(app, 5, "-10", 0);
+                app.Enter("F11", 5, "-10", 0);
                 Assert.Equal("Amplitude -10 dBm", Caption(app, 5));
-                Enter(app, 3, "4", 0);
+                app.Enter("F11", 3, "4", 0);
                 Assert.Equal("Amplitude -30 dBm", Caption(app, 5));
 
                 // Values outside the ranges are clamped: amplitude code 0..6, Cal Count 1..10.
-                Enter(app, 5, "30", 0);
+                app.Enter("F11", 5, "30", 0);
                 Assert.Equal("Amplitude 0 dBm", Caption(app, 5));
-                Enter(app, 7, "20", 4);
+                app.Enter("F11", 7, "20", 4);
                 Assert.Equal("Cal Count 10 ", Caption(app, 7));
             }
             Assert.Empty(app.Errors);
@@ -124,7 +111,7 @@ namespace TSG.Tests
                 Assert.Equal("RF ON", app.Do(() => app.Get<Button[]>("btnSystem").Last().Text));
                 Assert.Equal(0x80, app.Device.Configuration[0] & 0x80);
                 Assert.False(app.Do(() => app.Get<Panel>("pnlFunction").Enabled || F11(app, 0).Enabled || app.Get<Panel[]>("pnlLink")[1].Enabled));
-                Assert.Equal("Single Freq w/o Pulse Mod", Text(app, "lblMode"));
+                Assert.Equal("Single Freq w/o Pulse Mod", app.Label("lblMode"));
 
                 app.WaitFor(() => app.Get<AxTeeChart.AxTChart>("tchSAChart").Series(0).Count >= 20, "the sweep to plot 20 points");
                 // The generator was retuned point by point: 1 GHz to 2 GHz in 250 steps of 4 MHz.
@@ -135,8 +122,8 @@ namespace TSG.Tests
                 // which lies on the reference line.
                 Assert.All(Trace(app, 0), y => Assert.Equal(-20, y));
                 Assert.Equal(Enumerable.Repeat(-20.0, 251), Trace(app, 1));
-                Assert.Equal("-20dBm", Text(app, "lblAmplitude"));
-                Assert.Matches(@"^1\d{3}MHz$", Text(app, "lblStart_Freq"));
+                Assert.Equal("-20dBm", app.Label("lblAmplitude"));
+                Assert.Matches(@"^1\d{3}MHz$", app.Label("lblStart_Freq"));
 
                 app.Click(F11(app, 6));
                 Assert.Equal("Measure OFF", Caption(app, 6));
@@ -144,9 +131,9 @@ namespace TSG.Tests
                 Assert.True(thread.Join(5000), "the sweep did not stop");
                 Assert.True(app.Do(() => app.Get<Panel>("pnlFunction").Enabled && F11(app, 0).Enabled && app.Get<Panel[]>("pnlLink")[1].Enabled));
                 // The panels show the configuration queried back from the generator.
-                Assert.Matches(@"^1(\.\d+)?GHz$", Text(app, "lblStart_Freq"));
-                Assert.Equal(Text(app, "lblStart_Freq"), Text(app, "lblStop_Freq"));
-                Assert.Equal("-20dBm", Text(app, "lblAmplitude"));
+                Assert.Matches(@"^1(\.\d+)?GHz$", app.Label("lblStart_Freq"));
+                Assert.Equal(app.Label("lblStart_Freq"), app.Label("lblStop_Freq"));
+                Assert.Equal("-20dBm", app.Label("lblAmplitude"));
             }
             Assert.Empty(app.Errors);
         }
@@ -161,8 +148,8 @@ namespace TSG.Tests
                 MakeCalFiles(app);
                 // A 6 dB loss raises the generator by 6 dB: with nothing in between the analyzer
                 // reads -14 dBm against the -20 dBm reference.
-                Enter(app, 2, "6", 4);
-                Enter(app, 7, "1", 4);
+                app.Enter("F11", 2, "6", 4);
+                app.Enter("F11", 7, "1", 4);
                 app.Click(F11(app, 8));
                 Assert.Equal("Calibrate ON", Caption(app, 8));
 
@@ -180,7 +167,7 @@ namespace TSG.Tests
                 // The trace now carries the corrections.
                 app.WaitFor(() => Trace(app, 0).Length >= 10, "the corrected trace");
                 Assert.All(Trace(app, 0), y => Assert.Equal(-20, y));
-                Assert.Equal("-14dBm", Text(app, "lblAmplitude"));
+                Assert.Equal("-14dBm", app.Label("lblAmplitude"));
             }
             Assert.Empty(app.Errors);
         }
@@ -193,13 +180,13 @@ namespace TSG.Tests
             {
                 OpenPanel(app);
                 app.Click(F11(app, 6));
-                Assert.Equal("TSA Cal File fail", Text(app, "lblMessage"));
+                Assert.Equal("TSA Cal File fail", app.Label("lblMessage"));
                 app.Click(F11(app, 6));
 
                 MakeCalFiles(app);
-                Enter(app, 4, "1", 0);
+                app.Enter("F11", 4, "1", 0);
                 app.Click(F11(app, 6));
-                Assert.Equal("Freq set fail", Text(app, "lblMessage"));
+                Assert.Equal("Freq set fail", app.Label("lblMessage"));
                 app.Click(F11(app, 6));
 
                 Thread.Sleep(500);
