@@ -118,6 +118,11 @@ namespace TSG.Tests
                 app.UnitKey(0);
                 Assert.Equal("4", app.Input);
                 Assert.Equal(400000000u, BitConverter.ToUInt32(Stubs.Devices.Generator("TG42800000002").Configuration, 1));
+
+                // The shown generator unplugged: its settings, not the next one's, are kept as the last setting.
+                File.WriteAllText(app.DeviceList, "TSG TG62800000001\nTSA TA41800000001\n");
+                app.WaitFor(() => app.Get<ComboBox>("cboTSG_SN").Items.Count == 1, "the generator list");
+                Assert.Contains("Start Freq,400000000", File.ReadAllLines(app.DataPath("Setting/Last_setting/Last_setting_Mode.txt")));
             }
             Assert.Empty(app.Errors);
         }
@@ -192,6 +197,10 @@ namespace TSG.Tests
                 app.TypeKeys("2x");
                 app.Keypad(".", "5", "-");
                 Assert.Equal("-12.5", app.Input);
+                app.Do(() => app.Get<TextBox>("txtInput").SelectionStart = 0);
+                app.TypeKeys("--");
+                Assert.Equal("-12.5", app.Input);
+                app.Do(() => app.Get<TextBox>("txtInput").SelectionStart = 5);
                 app.TypeKeys("-");
                 app.UnitKey(1);
                 Assert.Equal("Step Freq 12.5 MHz", app.Caption("btnSencond_Function_Button_F1", 2));

@@ -241,6 +241,15 @@ namespace TSG.Tests
                 app.Do(() => app.Get<ComboBox>("cboConstellationMode").SelectedIndex = 0);
                 Assert.Equal(10, app.Points(constellation, 0).Count);
                 Assert.False(app.Do(() => constellation.Series(0).Marks.Visible));
+
+                // A phase shift that takes symbol 0's samples below zero holds them at 0.
+                app.Click(app.Get<Button[]>("btnSystem")[1]);
+                app.Click(app.Button("btnSencond_Function_Button_S1", 2));
+                app.Do(() => app.Get<TextBox>("txtInput").Text = "10");
+                app.UnitKey(4);
+                app.Press(7, F7, 1);
+                Assert.Equal(new[] { 0u, 0u }, app.Device.IQ.Skip(6).Take(2));
+                Assert.True(File.Exists(app.DataPath(@"Digital Mod/802.11b_rawdata_A0_P10.txt")));
             }
             Assert.Empty(app.Errors);
         }
@@ -254,7 +263,8 @@ namespace TSG.Tests
                 var cases = new[]
                 {
                     Tuple.Create(PatternFile(2, "01", 2, 2, 2, 1), new[] { 0, 2 }),          // PSK, R 2, Gray: 00 11 -> 0 2
-                    Tuple.Create(PatternFile(1, "0011", 3, 2, 1, 1), new[] { 1, 1 }),        // QPSK takes bits P apart: 01 01
+                    Tuple.Create(PatternFile(1, "0011", 3, 2, 1, 1), new[] { 1, 1 }),        // QPSK takes bits half the stream apart: 01 01
+                    Tuple.Create(PatternFile(1, "10", 3, 2, 1, 1), new[] { 2 }),             // QPSK of two bits: 10
                     Tuple.Create(PatternFile(1, "110", 4, 3, 1, 1), new[] { 5, 6, 1 }),      // MSK from state 00: 101 110 001
                     Tuple.Create(PatternFile(1, "10", 4, 5, 3, 1), new[] { 9, 20 }),         // GMSK of MSK 000 101 000: 01001 10100
                 };
@@ -289,19 +299,20 @@ namespace TSG.Tests
                     good.Take(good.Count - 1),                                        // a row missing
                     good.Take(3).Concat(new[] { "I01,1,2" }).Concat(good.Skip(4)),    // rows out of order
                     good.Take(good.Count - 1).Concat(new[] { "Q11,4096,1" }),         // sample out of range
+                    new[] { good[0], "Format,5,2" }.Concat(good.Skip(2)),             // no such modulation
                 };
                 foreach (var lines in bad)
                 {
                     app.Demo(@"Phase Mod/802.16e-WiMAX.txt", lines);
                     app.Click(app.Button(F8, 1));
                 }
-                Assert.Equal(5, app.Count("802.16e-WiMAX 's format has error"));
+                Assert.Equal(6, app.Count("802.16e-WiMAX 's format has error"));
                 foreach (var lines in bad.Skip(1))
                 {
                     app.Demo(@"Digital Mod/802.11n.txt", lines);
                     app.Press(7, F7, 3);
                 }
-                Assert.Equal(4, app.Count("802.11n 's format has error"));
+                Assert.Equal(5, app.Count("802.11n 's format has error"));
                 Assert.Equal(new[] { Word(1, 0), Word(2, 0) }, app.Device.IQ);
             }
             Assert.Empty(app.Errors);

@@ -87,6 +87,10 @@ namespace TSG.Tests
                 Assert.Equal("Amplitude -10 dBm", Caption(app, 5));
                 app.Enter("F11", 3, "4", 0);
                 Assert.Equal("Amplitude -30 dBm", Caption(app, 5));
+                app.Enter("F11", 5, "37", 1);
+                Assert.Equal("Amplitude 37 dBmV", Caption(app, 5));
+                app.Enter("F11", 5, "97", 2);
+                Assert.Equal("Amplitude 97 dBuV", Caption(app, 5));
 
                 // Values outside the ranges are clamped: amplitude code 0..6, Cal Count 1..10.
                 app.Enter("F11", 5, "30", 0);

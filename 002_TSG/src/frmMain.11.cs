@@ -66,7 +66,7 @@ public partial class frmMain
             }
             else
             {
-                DeleteDir(FolderPath, FolderName + ConfigFileSuffixName[3].Substring(0, ConfigFileSuffixName[2].LastIndexOf(".")));
+                DeleteDir(FolderPath, FolderName + ConfigFileSuffixName[3].Substring(0, ConfigFileSuffixName[3].LastIndexOf(".")));
             }
             }
         private SaveFileDialog SaveFileDialog_Initial(string Path)
@@ -597,7 +597,7 @@ public partial class frmMain
             Preset_Para.Multiple_Pulse_Switch = new Switch(false, Switch_Para_Title[0]);
             Preset_Para.Pulse_Number = new Value(1, "", Value_Para_Title[6]);
             Preset_Para.Pulse_Delay = new Value(100, Time_Unit[2], Value_Para_Title[7]);
-            Preset_Para.Amplitude = new Value(Pulse_Width_Min_Value, Amp_Unit[0], Value_Para_Title[8]);
+            Preset_Para.Amplitude = new Value(10, Amp_Unit[0], Value_Para_Title[8]);
             Preset_Para.Fix_Att_30dB_Switch = new Switch(false, Switch_Para_Title[1]);
 
             Preset_Para.IQ_Mode = 0;
@@ -677,6 +677,7 @@ public partial class frmMain
                         // cast through long, so this arithmetic holds in a 64-bit process too.
                         IntPtr pDevicePathName = (IntPtr)((long)pBuffer + 4);
                         string strDevicePath = Marshal.PtrToStringAuto(pDevicePathName);
+                        Marshal.FreeHGlobal(pBuffer);
 
                         // The handle is opened for shared read and write so other handles to the
                         // same device can coexist; it is kept open only when the vendor and
@@ -717,6 +718,7 @@ public partial class frmMain
                         }
                 uiDevIndex++;
             } while (noMoreItems == false);
+            API.USB.SetupDiDestroyDeviceInfoList(hDevInfo);
             return uiDevCount;
             }
         private bool If_Need_Create_HID(UInt16 uVID, UInt16 uPID, List<USBDongle> _USBDongle)

@@ -353,8 +353,7 @@ namespace TSG
         }
 
         /// <summary>
-        /// Little-endian join of up to 4 bytes. A top byte of 0x80 or more makes the Int32
-        /// negative, and Convert.ToUInt32 then throws.
+        /// Little-endian join of up to 4 bytes.
         /// </summary>
         private void Convert_To_Large_Data(Byte[] INPUT, Byte start, Byte length, ref UInt32 OUTPUT)
         {
@@ -365,7 +364,7 @@ namespace TSG
                 _Temp = _Temp | (INPUT[i + start] << (8 * i));
             }
 
-            OUTPUT = Convert.ToUInt32(_Temp);
+            OUTPUT = unchecked((UInt32)_Temp);
         }
 
         /// <summary>
@@ -539,12 +538,8 @@ namespace TSG
                             }
                             else
                             {
-                                // The multi-pulse switch is only ever set to true here, never
-                                // cleared, when the count is 1.
-                                if (_Pulse_Number > 1)
-                                {
-                                    DongleArray[DonglePara_Index].Multiple_Pulse_Switch.Status = true;
-                                }
+                                // The multi-pulse switch follows the count: on above 1, off at 1.
+                                DongleArray[DonglePara_Index].Multiple_Pulse_Switch.Status = _Pulse_Number > 1;
                             }
                         }
                         else if (_Index == 4)
@@ -979,6 +974,7 @@ namespace TSG
                     }
                 }
                 while (_SR.EndOfStream == false);
+                _SR.Close();
             }
         }
     }

@@ -61,7 +61,7 @@ namespace TSG
             TSA_SN = cboTSA_SN.Text;
 
             //To Set TSG AMP
-            TSG_AMP = (UInt32)(10 - (Convert.ToDouble(MeasurementPara.Amplitude.Num * Pulse_Width_Min_Value) - 60) - Return_Legal_Double_Number(MeasurementPara.Loss.Title, MeasurementPara.Loss.Num, MeasurementPara.Loss.Unit));
+            TSG_AMP = (UInt32)(10 - (Convert.ToDouble(MeasurementPara.Amplitude.Num * 10) - 60) - Return_Legal_Double_Number(MeasurementPara.Loss.Title, MeasurementPara.Loss.Num, MeasurementPara.Loss.Unit));
 
             Read_TSA_Settings_File();
             if (Create_FreqArray(SCANINGPOINTS))
@@ -299,11 +299,11 @@ namespace TSG
                 tchSAChart.Series(0).AddXY(FreqIndex, DataMax, "", tchSAChart.Series(0).Color);
             }
             Set_Mode_Panel();
-            FreqIndex++;
-            // At the end of the frequency list the index wraps to 0. While calibrating, each wrap
-            // counts one pass; after Cal_Amount + 1 passes calibration ends and plotting goes back
-            // to series 0.
-            if (FreqIndex == FreqArray.Count)
+            // At the end of the frequency list the index wraps to 0 in one step, so the worker
+            // never reads an index past the list. While calibrating, each wrap counts one pass;
+            // after Cal_Amount + 1 passes calibration ends and plotting goes back to series 0.
+            FreqIndex = (FreqIndex + 1) % FreqArray.Count;
+            if (FreqIndex == 0)
             {
                 FreqIndex = 0;
                 IfDel = true;

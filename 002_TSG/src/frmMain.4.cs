@@ -90,9 +90,9 @@ namespace TSG
 			int MaxText_Width = 0;
 
 			// The logo width is the window width / 7.68, and its height is that width divided by
-			// the Tag. The Tag must hold a boxed int and must not be zero. Example: width 1920
-			// gives 250, and Tag 2 gives a height of 125.
-			this.picLogo.Size = new Size((int)(this.Size.Width / 7.68), (int)(this.Size.Width / 7.68) / (int)this.picLogo.Tag);
+			// the Tag, a boxed double. Example: width 1920 gives 250, and Tag 2 gives a height of
+			// 125.
+			this.picLogo.Size = new Size((int)(this.Size.Width / 7.68), (int)((int)(this.Size.Width / 7.68) / (double)this.picLogo.Tag));
 			// Every title text is measured so the label fits the widest one. The loop assumes
 			// MainTitleText starts at index 0.
 			for (int i = MainTitleText.GetLowerBound(0); i < MainTitleText.GetLength(0); i++)

@@ -206,7 +206,7 @@ namespace TSG
                             int Key_Button_Width = Key_Button_Size.Width;
                             int Key_Button_Height = Key_Button_Size.Height;
 
-                            string[] btnEnter_Content = new string[this.btnEnter.GetUpperBound(0)];
+                            string[] btnEnter_Content = new string[this.btnEnter.GetUpperBound(0) + 1];
                             for (int Index = btnEnter_Content.GetLowerBound(0); Index <= btnEnter_Content.GetUpperBound(0); Index++)
                             {
                                 btnEnter_Content[Index] = btnEnter[Index].Text;
@@ -671,6 +671,7 @@ namespace TSG
                 }
 
                 int MaxFreq_Width = Get_Lable_Width(Ref_Font, "1200.032 MHz");
+                Ref_Font.Dispose();
 
                 // The width left for the input area is split into seven parts around four edge
                 // gaps of Top.

@@ -975,10 +975,9 @@ namespace TSG
             {
                 if (_Title == MeasurementPara_Title[3])
                 {
-                    // The measurement amplitude is scaled back up by Pulse_Width_Min_Value rather
-                    // than by a literal 10. The multiplication is done in UInt32 before conversion
-                    // to double.
-                    data = Convert.ToDouble(_Num * Pulse_Width_Min_Value) - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text,((Value)btnSencond_Function_Button_F11[3].Tag).Num);
+                    // The measurement amplitude is scaled back up by 10. The multiplication is done
+                    // in UInt32 before conversion to double.
+                    data = Convert.ToDouble(_Num * 10) - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text,((Value)btnSencond_Function_Button_F11[3].Tag).Num);
                 }
                 else
                 {
@@ -997,7 +996,7 @@ namespace TSG
             {
                 if (_Title == MeasurementPara_Title[3])
                 {
-                    data = Convert.ToDouble(_Num * Pulse_Width_Min_Value) - 47 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
+                    data = Convert.ToDouble(_Num * 10) + 47 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
                 }
                 else
                 {
@@ -1015,7 +1014,7 @@ namespace TSG
             {
                 if (_Title == MeasurementPara_Title[3])
                 {
-                    data = Convert.ToDouble(_Num * Pulse_Width_Min_Value) - 117 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
+                    data = Convert.ToDouble(_Num * 10) + 117 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
                 }
                 else
                 {

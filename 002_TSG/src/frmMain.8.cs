@@ -263,6 +263,14 @@ namespace TSG
                 }
             }
 
+            // The settings of a device that is no longer present are saved as the last setting
+            // before the list moves on.
+            if (Last_TSG_SN != "" && Last_TSG_SN_Exist == false)
+            {
+                string last_setting_path = Default_Path + Setting_PresetPath[6];
+                Save_Setting_File(last_setting_path, Last_TSG_SN);
+            }
+
             if (cboTSG_SN.Items.Count != 0)
             {
                 if (Last_TSG_SN_Exist)
@@ -289,14 +297,6 @@ namespace TSG
                 lblLink_Status[0].Text = "-";
 
                 PreSelectedIndex = -1;
-            }
-
-            // The settings of a device that is no longer present are saved as the last setting
-            // before the list moves on.
-            if (Last_TSG_SN != "" && Last_TSG_SN_Exist == false)
-            {
-                string last_setting_path = Default_Path + Setting_PresetPath[6];
-                Save_Setting_File(last_setting_path, Last_TSG_SN);
             }
         }
 
@@ -893,7 +893,7 @@ namespace TSG
                 if (((TextBox)sender).Text.IndexOf(btnKey[11].Text) >= 0)
                 {
                     ((TextBox)sender).Text = ((TextBox)sender).Text.Substring(1);
-                    ((TextBox)sender).SelectionStart = cursor - 1;
+                    ((TextBox)sender).SelectionStart = Math.Max(cursor - 1, 0);
                 }
                 else if (((TextBox)sender).Text.IndexOf(btnKey[11].Text) < 0)
                     {

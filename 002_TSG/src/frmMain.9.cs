@@ -204,7 +204,7 @@ namespace TSG
                     // Check if it is over limit.
                     uint RepeatTimesR = 0;
                     // ASK, PSK and QPSK (S 1..3) use P bits per symbol; MSK (S 4) uses one bit per
-                    // symbol. Any other S leaves RepeatTimesR at 0.
+                    // symbol. Any other S, or a P of 0, leaves RepeatTimesR at 0 and fails the file.
                     if (_Pattern.S >= 1 && _Pattern.S <= 3)
                     {
                         RepeatTimesR = _Pattern.P;
@@ -216,7 +216,7 @@ namespace TSG
                     // Limits the produced sample count to 4096: samples per point times symbol
                     // count, where symbol count is bits after R-fold repetition divided by bits
                     // per symbol; e.g. length 2, bit stream 10 bits, R=4, P=2 gives 2*(40/2) = 40.
-                    if ((_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / RepeatTimesR)) > 4096)
+                    if (RepeatTimesR == 0 || (_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / RepeatTimesR)) > 4096)
                     {
                         Success_Flag = false;
                     }
@@ -309,9 +309,10 @@ namespace TSG
                     string Tmp = "";
                     for (int j = 0; j < RepeatTimesR; j++)
                     {
-                        // QPSK takes one bit from each of P interleaved positions spaced P apart,
-                        // rather than P consecutive bits; e.g. P=2 and i=1 take bits 1 and 3.
-                        Tmp = Tmp + _Pattern.DataStream.Substring(Convert.ToInt32(j * RepeatTimesR + i), 1);
+                        // QPSK takes one bit from each of P interleaved positions spaced a P-th of
+                        // the stream apart, rather than P consecutive bits; e.g. P=2 with 8 bits
+                        // and i=1 take bits 1 and 5.
+                        Tmp = Tmp + _Pattern.DataStream.Substring(Convert.ToInt32(j * (_Pattern.DataStream.Length / RepeatTimesR) + i), 1);
                     }
 
                     DataStreamString.Add(Tmp);
@@ -448,8 +449,8 @@ namespace TSG
             Int16 AfterPhaseShift_I = (Int16)((AfterShift_I - 683) * Math.Cos(Math.PI / 180 * (_IQPhaseShiftValue)) + (AfterShift_Q - 683) * Math.Sin(Math.PI / 180 * (_IQPhaseShiftValue)) + 683);
             Int16 AfterPhaseShift_Q = (Int16)((AfterShift_Q - 683) * Math.Cos(Math.PI / 180 * (_IQPhaseShiftValue)) + (AfterShift_I - 683) * Math.Sin(Math.PI / 180 * (_IQPhaseShiftValue)) + 683);
 
-            // Convert.ToUInt32 throws OverflowException if a shifted component is negative.
-            return (uint)(Convert.ToUInt32(AfterPhaseShift_I) << 16 | Convert.ToUInt32(AfterPhaseShift_Q));
+            // A shifted component below zero is held at 0, the lowest sample.
+            return (uint)(Convert.ToUInt32(Math.Max(AfterPhaseShift_I, (short)0)) << 16 | Convert.ToUInt32(Math.Max(AfterPhaseShift_Q, (short)0)));
         }
         #endregion
 

@@ -212,9 +212,8 @@ namespace TSG
             this.picLogo.Refresh();
             // The image is shown first in AutoSize mode so the box takes the bitmap's own size,
             // and the aspect ratio can be read from it before the mode is switched to
-            // StretchImage. The division is integer: a 300x100 logo stores 3, and any logo taller
-            // than it is wide stores 0.
-            this.picLogo.Tag = this.picLogo.Size.Width / this.picLogo.Size.Height;
+            // StretchImage. A 300x100 logo stores 3.0.
+            this.picLogo.Tag = (double)this.picLogo.Size.Width / this.picLogo.Size.Height;
             this.picLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
 
             Main_Panel_Initialize();
