@@ -244,9 +244,7 @@ namespace TSG.Tests
 
                 // A phase shift that takes symbol 0's samples below zero holds them at 0.
                 app.Click(app.Get<Button[]>("btnSystem")[1]);
-                app.Click(app.Button("btnSencond_Function_Button_S1", 2));
-                app.Do(() => app.Get<TextBox>("txtInput").Text = "10");
-                app.UnitKey(4);
+                app.Enter("S1", 2, "10", 4);
                 app.Press(7, F7, 1);
                 Assert.Equal(new[] { 0u, 0u }, app.Device.IQ.Skip(6).Take(2));
                 Assert.True(File.Exists(app.DataPath(@"Digital Mod/802.11b_rawdata_A0_P10.txt")));
