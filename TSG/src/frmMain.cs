@@ -539,8 +539,6 @@ namespace TSG
             this.lblUnit.Text = "";
             this.pnlSencond_Function.Controls.Add(this.lblUnit);
 
-            string strLabel = "-";
-
             this.lblSencond_Function_Title.AutoSize = false;
             this.lblSencond_Function_Title.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.lblSencond_Function_Title.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
@@ -549,7 +547,7 @@ namespace TSG
             this.lblSencond_Function_Title.Enabled = true;
             this.lblSencond_Function_Title.Visible = true;
             this.lblSencond_Function_Title.Name = "lblSencond_Function_Title";
-            this.lblSencond_Function_Title.Text = strLabel;
+            this.lblSencond_Function_Title.Text = "-";
             this.pnlSencond_Function.Controls.Add(this.lblSencond_Function_Title);
 
             // btnSencond_Function_Scroll needs at least two slots for the two arrows.
