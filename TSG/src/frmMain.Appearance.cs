@@ -27,8 +27,7 @@ namespace TSG
                 // Font sizes rise by one point from Font_Size-3 to Font_Size+2. Example: Font_Size
                 // 12 gives 9, 10, 11, 12, 13 and 14. Font_Size must be above 3 because a Font
                 // needs a positive size.
-                float Temp = Font_Size - 3 + i;
-                Fonts[i] = new System.Drawing.Font("Arial", Temp, Font_Styles[i]);
+                Fonts[i] = new System.Drawing.Font("Arial", Font_Size - 3 + i, Font_Styles[i]);
             }
             System.Drawing.Font Temp_Font = Fonts[0];
             // Stops one short of the last Enter button. The loop at index 4 below gives the last
@@ -423,7 +422,6 @@ namespace TSG
             btnKey[13].Location = new System.Drawing.Point(btnKey[15].Location.X + btnKey[15].Size.Width + Key_Button_Horizontal_Spacing, btnKey[15].Location.Y);
 
             int intSide = System.Math.Min((btnKey[14].Location.Y - 2 * btnEnter[0].Location.Y) / 2, (pnlInput.Width - btnEnter[0].Left - btnEnter[0].Width - 2 * btnKey[0].Left) / 2);
-            int intCenter = intSide;
         }
 
         /// <summary>
@@ -438,12 +436,12 @@ namespace TSG
             int w = pnlInput.Width - btnEnter[0].Width - btnEnter[0].Left - btnEnter[0].Top * 2;
             // The knob is kept square by using the smaller of the free height above btnKey[14] and
             // the free width right of the Enter column.
-            int Size = System.Math.Min(h, w);
+            int Knob_Size = System.Math.Min(h, w);
             // Centres the knob horizontally over btnKey[14] and vertically in the space above it.
-            int Left = btnKey[14].Left + btnKey[14].Width / 2 - Size / 2;
-            int Top = (btnKey[14].Top - Size) / 2;
-            this.knbControl.Size = new System.Drawing.Size(Size, Size);
-            this.knbControl.Location = new System.Drawing.Point(Left, Top);
+            int Knob_Left = btnKey[14].Left + btnKey[14].Width / 2 - Knob_Size / 2;
+            int Knob_Top = (btnKey[14].Top - Knob_Size) / 2;
+            this.knbControl.Size = new System.Drawing.Size(Knob_Size, Knob_Size);
+            this.knbControl.Location = new System.Drawing.Point(Knob_Left, Knob_Top);
         }
     }
 }
