@@ -115,9 +115,7 @@ namespace TSG
 			// placed.
 			this.lblMain_Title.Location = new Point(this.picLogo.Location.X * 2 + this.picLogo.Size.Width, (this.pnlMain.Location.Y - this.lblMain_Title.Size.Height) / 2);
 
-			int HorizontalSpace = Controls_Horizontal_Spacing;
-			int VerticalSpace = HorizontalSpace; 
-			this.Set_Main_Panel_Controls_Size_And_Location(HorizontalSpace, VerticalSpace);
+			this.Set_Main_Panel_Controls_Size_And_Location(Controls_Horizontal_Spacing, Controls_Horizontal_Spacing);
 		}
 
         private void Set_Main_Panel_Controls_Size_And_Location(int Controls_Horizontal_Spacing, int Controls_Vertical_Spacing)
@@ -125,10 +123,10 @@ namespace TSG
 			// The usable width is cut into sevenths. Mode info takes six, and the second function
 			// panel gets the rest. Example: width 720 with spacing 10 gives 100, so mode info is
 			// 600 and the side panel is 700 - 600 = 100.
-			int Panel_Spacing_Height = (this.pnlMain.Size.Width - Controls_Horizontal_Spacing * 2) / 7;
+			int Panel_Unit_Width = (this.pnlMain.Size.Width - Controls_Horizontal_Spacing * 2) / 7;
 			// The height is three rows of combo height plus four gaps the size of btnFunction[0]'s
 			// top.
-			this.pnlMode_Info.Size = new Size(Panel_Spacing_Height * (6), this.cboTSG_SN.Size.Height * 3 + btnFunction[0].Location.Y * 4);
+			this.pnlMode_Info.Size = new Size(Panel_Unit_Width * (6), this.cboTSG_SN.Size.Height * 3 + btnFunction[0].Location.Y * 4);
 			this.pnlSencond_Function.Size = new Size(this.pnlMain.Size.Width - Controls_Horizontal_Spacing * 2 - this.pnlMode_Info.Size.Width,
 														this.pnlMain.Size.Height - Controls_Vertical_Spacing * 2);
 			this.pnlFunction_Area.Size = new Size(this.pnlMode_Info.Size.Width, this.pnlMain.Size.Height - Controls_Vertical_Spacing * 2 - this.pnlMode_Info.Size.Height);
@@ -140,7 +138,7 @@ namespace TSG
 			int HeadlineControlsWidth = 0;
 			for (int i = lblMode_Info_Label.GetLowerBound(0); i < lblMode_Info_Label.GetLength(0); i++)
 			{
-				HeadlineControlsWidth = Math.Max(HeadlineControlsWidth, Get_Lable_Width(lblMode_Info_Label[i].Font, (string)lblMode_Info_Label[i].Text));
+				HeadlineControlsWidth = Math.Max(HeadlineControlsWidth, Get_Lable_Width(lblMode_Info_Label[i].Font, lblMode_Info_Label[i].Text));
 			}
 			// The content width is measured from a sample value, so values up to that length fit
 			// without clipping.
@@ -239,15 +237,15 @@ namespace TSG
 			this.chkPatternDataStairs.Location = new Point(this.pnlFunction_Area_Details[3].Size.Width - this.chkPatternDataStairs.Width,
 														this.cboPatternGroup.Location.Y + (this.cboPatternGroup.Height - this.chkPatternDataStairs.Height) / 2);
 
-			int Row_Number = 2;
-			int Col_Number = this.pnlFunction_Area_Details[3].Size.Width / Row_Number;
+			int Column_Count = 2;
+			int Pattern_Width = this.pnlFunction_Area_Details[3].Size.Width / Column_Count;
 
 			// The patterns form a grid two wide, and Pattern_Height splits the height under the
 			// combo by Length / 2 rows.
-			int Pattern_Height = (this.pnlFunction_Area_Details[3].Size.Height - this.cboPatternGroup.Height) / (this.tchPattern.Length / Row_Number);
+			int Pattern_Height = (this.pnlFunction_Area_Details[3].Size.Height - this.cboPatternGroup.Height) / (this.tchPattern.Length / Column_Count);
 			for (int i = this.tchPattern.GetLowerBound(0); i < this.tchPattern.GetLength(0); i++)
 			{
-				this.tchPattern[i].Size = new Size(Col_Number, Pattern_Height);
+				this.tchPattern[i].Size = new Size(Pattern_Width, Pattern_Height);
 			}
 			this.tchPattern[0].Location = new Point(0, this.cboPatternGroup.Height + this.cboPatternGroup.Top);
 			this.tchPattern[1].Location = new Point(this.tchPattern[0].Location.X + this.tchPattern[0].Width, this.tchPattern[0].Location.Y);
