@@ -103,7 +103,7 @@ namespace TSG
 			this.lblMain_Title.Size = new Size(MaxText_Width, lblMain_Title.PreferredHeight); //自動用最大可視字串設定Lable長寬
 			this.lblMain_Title.Text = MainTitleText[0]; //改回首字
 
-			// The leftover width is split into thirds. The title's X at 94 is twice the logo X
+			// The leftover width is split into thirds. The title's X, set below, is twice the logo X
 			// plus the logo width, so the gaps left of the logo, between logo and title, and right
 			// of the title come out equal.
 			this.picLogo.Location = new Point((this.pnlCenter.Size.Width - this.picLogo.Size.Width - this.lblMain_Title.Size.Width) / 3, Controls_Vertical_Spacing);
@@ -175,8 +175,8 @@ namespace TSG
 			this.lblMode_Info_Label[3].Location = new Point(this.lblMode_Info_Label[0].Location.X, VerticalSpace + this.lblMode_Info_Label[0].Location.Y + this.lblMode_Info_Label[0].Size.Height); //Row 2
 			this.lblMode_Info_Label[4].Location = new Point(this.lblMode_Info_Label[1].Location.X, this.lblMode_Info_Label[3].Location.Y);
 			this.lblMode_Info_Label[5].Location = new Point(this.lblMode_Info_Label[2].Location.X, this.lblMode_Info_Label[4].Location.Y);
-			// Row 3 only has labels 6 and 7. lblMode follows label 6 and spans two columns (see
-			// 161), and lblIQTime takes the third column.
+			// Row 3 only has labels 6 and 7. lblMode follows label 6 and spans two columns (sized
+			// below), and lblIQTime takes the third column.
 			this.lblMode_Info_Label[6].Location = new Point(this.lblMode_Info_Label[0].Location.X, VerticalSpace + this.lblMode_Info_Label[3].Location.Y + this.lblMode_Info_Label[3].Size.Height); //Row 3
 			this.lblMode_Info_Label[7].Location = new Point(this.lblMode_Info_Label[2].Location.X, this.lblMode_Info_Label[6].Location.Y);
 
@@ -280,7 +280,7 @@ namespace TSG
 
             // The top padding of half the label height pushes the text into the lower half.
             this.lblHopping_Count.Padding = new Padding(0, this.lblHopping_Count.Size.Height / 2, 0, 0);
-            // This is a first placement. The label is moved again at 273 once the grid is sized.
+            // This is a first placement. The label is moved again below once the grid is sized.
             this.lblHopping_Count.Location = new Point(this.pnlFunction_Area_Details[1].Size.Width - this.lblHopping_Count.Size.Width - Controls_Left,
                                                         this.pnlFunction_Area_Details[1].Size.Height - this.lblHopping_Count.Size.Height - Controls_Top);
 
@@ -296,7 +296,7 @@ namespace TSG
 				this.dgvHopping.Columns[i].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 			}
 			// ColumnsGroup is how many copies of the full column set fit side by side next to the
-			// scroll bar. The width must hold at least one copy, because 253 divides by it.
+			// scroll bar. The width must hold at least one copy, because later code divides by it.
 			this.ColumnsGroup = (this.pnlFunction_Area_Details[1].Size.Width - Controls_Left * 2 - SystemInformation.VerticalScrollBarWidth) / Hopping_Table_Width;
 
 			int Offset = this.pnlFunction_Area_Details[1].Size.Width - Controls_Left * 2 - (this.ColumnsGroup * Hopping_Table_Width + SystemInformation.VerticalScrollBarWidth + this.DataGridViewWidthOffset);
