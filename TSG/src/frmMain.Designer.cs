@@ -638,7 +638,7 @@ namespace TSG
             {
                 this.btnEnter[index] = new Button();
                 this.btnEnter[index].AutoSize = false;
-                this.btnEnter[index].Name = "13";
+                this.btnEnter[index].Name = Convert.ToByte(Keys.Enter).ToString();
                 this.btnEnter[index].Text = btnKeyText[index];
                 this.btnEnter[index].Tag = index;
                 this.btnEnter[index].Margin = new Padding(0);
