@@ -23,7 +23,7 @@ namespace TSG
 
             // Define the chart
             tChart.Aspect.View3D = false;
-            tChart.Aspect.Chart3DPercent = Amp_Cal_Max_Value;
+            tChart.Aspect.Chart3DPercent = 100;
 
             //General appearance and color
             tChart.Walls.Visible = true;
