@@ -29,7 +29,7 @@ namespace API
             if (down.Handled) return;
 
             var box = c as TextBoxBase;
-            char ch = Char(vk);
+            char ch = Char(down.KeyCode);
             if (ch != '\0')
             {
                 var press = new KeyPressEventArgs(ch);
@@ -45,25 +45,25 @@ namespace API
                     box.SelectedText = ch.ToString();
                 }
             }
-            else if (box != null && (vk == 37 || vk == 39))
+            else if (box != null && (down.KeyCode == Keys.Left || down.KeyCode == Keys.Right))
             {
-                int at = Math.Max(0, Math.Min(box.TextLength, box.SelectionStart + (vk == 37 ? -1 : 1)));
+                int at = Math.Max(0, Math.Min(box.TextLength, box.SelectionStart + (down.KeyCode == Keys.Left ? -1 : 1)));
                 box.Select(at, 0);
             }
         }
 
         /// <summary>The character a virtual key types, or '\0'.</summary>
-        static char Char(byte vk)
+        static char Char(Keys key)
         {
-            if (vk >= 48 && vk <= 57) return (char)vk;
-            switch (vk)
+            if (key >= Keys.D0 && key <= Keys.D9) return (char)key;
+            switch (key)
             {
-                case 190: return '.';
-                case 188: return ',';
-                case 189: return '-';
-                case 8: return '\b';
-                case 27: return '\x1b';
-                case 13: return '\r';
+                case Keys.OemPeriod: return '.';
+                case Keys.Oemcomma: return ',';
+                case Keys.OemMinus: return '-';
+                case Keys.Back: return '\b';
+                case Keys.Escape: return '\x1b';
+                case Keys.Enter: return '\r';
                 default: return '\0';
             }
         }
