@@ -90,10 +90,10 @@ namespace Stubs
                     string line = raw;
                     int hash = line.IndexOf('#');
                     if (hash >= 0) line = line.Substring(0, hash);
-                    string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                    if (w.Length < 2) continue;
+                    string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    if (words.Length < 2) continue;
                     Kind kind;
-                    switch (w[0].ToUpperInvariant())
+                    switch (words[0].ToUpperInvariant())
                     {
                         case "TSG": kind = Kind.TSG; break;
                         case "TSA": kind = Kind.TSA; break;
@@ -101,8 +101,8 @@ namespace Stubs
                         default: continue;
                     }
                     ushort vid = Vendor_ID, pid = kind == Kind.TSG ? TSG_Product_ID : kind == Kind.TSA ? TSA_Product_ID : ATT_Product_ID;
-                    if (w.Length >= 4 && !(Hex(w[2], ref vid) && Hex(w[3], ref pid))) continue;
-                    string serial = w[1];
+                    if (words.Length >= 4 && !(Hex(words[2], ref vid) && Hex(words[3], ref pid))) continue;
+                    string serial = words[1];
                     string next;
                     for (int guard = 0; guard < 16 && renames.TryGetValue(Key(kind, serial), out next); guard++) serial = next;
                     Device d;

@@ -69,23 +69,23 @@ namespace Stubs
             switch (id)
             {
                 case 0x01:                                          // Set_Configuration
-                    for (int b = 0, at = 6; b < 5; b++)
+                    for (int section = 0, at = 6; section < 5; section++)
                     {
-                        if ((p[3] & (1 << b)) == 0) continue;
-                        int len = SectionLength[b];
+                        if ((p[3] & (1 << section)) == 0) continue;
+                        int len = SectionLength[section];
                         if (at + len > 6 + n) break;
-                        Array.Copy(p, at, config, SectionOffset[b], len);
+                        Array.Copy(p, at, config, SectionOffset[section], len);
                         at += len;
                     }
                     Devices.LastConfigured = Dev;
                     break;
                 case 0x05:                                          // Query_Configuration
                     replies.Add(Ack(id));
-                    var q = new byte[65];
-                    q[1] = 0x10; q[2] = 0x85; q[3] = 0x1F; q[4] = 0; q[5] = ConfigLength;
-                    Array.Copy(config, 0, q, 6, ConfigLength);
-                    q[35] = 0xAA; q[36] = 0xAA; q[37] = 0x10; q[38] = 0x03;
-                    replies.Add(q);
+                    var reply = new byte[65];
+                    reply[1] = 0x10; reply[2] = 0x85; reply[3] = 0x1F; reply[4] = 0; reply[5] = ConfigLength;
+                    Array.Copy(config, 0, reply, 6, ConfigLength);
+                    reply[35] = 0xAA; reply[36] = 0xAA; reply[37] = 0x10; reply[38] = 0x03;
+                    replies.Add(reply);
                     return replies;
                 case 0x02:                                          // Set_Hopping
                     ArrayBlock(hopping, ref hoppingTotal, block, p, n);
@@ -196,21 +196,21 @@ namespace Stubs
         {
             var replies = new List<byte[]>();
             if (p.Length < 10 || p[1] != 0x10) return replies;
-            var r = new byte[65];
-            r[1] = 0x10; r[2] = (byte)(p[2] | 0x80);
+            var reply = new byte[65];
+            reply[1] = 0x10; reply[2] = (byte)(p[2] | 0x80);
             if (p[2] == 97 && p[5] == 3)                            // write stages
             {
                 Array.Copy(p, 6, stages, 0, 3);
-                r[6] = 0xAA; r[7] = 0xAA; r[8] = 0x10; r[9] = 0x03;
+                reply[6] = 0xAA; reply[7] = 0xAA; reply[8] = 0x10; reply[9] = 0x03;
             }
             else if (p[2] == 98)                                    // read stages
             {
-                r[5] = 3;
-                Array.Copy(stages, 0, r, 6, 3);
-                r[9] = 0xAA; r[10] = 0xAA; r[11] = 0x10; r[12] = 0x03;
+                reply[5] = 3;
+                Array.Copy(stages, 0, reply, 6, 3);
+                reply[9] = 0xAA; reply[10] = 0xAA; reply[11] = 0x10; reply[12] = 0x03;
             }
             else return replies;
-            replies.Add(r);
+            replies.Add(reply);
             return replies;
         }
     }
@@ -238,9 +238,9 @@ namespace Stubs
         public double[] NextChunk(out int first)
         {
             int last = Math.Max(0, (Points - 1) / ChunkSize);
-            int k = Cursor;
-            Cursor = k >= last ? 0 : k + 1;
-            first = k * ChunkSize;
+            int chunk = Cursor;
+            Cursor = chunk >= last ? 0 : chunk + 1;
+            first = chunk * ChunkSize;
             var samples = new double[ChunkSize];
             for (int j = 0; j < ChunkSize; j++) samples[j] = Floor;
             int peak = Points / 2 - first;
