@@ -83,8 +83,8 @@ namespace TSG
                     TX_Buffer[6] = 0xA0;
                     TX_Buffer[7] = 0xAA;
                     TX_Buffer[8] = 0xAA;
-                    TX_Buffer[9] = 0x10;
-                    TX_Buffer[10] = 0x03;
+                    TX_Buffer[9] = (Byte)ID.Data_Link_Escape;
+                    TX_Buffer[10] = (Byte)ID.End_Of_Text;
 
                     Send_Command_To_Dongle(hTSGDongle, TX_Buffer);   //Set Configuration to Dongle
                     Byte[] RX_Buffer = new byte[65];
@@ -196,8 +196,8 @@ namespace TSG
                     //同步TSG_AMP
                     TX_Buffer[17] = 0xaa;
                     TX_Buffer[18] = 0xaa;
-                    TX_Buffer[19] = 0x10;
-                    TX_Buffer[20] = 0x03;
+                    TX_Buffer[19] = (Byte)ID.Data_Link_Escape;
+                    TX_Buffer[20] = (Byte)ID.End_Of_Text;
 
                     Send_Command_To_Dongle(hTSGDongle, TX_Buffer);   //Set Configuration to Dongle
                     Byte[] RX_Buffer = new byte[65];
@@ -528,7 +528,7 @@ namespace TSG
                                     }
                                     else if (Count == 6)
                                     {
-                                        if ((Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) <= 100000000) && (Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) >= 100))
+                                        if ((Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) <= Step_Max_Value) && (Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) >= 100))
                                         {
                                             Add_Data_To_Buffer(Convert.ToUInt32(Convert.ToUInt64(Split_Data[1]) / 10), 4, ref m_Index, ref _Mode);
                                         }
@@ -550,7 +550,7 @@ namespace TSG
                                     }
                                     else if (Count == 8)
                                     {
-                                        if ((Convert.ToInt32(Split_Data[1]) <= 20000000) && (Convert.ToInt32(Split_Data[1]) >= 400))
+                                        if ((Convert.ToInt32(Split_Data[1]) <= Time_Period_Max_Value) && (Convert.ToInt32(Split_Data[1]) >= Time_Period_Min_Value))
                                         {
                                             Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
                                         }
@@ -561,7 +561,7 @@ namespace TSG
                                     }
                                     else if (Count == 9)
                                     {
-                                        if ((Convert.ToInt32(Split_Data[1]) <= 5000000) && (Convert.ToInt32(Split_Data[1]) >= 10))
+                                        if ((Convert.ToInt32(Split_Data[1]) <= 5000000) && (Convert.ToInt32(Split_Data[1]) >= Pulse_Width_Min_Value))
                                         {
                                             Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
                                         }
@@ -605,7 +605,7 @@ namespace TSG
                                     }
                                     else if (Count == 13)
                                     {
-                                        if ((Convert.ToInt32(Split_Data[1]) <= 65000) && (Convert.ToInt32(Split_Data[1]) >= 30))
+                                        if ((Convert.ToInt32(Split_Data[1]) <= IQ_Step_Time_Max_Value) && (Convert.ToInt32(Split_Data[1]) >= IQ_Step_Time_Min_Value))
                                         {
                                             Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
                                         }
@@ -794,7 +794,7 @@ namespace TSG
                 }
             }
             // The combined IQ data of all groups is limited to 4096 entries.
-            if (IQ_TX.Count > 4096)
+            if (IQ_TX.Count > IQ_AxisX_MaxValue)
             {
                 blResult = false;
             }
