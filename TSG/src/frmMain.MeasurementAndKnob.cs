@@ -368,22 +368,22 @@ namespace TSG
             {
                 // Fields are written starting just past the mode byte that the first line is about
                 // to append.
-                int m_Index = _Mode.Count + 1;
+                int InsertIndex = _Mode.Count + 1;
                 StreamReader Config_File = new StreamReader(File_Path);
                 int Count = 0;
                 while (true)
                 {
-                    String Data = Config_File.ReadLine();
+                    String Line = Config_File.ReadLine();
                     // A null line only marks the result as failed. Once blResult is false, later
                     // lines are not parsed, and the loop leaves only at end of stream.
-                    if (Data == null)
+                    if (Line == null)
                     {
                         blResult = false;
                     }
                     if (blResult)
                     {
-                        char[] _char = { ',' };
-                        String[] Split_Data = Data.Split(_char);
+                        char[] Separator = { ',' };
+                        String[] Split_Data = Line.Split(Separator);
                         if (Split_Data.GetLength(0) != 2)
                         {
                             blResult = false;
@@ -519,7 +519,7 @@ namespace TSG
                                         // 10000000 in the file is stored as 1000000.
                                         if ((Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) <= Frequency_Max_Value) && (Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) >= Frequency_Min_Value))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Convert.ToUInt64(Split_Data[1]) / 10), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Convert.ToUInt64(Split_Data[1]) / 10), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -530,7 +530,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) <= Step_Max_Value) && (Convert.ToInt32(Convert.ToUInt64(Split_Data[1]) / 10) >= 100))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Convert.ToUInt64(Split_Data[1]) / 10), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Convert.ToUInt64(Split_Data[1]) / 10), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -541,7 +541,7 @@ namespace TSG
                                     {
                                         if (Convert.ToInt32(Split_Data[1]) <= Frequency_Cal_Max_Value && Convert.ToInt32(Split_Data[1]) >= 1)
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 2, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 2, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -552,7 +552,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Split_Data[1]) <= Time_Period_Max_Value) && (Convert.ToInt32(Split_Data[1]) >= Time_Period_Min_Value))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -563,7 +563,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Split_Data[1]) <= 5000000) && (Convert.ToInt32(Split_Data[1]) >= Pulse_Width_Min_Value))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -574,7 +574,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Split_Data[1]) <= 5000000) && (Convert.ToInt32(Split_Data[1]) >= 100))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -585,7 +585,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Split_Data[1]) <= 250) && (Convert.ToInt32(Split_Data[1]) >= 1))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -596,7 +596,7 @@ namespace TSG
                                     {
                                         if (Convert.ToInt32(Split_Data[1]) <= Amp_Cal_Max_Value && Convert.ToInt32(Split_Data[1]) >= Amp_Cal_Min_Value)
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -607,7 +607,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToInt32(Split_Data[1]) <= IQ_Step_Time_Max_Value) && (Convert.ToInt32(Split_Data[1]) >= IQ_Step_Time_Min_Value))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 4, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -620,7 +620,7 @@ namespace TSG
                                         // their type's range, rather than failing the check.
                                         if ((Convert.ToUInt16(Split_Data[1]) <= 60000) && (Convert.ToUInt16(Split_Data[1]) > 0))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 2, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 2, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -631,7 +631,7 @@ namespace TSG
                                     {
                                         if ((Convert.ToByte(Split_Data[1]) <= 200) && (Convert.ToByte(Split_Data[1]) > 0))
                                         {
-                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref m_Index, ref _Mode);
+                                            Add_Data_To_Buffer(Convert.ToUInt32(Split_Data[1]), 1, ref InsertIndex, ref _Mode);
                                         }
                                         else
                                         {
@@ -713,7 +713,7 @@ namespace TSG
 
             sbyte _AmpShift = 0; //0dBm
             short _PhaseShift = 0; //0 degree
-            bool DG = false;
+            bool PhaseModulation = false;
             bool IQ_On = false;
             IQPattern IQ_Pattern = new IQPattern();
             List<UInt32> IQ_TempTX = new List<uint>();
@@ -727,10 +727,10 @@ namespace TSG
                 {
                     if (System.IO.File.Exists(_FolderPath + @"\" + SettingGroupFolderName + GroupNum + @"\" + SettingGroupFolderName + GroupNum + ConfigFileSuffixName[0]))
                     {
-                        // DG, IQ_On and the shift values are shared across groups and are
-                        // overwritten by each file read.
+                        // PhaseModulation, IQ_On and the shift values are shared across groups
+                        // and are overwritten by each file read.
                         blResult = blResult & Read_Mode_Group_File(_FolderPath + @"\" + SettingGroupFolderName + GroupNum + @"\" + SettingGroupFolderName + GroupNum + ConfigFileSuffixName[0],
-                                                                                ref ModeArray, ref DG, ref IQ_On, ref _AmpShift, ref _PhaseShift);
+                                                                                ref ModeArray, ref PhaseModulation, ref IQ_On, ref _AmpShift, ref _PhaseShift);
                         if (blResult == false)
                         {
                             break;
@@ -742,7 +742,7 @@ namespace TSG
                                 if (System.IO.File.Exists(_FolderPath + @"\" + SettingGroupFolderName + GroupNum + @"\" + SettingGroupFolderName + GroupNum + ConfigFileSuffixName[2]))
                                 {
                                     blResult = blResult & Read_Digital_IQ_File("Pattern File", _FolderPath + @"\" + SettingGroupFolderName + GroupNum + @"\" + SettingGroupFolderName + GroupNum + ConfigFileSuffixName[2],
-                                                                                    DG, ref IQ_Pattern, ref IQ_TempTX, _AmpShift, _PhaseShift);
+                                                                                    PhaseModulation, ref IQ_Pattern, ref IQ_TempTX, _AmpShift, _PhaseShift);
                                 }
                                 else if (System.IO.File.Exists(_FolderPath + @"\" + SettingGroupFolderName + GroupNum + @"\" + SettingGroupFolderName + GroupNum + ConfigFileSuffixName[3]))
                                 {
@@ -762,10 +762,10 @@ namespace TSG
                                     // Each group's mode data ends with two 2-byte fields: the
                                     // offset of its IQ samples in IQ_TX, then how many there are.
                                     // Groups without IQ write 0 and 0.
-                                    int MyIndex = ModeArray.Count;
-                                    Add_Data_To_Buffer(Convert.ToUInt32(IQ_TX.Count), 2, ref MyIndex, ref ModeArray);
-                                    MyIndex = ModeArray.Count;
-                                    Add_Data_To_Buffer(Convert.ToUInt32(IQ_TempTX.Count), 2, ref MyIndex, ref ModeArray);
+                                    int InsertIndex = ModeArray.Count;
+                                    Add_Data_To_Buffer(Convert.ToUInt32(IQ_TX.Count), 2, ref InsertIndex, ref ModeArray);
+                                    InsertIndex = ModeArray.Count;
+                                    Add_Data_To_Buffer(Convert.ToUInt32(IQ_TempTX.Count), 2, ref InsertIndex, ref ModeArray);
                                     for (int index = 0; index < IQ_TempTX.Count; index++)
                                     {
                                         IQ_TX.Add(IQ_TempTX[index]);
@@ -775,10 +775,10 @@ namespace TSG
                             }
                             else
                             {
-                                int MyIndex = ModeArray.Count;
-                                Add_Data_To_Buffer(Convert.ToUInt32(0), 2, ref MyIndex, ref ModeArray);
-                                MyIndex = ModeArray.Count;
-                                Add_Data_To_Buffer(Convert.ToUInt32(0), 2, ref MyIndex, ref ModeArray);
+                                int InsertIndex = ModeArray.Count;
+                                Add_Data_To_Buffer(0, 2, ref InsertIndex, ref ModeArray);
+                                InsertIndex = ModeArray.Count;
+                                Add_Data_To_Buffer(0, 2, ref InsertIndex, ref ModeArray);
                             }
                         }
                     }
@@ -888,27 +888,27 @@ namespace TSG
                             {
                                 DigitShift++;
                             }
-                            double MyInc = Math.Pow(10, DigitShift);
+                            double StepSize = Math.Pow(10, DigitShift);
                             double Result = 0;
                             if (Get_Sender_Button().Text == btnSencond_Function_Button_F4[3].Text) //CW Multi. Freq.
                             {
                                 // For the CW multi-frequency field, the first decimal digit steps
                                 // by 0.5 rather than 0.1.
-                                if (MyInc == 0.1)
+                                if (StepSize == 0.1)
                                 {
-                                    MyInc = MyInc * 5;
+                                    StepSize = StepSize * 5;
                                 }
                             }
                             // Convert.ToSByte throws when the change is larger than 127 or less
                             // than -128 in one event.
-                            MyInc = MyInc * Math.Abs(Convert.ToSByte(IncValue));
+                            StepSize = StepSize * Math.Abs(Convert.ToSByte(IncValue));
                             if (RightRound)
                             {
-                                Result = Convert.ToDouble(txtInput.Text) + (MyInc);
+                                Result = Convert.ToDouble(txtInput.Text) + (StepSize);
                             }
                             else
                             {
-                                Result = Convert.ToDouble(txtInput.Text) - (MyInc);
+                                Result = Convert.ToDouble(txtInput.Text) - (StepSize);
                             }
                             int IsDot = 0;
                             int IsNegative = 0;
@@ -954,8 +954,7 @@ namespace TSG
                             txtInput.SelectionStart = CursorPosition;
                             // Each knob step is applied at once, by pressing the Enter button for
                             // the current unit.
-                            Button btnEnter = Get_Enter_Button(lblUnit.Text);
-                            btnEnter.PerformClick();
+                            Get_Enter_Button(lblUnit.Text).PerformClick();
                         }
                     }
                 }
