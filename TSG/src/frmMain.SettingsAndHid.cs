@@ -98,16 +98,16 @@ public partial class frmMain
             StreamWriter objStreamWriter = new StreamWriter(SaveFilePath);
             objStreamWriter.WriteLine(Mode_Name[0] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[0]));
             objStreamWriter.WriteLine(Mode_Name[1] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[5]));
-            objStreamWriter.WriteLine(Mode_Name[2] + "," + System.Convert.ToInt16((bool)(btnSencond_Function_Button_F11[0].Tag as Switch).Status));
+            objStreamWriter.WriteLine(Mode_Name[2] + "," + System.Convert.ToInt16((btnSencond_Function_Button_F11[0].Tag as Switch).Status));
             objStreamWriter.WriteLine(Mode_Name[3] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[10]));
-            objStreamWriter.WriteLine(Mode_Name[4] + "," + Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0).ToString());
+            objStreamWriter.WriteLine(Mode_Name[4] + "," + Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0));
             objStreamWriter.WriteLine(Mode_Name[5] + "," + ((Value)btnSencond_Function_Button_F1[0].Tag).Num);
             // When a control is disabled a fixed default is written (100 or 1) instead of its
             // value, so the file always has all 14 lines.
             uint lngTemp = 100;
             if (btnSencond_Function_Button_F1[2].Enabled)
                 {
-                lngTemp = (uint)(btnSencond_Function_Button_F1[2].Tag as Value).Num;
+                lngTemp = (btnSencond_Function_Button_F1[2].Tag as Value).Num;
                 }
             objStreamWriter.WriteLine(Mode_Name[6] + "," + lngTemp);
             ushort shortTemp = 1;
@@ -122,10 +122,10 @@ public partial class frmMain
             uint lngTemp1 = 1;
             // The two values after the pulse switch are saved only when it is on. Otherwise the
             // defaults 100 and 1 are written.
-            if ((bool)(btnSencond_Function_Button_F3[2].Tag as Switch).Status)
+            if ((btnSencond_Function_Button_F3[2].Tag as Switch).Status)
                 {
-                lngTemp = (uint)(btnSencond_Function_Button_F3[3].Tag as Value).Num;
-                lngTemp1 = (uint)(btnSencond_Function_Button_F3[4].Tag as Value).Num;
+                lngTemp = (btnSencond_Function_Button_F3[3].Tag as Value).Num;
+                lngTemp1 = (btnSencond_Function_Button_F3[4].Tag as Value).Num;
                 }
             objStreamWriter.WriteLine(Mode_Name[10] + "," + lngTemp);
             objStreamWriter.WriteLine(Mode_Name[11] + "," + lngTemp1);
@@ -363,7 +363,7 @@ public partial class frmMain
             {
             try
                 {
-                strPath = strPath.Trim().ToString();
+                strPath = strPath.Trim();
                 if (Directory.Exists(strPath) == true)
                     {
                     string[] csDirList = Directory.GetDirectories(strPath);
@@ -383,7 +383,7 @@ public partial class frmMain
                 }
             catch (Exception ex)
                 {
-                System.Diagnostics.Debug.Write(ex.Message.ToString());
+                System.Diagnostics.Debug.Write(ex.Message);
                 return false;
                 }
             }
@@ -391,7 +391,7 @@ public partial class frmMain
             {
             try
                 {
-                strPath = strPath.Trim().ToString();
+                strPath = strPath.Trim();
                 if (Directory.Exists(strPath) == true)
                     {
                     string[] csFileList = Directory.GetFiles(strPath);
@@ -410,7 +410,7 @@ public partial class frmMain
                 }
             catch (Exception ex)
                 {
-                System.Diagnostics.Debug.Write(ex.Message.ToString());
+                System.Diagnostics.Debug.Write(ex.Message);
                 return false;
                 }
             }
@@ -485,7 +485,7 @@ public partial class frmMain
             for (int i = 0; i < uintDevCount; i++)
                 {
                 bln_Exist = false;
-                for (int j = 0; j < (int)DongleArray.Count; j++)
+                for (int j = 0; j < DongleArray.Count; j++)
                     {
                     if(strDevPath[i] == TSGDongle[j].Serial_Number)
                         {
@@ -515,7 +515,7 @@ public partial class frmMain
                         TSGDongle.Add(new USBDongle());
                         // Shifts entries i..end up by one, starting from the tail so nothing is
                         // overwritten, to free slot i for the new device.
-                        for(int ii = (int)DongleArray.Count - 1; ii > i; ii--)
+                        for(int ii = DongleArray.Count - 1; ii > i; ii--)
                             {
                             DonglePara_Clone(DongleArray[ii-1], DongleArray[ii]);
                             TSGDongle[ii].Device_Handle = TSGDongle[ii - 1].Device_Handle;
@@ -526,7 +526,7 @@ public partial class frmMain
                         TSGDongle[i].Serial_Number = strDevPath[i];
                     }
                 }
-            int temp_Count = (int)DongleArray.Count;
+            int temp_Count = DongleArray.Count;
             // Devices that were not enumerated have been pushed past uintDevCount, so removing
             // from the end drops exactly those. With 4 stored and 2 found, 2 are removed.
             for (int k = 0; k < (int)(temp_Count - uintDevCount); k++)
