@@ -453,8 +453,7 @@ public partial class frmMain
             // calibration copy needs its serial.
             if(cboTSG_SN.SelectedIndex != -1)
             {    
-                  string SavePath = Default_Path + Setting_PresetPath[6];
-                  Save_Setting_File(SavePath, cboTSG_SN.Text);
+                  Save_Setting_File(Default_Path + Setting_PresetPath[6], cboTSG_SN.Text);
             }
             }
         private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
@@ -791,20 +790,17 @@ public partial class frmMain
                     Make_TSG_Dongle_Para_Array();
                     // Combo boxes belong to the UI thread, so their refresh is posted with
                     // BeginInvoke instead of being called from this worker thread.
-                    MyInvoke My_Delegate = new MyInvoke(Remake_TSG_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_TSG_SN_ComboBox));
                 }
                 if (If_Need_Create_HID(Vendor_ID[1], Product_ID[1], TSADongle))
                 {
                     Make_USB_Dongle_Para_Array(Vendor_ID[1], Product_ID[1], TSADongle);
-                    MyInvoke My_Delegate = new MyInvoke(Remake_TSA_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_TSA_SN_ComboBox));
                 }
                 if (If_Need_Create_HID(Vendor_ID[2], Product_ID[2], ATTDongle))
                 {
                     Make_USB_Dongle_Para_Array(Vendor_ID[2], Product_ID[2], ATTDongle);
-                    MyInvoke My_Delegate = new MyInvoke(Remake_ATT_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_ATT_SN_ComboBox));
                 }
             } while (flgFind_HID);
             }
@@ -821,7 +817,7 @@ public partial class frmMain
         private void Send_Command_To_Dongle(IntPtr _Handle, byte[] _TX_Buffer)
             {
             UInt32 lngnumber = 0;
-            bool blFlag = API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref lngnumber, IntPtr.Zero);
+            API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref lngnumber, IntPtr.Zero);
             }  
         private UInt16 Return_SubID(UInt16 _SubID)
             {
