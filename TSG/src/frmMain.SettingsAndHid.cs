@@ -466,7 +466,7 @@ public partial class frmMain
         private void ATTDongleArray_Init()
             {
             ATTDongleArray.Var_Att_90dB_Switch = new Switch(false, Switch_Para_Title[2]); ;
-            ATTDongleArray.Var_Att_90dB_Value = new Value(0, dB_Unit[0], Value_Para_Title[9]);
+            ATTDongleArray.Var_Att_90dB_Value = new Value(0, dB_Unit[0], Value_Para_Title[(int)ValueIndex.ATT_90dB_Val]);
             }
 
         /// <summary>
@@ -584,19 +584,19 @@ public partial class frmMain
         private void Para_Preset()
             {
             Preset_Para.Working_Mode = 0;
-            Preset_Para.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[0]);
-            Preset_Para.Stop_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[1]);
-            Preset_Para.Step_Freq = new Value(100, Freq_Unit[1], Value_Para_Title[2]);
-            Preset_Para.Scan_Points = new Value(1, "", Value_Para_Title[3]);
+            Preset_Para.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Start_Freq]);
+            Preset_Para.Stop_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Stop_Freq]);
+            Preset_Para.Step_Freq = new Value(100, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]);
+            Preset_Para.Scan_Points = new Value(1, "", Value_Para_Title[(int)ValueIndex.Freq_Scan_Points]);
             // 255 is used here as the value for modes that start unselected.
             Preset_Para.Hopping_Mode = 255;
 
-            Preset_Para.Pulse_Period = new Value(10000, Time_Unit[2], Value_Para_Title[4]);
-            Preset_Para.Pulse_Width = new Value(1000, Time_Unit[2], Value_Para_Title[5]);
+            Preset_Para.Pulse_Period = new Value(10000, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Pulse_Period]);
+            Preset_Para.Pulse_Width = new Value(1000, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Pulse_Width]);
             Preset_Para.Multiple_Pulse_Switch = new Switch(false, Switch_Para_Title[0]);
             Preset_Para.Pulse_Number = new Value(1, "", Value_Para_Title[6]);
-            Preset_Para.Pulse_Delay = new Value(100, Time_Unit[2], Value_Para_Title[7]);
-            Preset_Para.Amplitude = new Value(10, Amp_Unit[0], Value_Para_Title[8]);
+            Preset_Para.Pulse_Delay = new Value(100, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Delay_Time]);
+            Preset_Para.Amplitude = new Value(10, Amp_Unit[0], Value_Para_Title[(int)ValueIndex.Amplitude]);
             Preset_Para.Fix_Att_30dB_Switch = new Switch(false, Switch_Para_Title[1]);
 
             Preset_Para.IQ_Mode = 0;
@@ -604,16 +604,16 @@ public partial class frmMain
             Preset_Para.Digital_Mode = 255;
             Preset_Para.Phase_Mode = 255;
             Preset_Para.LF_Output = 255;
-            Preset_Para.IQ_Step_Count = new Value(200, "", Value_Para_Title[10]);
+            Preset_Para.IQ_Step_Count = new Value(200, "", Value_Para_Title[(int)ValueIndex.IQ_Step_Time]);
                      
             Preset_Para.Clock_Mode = 0;
             Preset_Para.System_Switch = new Switch(false, "");    
             Preset_Para.Syn_Mode = new Switch(false, Switch_Para_Title[3]);
-            Preset_Para.Freq_Cal = new Value(0, Freq_Unit[2], Value_Para_Title[11]);
-            Preset_Para.AMP_Cal= new Value(0, dB_Unit[0], Value_Para_Title[12]);
+            Preset_Para.Freq_Cal = new Value(0, Freq_Unit[2], Value_Para_Title[(int)ValueIndex.Freq_Cal]);
+            Preset_Para.AMP_Cal= new Value(0, dB_Unit[0], Value_Para_Title[(int)ValueIndex.AMP_Cal]);
 
-            Preset_Para.IQ_Amplitude_Shift = new Value(0, "", Value_Para_Title[13]);
-            Preset_Para.IQ_Phase_Shift = new Value(0, "", Value_Para_Title[14]);
+            Preset_Para.IQ_Amplitude_Shift = new Value(0, "", Value_Para_Title[(int)ValueIndex.IQ_Amp]);
+            Preset_Para.IQ_Phase_Shift = new Value(0, "", Value_Para_Title[(int)ValueIndex.IQ_Phase]);
             }
         /// <summary>
         /// Rebuilds the list from scratch with no parameters to keep, unlike the TSG list.
