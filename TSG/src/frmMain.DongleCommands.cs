@@ -477,9 +477,9 @@ namespace TSG
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[0], _Start_Freq);
+                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Start_Freq], _Start_Freq);
                             }
-                            DongleArray[DonglePara_Index].Start_Freq = new Value(_Start_Freq, _Data_Format, Value_Para_Title[0]);
+                            DongleArray[DonglePara_Index].Start_Freq = new Value(_Start_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Start_Freq]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
@@ -487,9 +487,9 @@ namespace TSG
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[2], _Step_Freq);
+                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Step], _Step_Freq);
                             }
-                            DongleArray[DonglePara_Index].Step_Freq = new Value(_Step_Freq, _Data_Format, Value_Para_Title[2]);
+                            DongleArray[DonglePara_Index].Step_Freq = new Value(_Step_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
@@ -497,12 +497,12 @@ namespace TSG
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[3], _Scan_Points);
+                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Points], _Scan_Points);
                             }
-                            DongleArray[DonglePara_Index].Scan_Points = new Value(_Scan_Points, _Data_Format, Value_Para_Title[3]);
+                            DongleArray[DonglePara_Index].Scan_Points = new Value(_Scan_Points, _Data_Format, Value_Para_Title[(int)ValueIndex.Freq_Scan_Points]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[1], _Stop_Freq);
-                            DongleArray[DonglePara_Index].Stop_Freq = new Value(_Stop_Freq, _Data_Format, Value_Para_Title[1]);
+                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Stop_Freq], _Stop_Freq);
+                            DongleArray[DonglePara_Index].Stop_Freq = new Value(_Stop_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Stop_Freq]);
                         }
                         else if (_Index == 3)
                         {
@@ -520,17 +520,17 @@ namespace TSG
 
                             UInt32 _Pulse_Number = _Buffer[_Index_Buffer++];
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[4], _Pulse_Period);
-                            DongleArray[DonglePara_Index].Pulse_Period = new Value(_Pulse_Period, _Data_Format, Value_Para_Title[4]);
+                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Period], _Pulse_Period);
+                            DongleArray[DonglePara_Index].Pulse_Period = new Value(_Pulse_Period, _Data_Format, Value_Para_Title[(int)ValueIndex.Pulse_Period]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[5], _Pulse_Width);
-                            DongleArray[DonglePara_Index].Pulse_Width = new Value(_Pulse_Width, _Data_Format, Value_Para_Title[5]);
+                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Width], _Pulse_Width);
+                            DongleArray[DonglePara_Index].Pulse_Width = new Value(_Pulse_Width, _Data_Format, Value_Para_Title[(int)ValueIndex.Pulse_Width]);
 
                             _Data_Format = Return_Best_Unit(Value_Para_Title[6], _Pulse_Number);
                             DongleArray[DonglePara_Index].Pulse_Number = new Value(_Pulse_Number, _Data_Format, Value_Para_Title[6]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[7], _Pulse_Delay);
-                            DongleArray[DonglePara_Index].Pulse_Delay = new Value(_Pulse_Delay, _Data_Format, Value_Para_Title[7]);
+                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Delay_Time], _Pulse_Delay);
+                            DongleArray[DonglePara_Index].Pulse_Delay = new Value(_Pulse_Delay, _Data_Format, Value_Para_Title[(int)ValueIndex.Delay_Time]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
@@ -552,9 +552,9 @@ namespace TSG
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[8], _Amplitude);
+                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Amplitude], _Amplitude);
                             }
-                            DongleArray[DonglePara_Index].Amplitude = new Value(_Amplitude, _Data_Format, Value_Para_Title[8]);
+                            DongleArray[DonglePara_Index].Amplitude = new Value(_Amplitude, _Data_Format, Value_Para_Title[(int)ValueIndex.Amplitude]);
                         }
                         else if (_Index == 5)
                         {
@@ -562,8 +562,8 @@ namespace TSG
                             Convert_To_Large_Data(_Buffer, _Index_Buffer, 4, ref _IQ_Step_Count);
                             _Index_Buffer = Convert.ToByte(_Index_Buffer + 4);
                             
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[10], _IQ_Step_Count);
-                            DongleArray[DonglePara_Index].IQ_Step_Count = new Value(_IQ_Step_Count, _Data_Format, Value_Para_Title[10]);
+                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.IQ_Step_Time], _IQ_Step_Count);
+                            DongleArray[DonglePara_Index].IQ_Step_Count = new Value(_IQ_Step_Count, _Data_Format, Value_Para_Title[(int)ValueIndex.IQ_Step_Time]);
                         }
                     }
                 }
@@ -810,12 +810,12 @@ namespace TSG
         private void Measurement_Para_Init()
         {
             MeasurementPara.Mode = 1;
-            MeasurementPara.Loss = new Value(0, dB_Unit[0], MeasurementPara_Title[0]);
+            MeasurementPara.Loss = new Value(0, dB_Unit[0], MeasurementPara_Title[(int)MeasurementParaIndex.Loss]);
             // The start frequency uses Step_Max_Value, and the stop frequency is fixed at
             // 200000000 in base units.
-            MeasurementPara.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], MeasurementPara_Title[1]);
-            MeasurementPara.Stop_Freq = new Value(200000000, Freq_Unit[1], MeasurementPara_Title[2]);
-            MeasurementPara.Amplitude = new Value(4, Amp_Unit[0], MeasurementPara_Title[3]);
+            MeasurementPara.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], MeasurementPara_Title[(int)MeasurementParaIndex.Start_Freq]);
+            MeasurementPara.Stop_Freq = new Value(200000000, Freq_Unit[1], MeasurementPara_Title[(int)MeasurementParaIndex.Stop_Freq]);
+            MeasurementPara.Amplitude = new Value(4, Amp_Unit[0], MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude]);
         }
 
         private void Make_Waveform(int Amp)
