@@ -225,24 +225,24 @@ public partial class frmMain
                 }
             else
                 {
-                int Num = 0;
-                string strTemp;
+                int Line_Count = 0;
+                string strLine;
                 StreamReader objStreamReader = new StreamReader(Default_Path + "\\Zenverix Tech\\TSG Signal Generator\\Setting\\config.ini");
                                         // do-while reads at least once, so an empty file gives a
                                         // null line, which counts as non-compliant.
                                         do
                                             {
-                                            strTemp = objStreamReader.ReadLine();
+                                            strLine = objStreamReader.ReadLine();
                                             // config.ini must hold exactly one line, "0" or "1",
                                             // the text of Convert.ToInt16 on a bool. Anything
                                             // else, including extra lines, marks it non-compliant.
-                                            if (strTemp != ("" + System.Convert.ToInt16(false)) && strTemp != ("" + System.Convert.ToInt16(true)))
+                                            if (strLine != ("" + System.Convert.ToInt16(false)) && strLine != ("" + System.Convert.ToInt16(true)))
                                                 {
                                                 bln_Compliant = false;
                                                 }
                                             else
                                                 {
-                                                if (strTemp == ("" + System.Convert.ToInt16(false)))
+                                                if (strLine == ("" + System.Convert.ToInt16(false)))
                                                     {
                                                     LastSetting = false;
                                                     }
@@ -251,10 +251,10 @@ public partial class frmMain
                                                     LastSetting = true;
                                                     }
                                                 }
-                                            Num++;
+                                            Line_Count++;
                                             } while (objStreamReader.EndOfStream == false);
                                         objStreamReader.Close();
-                                        if (Num != 1)
+                                        if (Line_Count != 1)
                                             {
                                             bln_Compliant = false;
                                             }
@@ -423,14 +423,14 @@ public partial class frmMain
             Windows_Para();
             All_Controls_Initialize();
             // Raises the size index while the font still fits, then uses the last size that did.
-            // If sizes 1 to 3 fit and 4 does not, Num ends at 4 and size 3 is applied. If size 1
-            // does not fit, 0 is passed.
-            int Num = 1;
-            while(If_Suitable_Font(Num))
+            // If sizes 1 to 3 fit and 4 does not, Size_Index ends at 4 and size 3 is applied. If
+            // size 1 does not fit, 0 is passed.
+            int Size_Index = 1;
+            while(If_Suitable_Font(Size_Index))
                 {
-                Num = Num + 1;
+                Size_Index = Size_Index + 1;
                 }
-            Set_Controls_Font(Num - 1);
+            Set_Controls_Font(Size_Index - 1);
             Set_Controls_Size_And_Location();
             Set_Controls_Color();
             Controls_Default();
@@ -525,10 +525,10 @@ public partial class frmMain
                         TSGDongle[i].Serial_Number = strDevPath[i];
                     }
                 }
-            int temp_Count = DongleArray.Count;
+            int Stored_Count = DongleArray.Count;
             // Devices that were not enumerated have been pushed past uintDevCount, so removing
             // from the end drops exactly those. With 4 stored and 2 found, 2 are removed.
-            for (int k = 0; k < (int)(temp_Count - uintDevCount); k++)
+            for (int k = 0; k < (int)(Stored_Count - uintDevCount); k++)
                 {
                 TSGDongle.Remove(TSGDongle[TSGDongle.Count - 1]);
                 DongleArray.Remove(DongleArray[DongleArray.Count - 1]);
@@ -660,17 +660,18 @@ public partial class frmMain
                     }
                 if (bln_status == true)
                     {
-                        int iBuffer = 0;
+                        int iBufferSize = 0;
                         API.USB.SP_DEVINFO_DATA sp_devinfo_data = new API.USB.SP_DEVINFO_DATA();
                         // The first call passes a null buffer and size 0 only to learn the
-                        // required size in iBuffer; the second call fills a buffer of that size.
-                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData,IntPtr.Zero, 0, ref iBuffer, sp_devinfo_data);
-                        IntPtr pBuffer = Marshal.AllocHGlobal(iBuffer);
+                        // required size in iBufferSize; the second call fills a buffer of that
+                        // size.
+                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData,IntPtr.Zero, 0, ref iBufferSize, sp_devinfo_data);
+                        IntPtr pBuffer = Marshal.AllocHGlobal(iBufferSize);
                         // cbSize must hold the size of the fixed struct, not the size of the
                         // allocated buffer, or the detail call rejects it. It is written into the
                         // buffer before the second call.
                         Marshal.StructureToPtr(new API.USB.SP_DEVICE_INTERFACE_DETAIL_DATA() {cbSize = Marshal.SizeOf(typeof(API.USB.SP_DEVICE_INTERFACE_DETAIL_DATA))}, pBuffer, false);
-                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData, pBuffer, iBuffer, ref iBuffer, sp_devinfo_data);
+                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData, pBuffer, iBufferSize, ref iBufferSize, sp_devinfo_data);
                         // SP_DEVICE_INTERFACE_DETAIL_DATA begins with a 4-byte cbSize field, so
                         // the device path string starts 4 bytes into the buffer. The pointer is
                         // cast through long, so this arithmetic holds in a 64-bit process too.
@@ -689,20 +690,20 @@ public partial class frmMain
                             {
                             DevHandle[uiDevCount] = ptrDevHandle;
 
-                            Splash.IO.PORTS.PnPEntityInfo[] strTemp = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
+                            Splash.IO.PORTS.PnPEntityInfo[] PnP_Entities = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
                             // PnP IDs and interface paths can differ in letter case, so both sides
                             // are compared in lower case.
                             strDevicePath = strDevicePath.ToLower();
-                            for (int j = strTemp.GetLowerBound(0); j <= strTemp.GetUpperBound(0); j++)
+                            for (int j = PnP_Entities.GetLowerBound(0); j <= PnP_Entities.GetUpperBound(0); j++)
                                 {
-                                string Serial_Number_Temp = strTemp[j].PNPDeviceID.Substring(strTemp[j].PNPDeviceID.LastIndexOf(@"\") + 1);
+                                string Serial_Number_Temp = PnP_Entities[j].PNPDeviceID.Substring(PnP_Entities[j].PNPDeviceID.LastIndexOf(@"\") + 1);
                                 if (strDevicePath.Contains(Serial_Number_Temp.ToLower()))
                                     {
                                     // The serial is taken from the entry just before the matching
                                     // one in the PnP list. This relies on the entries arriving in
                                     // pairs, the same pairing If_Need_Create_HID assumes when it
                                     // halves the count. A match at j = 0 would index -1.
-                                    DevPath[uiDevCount] = strTemp[j - 1].PNPDeviceID.Substring(strTemp[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
+                                    DevPath[uiDevCount] = PnP_Entities[j - 1].PNPDeviceID.Substring(PnP_Entities[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
                                     break;
                                     }
                                 }
@@ -722,10 +723,10 @@ public partial class frmMain
             }
         private bool If_Need_Create_HID(UInt16 uVID, UInt16 uPID, List<USBDongle> _USBDongle)
             {
-            Splash.IO.PORTS.PnPEntityInfo[] strTemp = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
+            Splash.IO.PORTS.PnPEntityInfo[] PnP_Entities = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
             // No PnP entries means nothing is attached, so a rescan is needed only if dongles are
             // still listed.
-            if (strTemp == null)
+            if (PnP_Entities == null)
                 {
                 if (_USBDongle.Count == 0)
                     {
@@ -741,7 +742,7 @@ public partial class frmMain
                 // WhoUsbDevice reports two entries per attached device, so the list length is
                 // halved. For example, 6 entries against 3 known dongles means no rescan unless a
                 // serial differs.
-                if (_USBDongle.Count != strTemp.GetLength(0)/2)
+                if (_USBDongle.Count != PnP_Entities.GetLength(0)/2)
                     {
                     return true;
                     }
@@ -749,18 +750,18 @@ public partial class frmMain
                     {
                     // Stepping by 2 reads the first entry of each pair, whose last path segment is
                     // compared with the stored serials.
-                    for (int i = strTemp.GetLowerBound(0); i <= strTemp.GetUpperBound(0); i+=2)
+                    for (int i = PnP_Entities.GetLowerBound(0); i <= PnP_Entities.GetUpperBound(0); i+=2)
                         {
-                        string strTempSN = strTemp[i].PNPDeviceID.Substring(strTemp[i].PNPDeviceID.LastIndexOf(@"\") + 1);
-                        bool Temp_Compliant = false;
+                        string strTempSN = PnP_Entities[i].PNPDeviceID.Substring(PnP_Entities[i].PNPDeviceID.LastIndexOf(@"\") + 1);
+                        bool SN_Found = false;
                         for (int j = 0; j < _USBDongle.Count; j++)
                             {
                             if (strTempSN == _USBDongle[j].Serial_Number)
                                 {
-                                Temp_Compliant = true;
+                                SN_Found = true;
                                 }
                             }
-                        if (Temp_Compliant ==  false)
+                        if (SN_Found ==  false)
                             {
                             return true;
                             }
@@ -816,8 +817,8 @@ public partial class frmMain
         /// </summary>
         private void Send_Command_To_Dongle(IntPtr _Handle, byte[] _TX_Buffer)
             {
-            UInt32 lngnumber = 0;
-            API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref lngnumber, IntPtr.Zero);
+            UInt32 Bytes_Written = 0;
+            API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref Bytes_Written, IntPtr.Zero);
             }  
         private UInt16 Return_SubID(UInt16 _SubID)
             {
