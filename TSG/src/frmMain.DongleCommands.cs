@@ -23,8 +23,8 @@ namespace TSG
             _Buffer[4] = Convert.ToByte((_SubID >> 8) & 0xFF);
             // Convert.ToByte throws OverflowException if the list has more than 255 items, so the
             // data length must fit in one byte.
-            Byte _Data_Field = Convert.ToByte(_Data.Count);
-            _Buffer[5] = _Data_Field;
+            Byte _Data_Length = Convert.ToByte(_Data.Count);
+            _Buffer[5] = _Data_Length;
             for (int i = 0; i < _Data.Count; i++)
             {
                 _Buffer[6 + i] = _Data[i];
@@ -32,16 +32,16 @@ namespace TSG
             // Packet layout: [1]=0x10, [2]=command ID, [3..4]=sub ID little-endian, [5]=data
             // length N, [6..6+N-1]=data, then two check bytes, then the Data_Link_Escape and
             // End_Of_Text markers. The buffer must hold at least 10+N bytes.
-            UInt16 _CRC = CRC16(_Buffer, 2, _Data_Field + 4, POLY);
+            UInt16 _CRC = CRC16(_Buffer, 2, _Data_Length + 4, POLY);
             // The computed CRC is replaced by a fixed 0xAAAA, so the check bytes are always AA AA.
             // The serial-number packet writes the same two bytes by hand.
             _CRC = 0xAAAA;
             // The check word goes low byte first. With N=3 the bytes sit at 9 and 10 and the end
             // markers at 11 and 12.
-            _Buffer[6 + _Data_Field] = Convert.ToByte(_CRC & 0xFF);
-            _Buffer[7 + _Data_Field] = Convert.ToByte((_CRC >> 8) & 0xFF);
-            _Buffer[8 + _Data_Field] = (Byte)ID.Data_Link_Escape;
-            _Buffer[9 + _Data_Field] = (Byte)ID.End_Of_Text;
+            _Buffer[6 + _Data_Length] = Convert.ToByte(_CRC & 0xFF);
+            _Buffer[7 + _Data_Length] = Convert.ToByte((_CRC >> 8) & 0xFF);
+            _Buffer[8 + _Data_Length] = (Byte)ID.Data_Link_Escape;
+            _Buffer[9 + _Data_Length] = (Byte)ID.End_Of_Text;
         }
 
         /// <summary>
@@ -54,34 +54,34 @@ namespace TSG
             _Buffer[2] = _ID;
             _Buffer[3] = Convert.ToByte(_SubID & 0xFF);
             _Buffer[4] = Convert.ToByte((_SubID >> 8) & 0xFF);
-            Byte _Data_Field = 0;
+            Byte _Data_Length = 0;
             if (_ID == Convert.ToByte(ID.Set_Hopping_To_Dongle))
             {
                 // For array commands, bytes 3..4 hold the block index, and Make_Data_Field reads
                 // it back from the buffer. The sub ID must therefore be written before this call.
-                _Data_Field = Make_Data_Field(Hopping_TX, ref _Buffer);
+                _Data_Length = Make_Data_Field(Hopping_TX, ref _Buffer);
             }
             else if (_ID == Convert.ToByte(ID.Set_IQ_To_Dongle))
             {
-                _Data_Field = Make_Data_Field(IQ_TX, ref _Buffer);
+                _Data_Length = Make_Data_Field(IQ_TX, ref _Buffer);
             }
             else if (_ID == Convert.ToByte(ID.Set_Configuration_To_Dongle))
             {
                 // Make_Config_Data_Field reads the section mask from byte 3, so the sub ID must be
                 // written first.
-                _Data_Field = Make_Config_Data_Field(ref _Buffer);
+                _Data_Length = Make_Config_Data_Field(ref _Buffer);
             }
             else if (_ID == Convert.ToByte(ID.Set_Calibration_To_Dongle))
             {
-                _Data_Field = Make_Data_Field(Cal_File_Array, ref _Buffer);
+                _Data_Length = Make_Data_Field(Cal_File_Array, ref _Buffer);
             }
-            _Buffer[5] = _Data_Field;
-            UInt16 _CRC = CRC16(_Buffer, 2, _Data_Field + 4, POLY);
+            _Buffer[5] = _Data_Length;
+            UInt16 _CRC = CRC16(_Buffer, 2, _Data_Length + 4, POLY);
             _CRC = 0xAAAA;
-            _Buffer[6 + _Data_Field] = Convert.ToByte(_CRC & 0xFF);
-            _Buffer[7 + _Data_Field] = Convert.ToByte((_CRC >> 8) & 0xFF);
-            _Buffer[8 + _Data_Field] = (Byte)ID.Data_Link_Escape;
-            _Buffer[9 + _Data_Field] = (Byte)ID.End_Of_Text;
+            _Buffer[6 + _Data_Length] = Convert.ToByte(_CRC & 0xFF);
+            _Buffer[7 + _Data_Length] = Convert.ToByte((_CRC >> 8) & 0xFF);
+            _Buffer[8 + _Data_Length] = (Byte)ID.Data_Link_Escape;
+            _Buffer[9 + _Data_Length] = (Byte)ID.End_Of_Text;
         }
 
         /// <summary>
@@ -130,79 +130,79 @@ namespace TSG
         private Byte Make_Config_Data_Field(ref byte[] _Buffer)
         {
             byte _Configuration = _Buffer[3];
-            byte _Index = 0;
+            byte _Section = 0;
             byte _Index_Buffer = 6;
 
             do
             {
-                // The post-increment makes _Index count from 1 inside the body: bit 0 is section
-                // 1, bit 1 is section 2, and so on. Bits 5..7 are tested but write nothing.
-                if (((_Configuration >> _Index++) & 0x01) == 0x01)
+                // The post-increment makes _Section count from 1 inside the body: bit 0 is
+                // section 1, bit 1 is section 2, and so on. Bits 5..7 are tested but write nothing.
+                if (((_Configuration >> _Section++) & 0x01) == 0x01)
                 {
-                    if (_Index == 1)
+                    if (_Section == 1)
                     {
-                        byte _Buf = 0;
-                        byte _Temp = 0;
+                        byte _Code = 0;
+                        byte _Mode_Byte = 0;
 
-                        _Buf = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[0]);
+                        _Code = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[0]);
                         // Maps the panel's selection index to the device's 3-bit mode code: 1->2,
                         // 2->1, 3->4, 4->6, and 0 stays 0. Processing_Packet applies the reverse
                         // mapping.
-                        if (_Buf == 1)
+                        if (_Code == 1)
                         {
-                            _Buf = 2;
+                            _Code = 2;
                         }
-                        else if (_Buf == 2)
+                        else if (_Code == 2)
                         {
-                            _Buf = 1;
+                            _Code = 1;
                         }
-                        else if (_Buf == 3)
+                        else if (_Code == 3)
                         {
-                            _Buf = 4;
+                            _Code = 4;
                         }
-                        else if (_Buf == 4)
+                        else if (_Code == 4)
                         {
-                            _Buf = 6;
+                            _Code = 6;
                         }
-                        _Temp = _Buf;
+                        _Mode_Byte = _Code;
 
-                        _Buf = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[5]);
+                        _Code = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[5]);
                         // Maps the I/Q selection index to the device's 2-bit code at bits 3..4:
                         // 1->2, 2->3, 3->1. Processing_Packet reverses it.
-                        if (_Buf == 1)
+                        if (_Code == 1)
                         {
-                            _Buf = (byte)(_Buf + 1);
+                            _Code = (byte)(_Code + 1);
                         }
-                        else if (_Buf == 2)
+                        else if (_Code == 2)
                         {
-                            _Buf = 3;
+                            _Code = 3;
                         }
-                        else if (_Buf == 3)
+                        else if (_Code == 3)
                         {
-                            _Buf = 1;
+                            _Code = 1;
                         }
-                        _Temp = Convert.ToByte(_Temp | (_Buf << 3));
+                        _Mode_Byte = Convert.ToByte(_Mode_Byte | (_Code << 3));
 
                         // Bit 5 is set when the switch is off. The reply parse inverts this bit
                         // again.
                         if (((Switch)btnSencond_Function_Button_F11[0].Tag).Status == false)
                         {
-                            _Temp = Convert.ToByte(_Temp | 0x20);
+                            _Mode_Byte = Convert.ToByte(_Mode_Byte | 0x20);
                         }
 
-                        _Buf = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[10]);
+                        _Code = Get_Second_Function_Button_Selected_Index(pnlFunction_Button[10]);
                         // Bits 6 and up hold this selection. A value above 3 overflows the byte,
                         // and Convert.ToByte then throws.
-                        _Temp = Convert.ToByte(_Temp | (_Buf << 6));
+                        _Mode_Byte = Convert.ToByte(_Mode_Byte | (_Code << 6));
 
                         // The system switch value is OR-ed in last, masked by 0x07 inside the
                         // helper.
-                        _Buf = (byte)Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0x07);
-                        _Temp = Convert.ToByte(_Temp | _Buf);
+                        _Code = (byte)Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0x07);
+                        _Mode_Byte = Convert.ToByte(_Mode_Byte | _Code);
                         
-                        _Buffer[_Index_Buffer++] = _Temp;
+                        _Buffer[_Index_Buffer++] = _Mode_Byte;
                     }
-                    else if (_Index == 2)
+                    else if (_Section == 2)
                     {
                         
                         UInt32 _Start_Freq = ((Value)btnSencond_Function_Button_F1[0].Tag).Num;
@@ -226,7 +226,7 @@ namespace TSG
                         Updata_Data_To_Buffer(_Step_Freq, 4, ref _Index_Buffer, ref _Buffer);
                         Updata_Data_To_Buffer(_Scan_Points, 2, ref _Index_Buffer, ref _Buffer);
                     }
-                    else if (_Index == 3)
+                    else if (_Section == 3)
                     {
                         
                         UInt32 _Pulse_Period = ((Value)btnSencond_Function_Button_F3[0].Tag).Num;
@@ -248,20 +248,20 @@ namespace TSG
                         // Only the low byte of the pulse count is sent.
                         Updata_Data_To_Buffer(_Pulse_Number, 1, ref _Index_Buffer, ref _Buffer);
                     }
-                    else if (_Index == 4)
+                    else if (_Section == 4)
                     {
                         UInt32 _Amplitude = ((Value)btnSencond_Function_Button_F4[0].Tag).Num;
                         // The amplitude travels as one byte.
                         Updata_Data_To_Buffer(_Amplitude, 1, ref _Index_Buffer, ref _Buffer);
                     }
-                    else if (_Index == 5)
+                    else if (_Section == 5)
                     {
                         UInt32 _IQ_Step_Freq = ((Value)btnSencond_Function_Button_F7[btnSencond_Function_Button_F7.GetUpperBound(0)].Tag).Num;
                         Updata_Data_To_Buffer(_IQ_Step_Freq, 4, ref _Index_Buffer, ref _Buffer);
                     }
                 }
             }
-            while (_Index < 8);
+            while (_Section < 8);
 
             // Returns the data length. With all five sections that is 1+10+13+1+4 = 29 bytes.
             return (Convert.ToByte(_Index_Buffer - 6));
@@ -274,11 +274,11 @@ namespace TSG
         /// </summary>
         private Byte Make_Data_Field(List<UInt32> _Array, ref byte[] _Buffer)
         {
-            UInt16 _Data_Set = Convert.ToUInt16((Convert.ToUInt16(_Buffer[3]) | (Convert.ToUInt16(_Buffer[4]) << 8)) & 0x7FFF);
+            UInt16 _Block_Index = Convert.ToUInt16((Convert.ToUInt16(_Buffer[3]) | (Convert.ToUInt16(_Buffer[4]) << 8)) & 0x7FFF);
             Byte _Max = Return_Max_Array_Count();
             Byte _Index = 6;
 
-            if (_Data_Set == 0)
+            if (_Block_Index == 0)
             {
                 Updata_Data_To_Buffer(Convert.ToUInt32(_Array.Count), 2, ref _Index, ref _Buffer);
             }
@@ -287,7 +287,7 @@ namespace TSG
 
             // Full blocks carry _Max values, and the last carries the remainder. With 30 values
             // and _Max 13, block 2 carries 30-26 = 4 values.
-            if (_Array.Count > (_Data_Set + 1) * _Max)
+            if (_Array.Count > (_Block_Index + 1) * _Max)
             {
                 _Max_Num = _Max;
             }
@@ -295,12 +295,12 @@ namespace TSG
             {
                 // A block index beyond the last one makes this negative, and Convert.ToByte
                 // throws.
-                _Max_Num = Convert.ToByte(_Array.Count - _Data_Set * _Max);
+                _Max_Num = Convert.ToByte(_Array.Count - _Block_Index * _Max);
             }
 
             for (Byte i = 0; i < _Max_Num; i++)
             {
-                Updata_Data_To_Buffer(_Array[i + _Data_Set * _Max], 4, ref _Index, ref _Buffer);
+                Updata_Data_To_Buffer(_Array[i + _Block_Index * _Max], 4, ref _Index, ref _Buffer);
             }
 
             return (Convert.ToByte(_Index - 6));
@@ -312,22 +312,22 @@ namespace TSG
         /// </summary>
         private Byte Make_Data_Field(List<Byte> _Array, ref byte[] _Buffer)
         {
-            UInt16 _Data_Set = Convert.ToUInt16((Convert.ToUInt16(_Buffer[3]) | (Convert.ToUInt16(_Buffer[4]) << 8)) & 0x7FFF);
+            UInt16 _Block_Index = Convert.ToUInt16((Convert.ToUInt16(_Buffer[3]) | (Convert.ToUInt16(_Buffer[4]) << 8)) & 0x7FFF);
             Byte _Max_Num = 0;
             Byte _Index = 6;
             Byte _Index_Offset = 0;
 
-            if (_Data_Set == 0)
+            if (_Block_Index == 0)
             {
                 // 19 + 55 + 14 = 88. The offsets 19 and 74 are the running sums.
                 _Max_Num = 19;
             }
-            else if (_Data_Set == 1)
+            else if (_Block_Index == 1)
             {
                 _Max_Num = 55;
                 _Index_Offset = 19;
             }
-            else if (_Data_Set == 2)
+            else if (_Block_Index == 2)
             {
                 _Max_Num = 14;
                 _Index_Offset = 74;
@@ -385,72 +385,72 @@ namespace TSG
                     _Configuration = 0xFF;
                 }
 
-                Byte _Index = 0;
+                Byte _Section = 0;
                 Byte _Index_Buffer = 6;
-                string _Data_Format = "";
+                string _Unit = "";
 
                 do
                 {
-                    if (((_Configuration >> _Index++) & 0x01) == 0x01)
+                    if (((_Configuration >> _Section++) & 0x01) == 0x01)
                     {
-                        if (_Index == 1)
+                        if (_Section == 1)
                         {
-                            byte _Temp = _Buffer[_Index_Buffer++];
-                            byte _Buf = Convert.ToByte(_Temp & 0x07);
+                            byte _Mode_Byte = _Buffer[_Index_Buffer++];
+                            byte _Code = Convert.ToByte(_Mode_Byte & 0x07);
                             // Reverses the encode mapping, adding code 5->5. Code 3, 7 and any
                             // unknown code leave Working_Mode unchanged.
-                            if (_Buf == 0)
+                            if (_Code == 0)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 0;
                             }
-                            else if (_Buf == 1)
+                            else if (_Code == 1)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 2;
                             }
-                            else if (_Buf == 2)
+                            else if (_Code == 2)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 1;
                             }
-                            else if (_Buf == 4)
+                            else if (_Code == 4)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 3;
                             }
-                            else if (_Buf == 5)
+                            else if (_Code == 5)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 5;
                             }
-                            else if (_Buf == 6)
+                            else if (_Code == 6)
                             {
                                 DongleArray[DonglePara_Index].Working_Mode = 4;
                             }
 
-                            _Buf = Convert.ToByte((_Temp >> 3) & 0x03);
-                            if (_Buf == 0)
+                            _Code = Convert.ToByte((_Mode_Byte >> 3) & 0x03);
+                            if (_Code == 0)
                             {
-                                DongleArray[DonglePara_Index].IQ_Mode = _Buf;
+                                DongleArray[DonglePara_Index].IQ_Mode = _Code;
                             }
-                            else if (_Buf == 1)
+                            else if (_Code == 1)
                             {
                                 DongleArray[DonglePara_Index].IQ_Mode = 3;
                             }
-                            else if ((_Buf == 2) || (_Buf == 3))
+                            else if ((_Code == 2) || (_Code == 3))
                             {
                                 // Codes 2 and 3 become 1 and 2 through the pre-decrement, and code
                                 // 1 becomes 3. This is the inverse of the encode map.
-                                DongleArray[DonglePara_Index].IQ_Mode = --_Buf;
+                                DongleArray[DonglePara_Index].IQ_Mode = --_Code;
                             }
 
-                            _Buf = Convert.ToByte((_Temp >> 5) & 0x01);
+                            _Code = Convert.ToByte((_Mode_Byte >> 5) & 0x01);
                             // The stored bit means "off", so it is negated back.
-                            DongleArray[DonglePara_Index].Syn_Mode = new Switch(!Convert.ToBoolean(_Buf), Switch_Para_Title[3]);
+                            DongleArray[DonglePara_Index].Syn_Mode = new Switch(!Convert.ToBoolean(_Code), Switch_Para_Title[3]);
 
-                            _Buf = Convert.ToByte((_Temp >> 6) & 0x01);
-                            DongleArray[DonglePara_Index].Clock_Mode = _Buf;
+                            _Code = Convert.ToByte((_Mode_Byte >> 6) & 0x01);
+                            DongleArray[DonglePara_Index].Clock_Mode = _Code;
 
-                            _Buf = Convert.ToByte((_Temp >> 7) & 0x01);
-                            DongleArray[DonglePara_Index].System_Switch.Status = Convert.ToBoolean(_Buf);
+                            _Code = Convert.ToByte((_Mode_Byte >> 7) & 0x01);
+                            DongleArray[DonglePara_Index].System_Switch.Status = Convert.ToBoolean(_Code);
                         }
-                        else if (_Index == 2)
+                        else if (_Section == 2)
                         {
                             UInt32 _Start_Freq = 0;
                             Convert_To_Large_Data(_Buffer, _Index_Buffer, 4, ref _Start_Freq);
@@ -473,38 +473,38 @@ namespace TSG
                             // Device replies get an automatically chosen unit.
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
-                                _Data_Format = ((Value)btnSencond_Function_Button_F1[0].Tag).Unit;
+                                _Unit = ((Value)btnSencond_Function_Button_F1[0].Tag).Unit;
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Start_Freq], _Start_Freq);
+                                _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Start_Freq], _Start_Freq);
                             }
-                            DongleArray[DonglePara_Index].Start_Freq = new Value(_Start_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Start_Freq]);
+                            DongleArray[DonglePara_Index].Start_Freq = new Value(_Start_Freq, _Unit, Value_Para_Title[(int)ValueIndex.Start_Freq]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
-                                _Data_Format = ((Value)btnSencond_Function_Button_F1[2].Tag).Unit;
+                                _Unit = ((Value)btnSencond_Function_Button_F1[2].Tag).Unit;
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Step], _Step_Freq);
+                                _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Step], _Step_Freq);
                             }
-                            DongleArray[DonglePara_Index].Step_Freq = new Value(_Step_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]);
+                            DongleArray[DonglePara_Index].Step_Freq = new Value(_Step_Freq, _Unit, Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
-                                _Data_Format = ((Value)btnSencond_Function_Button_F1[3].Tag).Unit;
+                                _Unit = ((Value)btnSencond_Function_Button_F1[3].Tag).Unit;
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Points], _Scan_Points);
+                                _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Freq_Scan_Points], _Scan_Points);
                             }
-                            DongleArray[DonglePara_Index].Scan_Points = new Value(_Scan_Points, _Data_Format, Value_Para_Title[(int)ValueIndex.Freq_Scan_Points]);
+                            DongleArray[DonglePara_Index].Scan_Points = new Value(_Scan_Points, _Unit, Value_Para_Title[(int)ValueIndex.Freq_Scan_Points]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Stop_Freq], _Stop_Freq);
-                            DongleArray[DonglePara_Index].Stop_Freq = new Value(_Stop_Freq, _Data_Format, Value_Para_Title[(int)ValueIndex.Stop_Freq]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Stop_Freq], _Stop_Freq);
+                            DongleArray[DonglePara_Index].Stop_Freq = new Value(_Stop_Freq, _Unit, Value_Para_Title[(int)ValueIndex.Stop_Freq]);
                         }
-                        else if (_Index == 3)
+                        else if (_Section == 3)
                         {
                             UInt32 _Pulse_Period = 0;
                             Convert_To_Large_Data(_Buffer, _Index_Buffer, 4, ref _Pulse_Period);
@@ -520,17 +520,17 @@ namespace TSG
 
                             UInt32 _Pulse_Number = _Buffer[_Index_Buffer++];
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Period], _Pulse_Period);
-                            DongleArray[DonglePara_Index].Pulse_Period = new Value(_Pulse_Period, _Data_Format, Value_Para_Title[(int)ValueIndex.Pulse_Period]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Period], _Pulse_Period);
+                            DongleArray[DonglePara_Index].Pulse_Period = new Value(_Pulse_Period, _Unit, Value_Para_Title[(int)ValueIndex.Pulse_Period]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Width], _Pulse_Width);
-                            DongleArray[DonglePara_Index].Pulse_Width = new Value(_Pulse_Width, _Data_Format, Value_Para_Title[(int)ValueIndex.Pulse_Width]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Pulse_Width], _Pulse_Width);
+                            DongleArray[DonglePara_Index].Pulse_Width = new Value(_Pulse_Width, _Unit, Value_Para_Title[(int)ValueIndex.Pulse_Width]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[6], _Pulse_Number);
-                            DongleArray[DonglePara_Index].Pulse_Number = new Value(_Pulse_Number, _Data_Format, Value_Para_Title[6]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[6], _Pulse_Number);
+                            DongleArray[DonglePara_Index].Pulse_Number = new Value(_Pulse_Number, _Unit, Value_Para_Title[6]);
 
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Delay_Time], _Pulse_Delay);
-                            DongleArray[DonglePara_Index].Pulse_Delay = new Value(_Pulse_Delay, _Data_Format, Value_Para_Title[(int)ValueIndex.Delay_Time]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Delay_Time], _Pulse_Delay);
+                            DongleArray[DonglePara_Index].Pulse_Delay = new Value(_Pulse_Delay, _Unit, Value_Para_Title[(int)ValueIndex.Delay_Time]);
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
@@ -542,32 +542,32 @@ namespace TSG
                                 DongleArray[DonglePara_Index].Multiple_Pulse_Switch.Status = _Pulse_Number > 1;
                             }
                         }
-                        else if (_Index == 4)
+                        else if (_Section == 4)
                         {
                             UInt32 _Amplitude = _Buffer[_Index_Buffer++];
 
                             if (_Buffer[2] == Convert.ToByte(ID.Set_Configuration_To_Dongle))
                             {
-                                _Data_Format = ((Value)btnSencond_Function_Button_F4[0].Tag).Unit;
+                                _Unit = ((Value)btnSencond_Function_Button_F4[0].Tag).Unit;
                             }
                             else
                             {
-                                _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Amplitude], _Amplitude);
+                                _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Amplitude], _Amplitude);
                             }
-                            DongleArray[DonglePara_Index].Amplitude = new Value(_Amplitude, _Data_Format, Value_Para_Title[(int)ValueIndex.Amplitude]);
+                            DongleArray[DonglePara_Index].Amplitude = new Value(_Amplitude, _Unit, Value_Para_Title[(int)ValueIndex.Amplitude]);
                         }
-                        else if (_Index == 5)
+                        else if (_Section == 5)
                         {
                             UInt32 _IQ_Step_Count = 0;
                             Convert_To_Large_Data(_Buffer, _Index_Buffer, 4, ref _IQ_Step_Count);
                             _Index_Buffer = Convert.ToByte(_Index_Buffer + 4);
                             
-                            _Data_Format = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.IQ_Step_Time], _IQ_Step_Count);
-                            DongleArray[DonglePara_Index].IQ_Step_Count = new Value(_IQ_Step_Count, _Data_Format, Value_Para_Title[(int)ValueIndex.IQ_Step_Time]);
+                            _Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.IQ_Step_Time], _IQ_Step_Count);
+                            DongleArray[DonglePara_Index].IQ_Step_Count = new Value(_IQ_Step_Count, _Unit, Value_Para_Title[(int)ValueIndex.IQ_Step_Time]);
                         }
                     }
                 }
-                while (_Index < 8);
+                while (_Section < 8);
             }
             else if (_Buffer[2] == Convert.ToByte(ID.Set_Hopping_To_Dongle))
             {
@@ -667,9 +667,9 @@ namespace TSG
         /// </summary>
         private UInt16 Return_Max_Sequence(List<UInt32> _Array)
         {
-            Byte _Temp = Return_Max_Array_Count();
-            int _Sequence = _Array.Count / _Temp;
-            if (_Array.Count % _Temp != 0)
+            Byte _Max = Return_Max_Array_Count();
+            int _Sequence = _Array.Count / _Max;
+            if (_Array.Count % _Max != 0)
             {
                 _Sequence += 1;
             }
