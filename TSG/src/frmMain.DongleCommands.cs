@@ -600,12 +600,12 @@ namespace TSG
 
             byte[] _Buffer = new Byte[65];
             UInt32 _Read = 0;
-            bool _Success = API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
+            API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
             if (_Buffer[2] == (_TX_Buffer[2] | 0x80) && _Buffer[3] == 0x00) // Ack packet
             {
                 if (blnResponse == true)
                 {
-                    _Success = API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
+                    API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
                     Processing_Packet(DongleArray_Index, _Buffer);
                 }
                 else
@@ -635,7 +635,7 @@ namespace TSG
 
             byte[] _Buffer = new Byte[65];
             UInt32 _Read = 0;
-            bool _Success = API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
+            API.USB.ReadFile(TSGDongle[DongleArray_Index].Device_Handle, _Buffer, 65, ref _Read, IntPtr.Zero);
             if (_Buffer[2] == (_TX_Buffer[2] | 0x80) && _Buffer[3] == 0x00) // Ack packet
             {
                 return true;
