@@ -478,15 +478,15 @@ public partial class frmMain
         private void Make_TSG_Dongle_Para_Array()
             {                          
             IntPtr[] lngDevHandle = new IntPtr[HID_Max_Count];
-            String[] strDevPath = new String[HID_Max_Count];
-            uint uintDevCount = Get_Hid_Handle(Vendor_ID[0], Product_ID[0], ref lngDevHandle, ref strDevPath);
+            String[] strDevSerial = new String[HID_Max_Count];
+            uint uintDevCount = Get_Hid_Handle(Vendor_ID[0], Product_ID[0], ref lngDevHandle, ref strDevSerial);
             bool bln_Exist = false;
             for (int i = 0; i < uintDevCount; i++)
                 {
                 bln_Exist = false;
                 for (int j = 0; j < DongleArray.Count; j++)
                     {
-                    if(strDevPath[i] == TSGDongle[j].Serial_Number)
+                    if(strDevSerial[i] == TSGDongle[j].Serial_Number)
                         {
                         bln_Exist = true;
                         DonglePara dlpPara;
@@ -500,10 +500,10 @@ public partial class frmMain
                             DonglePara_Clone(dlpPara, DongleArray[j]);
                             }
                         // Swaps the serials to match the parameter swap above. The entry at i then
-                        // gets the live handle and path.
+                        // gets the live handle and serial.
                         TSGDongle[j].Serial_Number = TSGDongle[i].Serial_Number;
                         TSGDongle[i].Device_Handle = lngDevHandle[i];
-                        TSGDongle[i].Serial_Number = strDevPath[i];
+                        TSGDongle[i].Serial_Number = strDevSerial[i];
                         break;
                         }
                     }
@@ -522,7 +522,7 @@ public partial class frmMain
                             }
                         DonglePara_Clone(Preset_Para, DongleArray[i]);
                         TSGDongle[i].Device_Handle = lngDevHandle[i];
-                        TSGDongle[i].Serial_Number = strDevPath[i];
+                        TSGDongle[i].Serial_Number = strDevSerial[i];
                     }
                 }
             int Stored_Count = DongleArray.Count;
@@ -621,24 +621,24 @@ public partial class frmMain
         private void Make_USB_Dongle_Para_Array(UInt16 uVID ,UInt16 uPID, List<USBDongle> _USBDongle )
         {
             IntPtr[] lngDevHandle = new IntPtr[HID_Max_Count];
-            String[] strDevPath = new String[HID_Max_Count];
-            uint uintDevCount = Get_Hid_Handle(uVID, uPID, ref lngDevHandle, ref strDevPath);
+            String[] strDevSerial = new String[HID_Max_Count];
+            uint uintDevCount = Get_Hid_Handle(uVID, uPID, ref lngDevHandle, ref strDevSerial);
             _USBDongle.Clear();
             for (int i = 0; i < uintDevCount; i++)
                 {
                 _USBDongle.Add(new USBDongle());
                 _USBDongle[i].Device_Handle = lngDevHandle[i];
-                _USBDongle[i].Serial_Number = strDevPath[i];
+                _USBDongle[i].Serial_Number = strDevSerial[i];
                 }
           }
     
 
         /// <summary>
-        /// Enumerates present HID interfaces and fills DevHandle and DevPath with open handles and
-        /// serials of devices matching uVID and uPID. It returns how many it found. Both arrays
+        /// Enumerates present HID interfaces and fills DevHandle and DevSerial with open handles
+        /// and serials of devices matching uVID and uPID. It returns how many it found. Both arrays
         /// hold HID_Max_Count slots, and that many matches is the upper limit.
         /// </summary>
-        private uint Get_Hid_Handle(UInt16 uVID, UInt16 uPID, ref  IntPtr[] DevHandle, ref string[] DevPath)
+        private uint Get_Hid_Handle(UInt16 uVID, UInt16 uPID, ref  IntPtr[] DevHandle, ref string[] DevSerial)
             {
             bool noMoreItems = false;
             uint uiDevCount = 0;
@@ -703,7 +703,7 @@ public partial class frmMain
                                     // one in the PnP list. This relies on the entries arriving in
                                     // pairs, the same pairing If_Need_Create_HID assumes when it
                                     // halves the count. A match at j = 0 would index -1.
-                                    DevPath[uiDevCount] = PnP_Entities[j - 1].PNPDeviceID.Substring(PnP_Entities[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
+                                    DevSerial[uiDevCount] = PnP_Entities[j - 1].PNPDeviceID.Substring(PnP_Entities[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
                                     break;
                                     }
                                 }
