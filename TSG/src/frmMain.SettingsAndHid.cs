@@ -98,16 +98,16 @@ public partial class frmMain
             StreamWriter objStreamWriter = new StreamWriter(SaveFilePath);
             objStreamWriter.WriteLine(Mode_Name[0] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[0]));
             objStreamWriter.WriteLine(Mode_Name[1] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[5]));
-            objStreamWriter.WriteLine(Mode_Name[2] + "," + System.Convert.ToInt16((bool)(btnSencond_Function_Button_F11[0].Tag as Switch).Status));
+            objStreamWriter.WriteLine(Mode_Name[2] + "," + System.Convert.ToInt16((btnSencond_Function_Button_F11[0].Tag as Switch).Status));
             objStreamWriter.WriteLine(Mode_Name[3] + "," + Get_Second_Function_Button_Selected_Index(pnlFunction_Button[10]));
-            objStreamWriter.WriteLine(Mode_Name[4] + "," + Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0).ToString());
+            objStreamWriter.WriteLine(Mode_Name[4] + "," + Return_Switch_Button_Byte(btnSystem[btnSystem.GetUpperBound(0)].Text, 0));
             objStreamWriter.WriteLine(Mode_Name[5] + "," + ((Value)btnSencond_Function_Button_F1[0].Tag).Num);
             // When a control is disabled a fixed default is written (100 or 1) instead of its
             // value, so the file always has all 14 lines.
             uint lngTemp = 100;
             if (btnSencond_Function_Button_F1[2].Enabled)
                 {
-                lngTemp = (uint)(btnSencond_Function_Button_F1[2].Tag as Value).Num;
+                lngTemp = (btnSencond_Function_Button_F1[2].Tag as Value).Num;
                 }
             objStreamWriter.WriteLine(Mode_Name[6] + "," + lngTemp);
             ushort shortTemp = 1;
@@ -122,10 +122,10 @@ public partial class frmMain
             uint lngTemp1 = 1;
             // The two values after the pulse switch are saved only when it is on. Otherwise the
             // defaults 100 and 1 are written.
-            if ((bool)(btnSencond_Function_Button_F3[2].Tag as Switch).Status)
+            if ((btnSencond_Function_Button_F3[2].Tag as Switch).Status)
                 {
-                lngTemp = (uint)(btnSencond_Function_Button_F3[3].Tag as Value).Num;
-                lngTemp1 = (uint)(btnSencond_Function_Button_F3[4].Tag as Value).Num;
+                lngTemp = (btnSencond_Function_Button_F3[3].Tag as Value).Num;
+                lngTemp1 = (btnSencond_Function_Button_F3[4].Tag as Value).Num;
                 }
             objStreamWriter.WriteLine(Mode_Name[10] + "," + lngTemp);
             objStreamWriter.WriteLine(Mode_Name[11] + "," + lngTemp1);
@@ -225,24 +225,24 @@ public partial class frmMain
                 }
             else
                 {
-                int Num = 0;
-                string strTemp;
+                int Line_Count = 0;
+                string strLine;
                 StreamReader objStreamReader = new StreamReader(Default_Path + "\\Zenverix Tech\\TSG Signal Generator\\Setting\\config.ini");
                                         // do-while reads at least once, so an empty file gives a
                                         // null line, which counts as non-compliant.
                                         do
                                             {
-                                            strTemp = objStreamReader.ReadLine();
+                                            strLine = objStreamReader.ReadLine();
                                             // config.ini must hold exactly one line, "0" or "1",
                                             // the text of Convert.ToInt16 on a bool. Anything
                                             // else, including extra lines, marks it non-compliant.
-                                            if (strTemp != ("" + System.Convert.ToInt16(false)) && strTemp != ("" + System.Convert.ToInt16(true)))
+                                            if (strLine != ("" + System.Convert.ToInt16(false)) && strLine != ("" + System.Convert.ToInt16(true)))
                                                 {
                                                 bln_Compliant = false;
                                                 }
                                             else
                                                 {
-                                                if (strTemp == ("" + System.Convert.ToInt16(false)))
+                                                if (strLine == ("" + System.Convert.ToInt16(false)))
                                                     {
                                                     LastSetting = false;
                                                     }
@@ -251,10 +251,10 @@ public partial class frmMain
                                                     LastSetting = true;
                                                     }
                                                 }
-                                            Num++;
+                                            Line_Count++;
                                             } while (objStreamReader.EndOfStream == false);
                                         objStreamReader.Close();
-                                        if (Num != 1)
+                                        if (Line_Count != 1)
                                             {
                                             bln_Compliant = false;
                                             }
@@ -363,7 +363,7 @@ public partial class frmMain
             {
             try
                 {
-                strPath = strPath.Trim().ToString();
+                strPath = strPath.Trim();
                 if (Directory.Exists(strPath) == true)
                     {
                     string[] csDirList = Directory.GetDirectories(strPath);
@@ -383,7 +383,7 @@ public partial class frmMain
                 }
             catch (Exception ex)
                 {
-                System.Diagnostics.Debug.Write(ex.Message.ToString());
+                System.Diagnostics.Debug.Write(ex.Message);
                 return false;
                 }
             }
@@ -391,7 +391,7 @@ public partial class frmMain
             {
             try
                 {
-                strPath = strPath.Trim().ToString();
+                strPath = strPath.Trim();
                 if (Directory.Exists(strPath) == true)
                     {
                     string[] csFileList = Directory.GetFiles(strPath);
@@ -410,7 +410,7 @@ public partial class frmMain
                 }
             catch (Exception ex)
                 {
-                System.Diagnostics.Debug.Write(ex.Message.ToString());
+                System.Diagnostics.Debug.Write(ex.Message);
                 return false;
                 }
             }
@@ -423,14 +423,14 @@ public partial class frmMain
             Windows_Para();
             All_Controls_Initialize();
             // Raises the size index while the font still fits, then uses the last size that did.
-            // If sizes 1 to 3 fit and 4 does not, Num ends at 4 and size 3 is applied. If size 1
-            // does not fit, 0 is passed.
-            int Num = 1;
-            while(If_Suitable_Font(Num))
+            // If sizes 1 to 3 fit and 4 does not, Size_Index ends at 4 and size 3 is applied. If
+            // size 1 does not fit, 0 is passed.
+            int Size_Index = 1;
+            while(If_Suitable_Font(Size_Index))
                 {
-                Num = Num + 1;
+                Size_Index = Size_Index + 1;
                 }
-            Set_Controls_Font(Num - 1);
+            Set_Controls_Font(Size_Index - 1);
             Set_Controls_Size_And_Location();
             Set_Controls_Color();
             Controls_Default();
@@ -453,8 +453,7 @@ public partial class frmMain
             // calibration copy needs its serial.
             if(cboTSG_SN.SelectedIndex != -1)
             {    
-                  string SavePath = Default_Path + Setting_PresetPath[6];
-                  Save_Setting_File(SavePath, cboTSG_SN.Text);
+                  Save_Setting_File(Default_Path + Setting_PresetPath[6], cboTSG_SN.Text);
             }
             }
         private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
@@ -467,7 +466,7 @@ public partial class frmMain
         private void ATTDongleArray_Init()
             {
             ATTDongleArray.Var_Att_90dB_Switch = new Switch(false, Switch_Para_Title[2]); ;
-            ATTDongleArray.Var_Att_90dB_Value = new Value(0, dB_Unit[0], Value_Para_Title[9]);
+            ATTDongleArray.Var_Att_90dB_Value = new Value(0, dB_Unit[0], Value_Para_Title[(int)ValueIndex.ATT_90dB_Val]);
             }
 
         /// <summary>
@@ -479,15 +478,15 @@ public partial class frmMain
         private void Make_TSG_Dongle_Para_Array()
             {                          
             IntPtr[] lngDevHandle = new IntPtr[HID_Max_Count];
-            String[] strDevPath = new String[HID_Max_Count];
-            uint uintDevCount = Get_Hid_Handle(Vendor_ID[0], Product_ID[0], ref lngDevHandle, ref strDevPath);
+            String[] strDevSerial = new String[HID_Max_Count];
+            uint uintDevCount = Get_Hid_Handle(Vendor_ID[0], Product_ID[0], ref lngDevHandle, ref strDevSerial);
             bool bln_Exist = false;
             for (int i = 0; i < uintDevCount; i++)
                 {
                 bln_Exist = false;
-                for (int j = 0; j < (int)DongleArray.Count; j++)
+                for (int j = 0; j < DongleArray.Count; j++)
                     {
-                    if(strDevPath[i] == TSGDongle[j].Serial_Number)
+                    if(strDevSerial[i] == TSGDongle[j].Serial_Number)
                         {
                         bln_Exist = true;
                         DonglePara dlpPara;
@@ -501,10 +500,10 @@ public partial class frmMain
                             DonglePara_Clone(dlpPara, DongleArray[j]);
                             }
                         // Swaps the serials to match the parameter swap above. The entry at i then
-                        // gets the live handle and path.
+                        // gets the live handle and serial.
                         TSGDongle[j].Serial_Number = TSGDongle[i].Serial_Number;
                         TSGDongle[i].Device_Handle = lngDevHandle[i];
-                        TSGDongle[i].Serial_Number = strDevPath[i];
+                        TSGDongle[i].Serial_Number = strDevSerial[i];
                         break;
                         }
                     }
@@ -515,7 +514,7 @@ public partial class frmMain
                         TSGDongle.Add(new USBDongle());
                         // Shifts entries i..end up by one, starting from the tail so nothing is
                         // overwritten, to free slot i for the new device.
-                        for(int ii = (int)DongleArray.Count - 1; ii > i; ii--)
+                        for(int ii = DongleArray.Count - 1; ii > i; ii--)
                             {
                             DonglePara_Clone(DongleArray[ii-1], DongleArray[ii]);
                             TSGDongle[ii].Device_Handle = TSGDongle[ii - 1].Device_Handle;
@@ -523,13 +522,13 @@ public partial class frmMain
                             }
                         DonglePara_Clone(Preset_Para, DongleArray[i]);
                         TSGDongle[i].Device_Handle = lngDevHandle[i];
-                        TSGDongle[i].Serial_Number = strDevPath[i];
+                        TSGDongle[i].Serial_Number = strDevSerial[i];
                     }
                 }
-            int temp_Count = (int)DongleArray.Count;
+            int Stored_Count = DongleArray.Count;
             // Devices that were not enumerated have been pushed past uintDevCount, so removing
             // from the end drops exactly those. With 4 stored and 2 found, 2 are removed.
-            for (int k = 0; k < (int)(temp_Count - uintDevCount); k++)
+            for (int k = 0; k < (int)(Stored_Count - uintDevCount); k++)
                 {
                 TSGDongle.Remove(TSGDongle[TSGDongle.Count - 1]);
                 DongleArray.Remove(DongleArray[DongleArray.Count - 1]);
@@ -585,19 +584,19 @@ public partial class frmMain
         private void Para_Preset()
             {
             Preset_Para.Working_Mode = 0;
-            Preset_Para.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[0]);
-            Preset_Para.Stop_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[1]);
-            Preset_Para.Step_Freq = new Value(100, Freq_Unit[1], Value_Para_Title[2]);
-            Preset_Para.Scan_Points = new Value(1, "", Value_Para_Title[3]);
+            Preset_Para.Start_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Start_Freq]);
+            Preset_Para.Stop_Freq = new Value(Step_Max_Value, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Stop_Freq]);
+            Preset_Para.Step_Freq = new Value(100, Freq_Unit[1], Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]);
+            Preset_Para.Scan_Points = new Value(1, "", Value_Para_Title[(int)ValueIndex.Freq_Scan_Points]);
             // 255 is used here as the value for modes that start unselected.
             Preset_Para.Hopping_Mode = 255;
 
-            Preset_Para.Pulse_Period = new Value(10000, Time_Unit[2], Value_Para_Title[4]);
-            Preset_Para.Pulse_Width = new Value(1000, Time_Unit[2], Value_Para_Title[5]);
+            Preset_Para.Pulse_Period = new Value(10000, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Pulse_Period]);
+            Preset_Para.Pulse_Width = new Value(1000, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Pulse_Width]);
             Preset_Para.Multiple_Pulse_Switch = new Switch(false, Switch_Para_Title[0]);
             Preset_Para.Pulse_Number = new Value(1, "", Value_Para_Title[6]);
-            Preset_Para.Pulse_Delay = new Value(100, Time_Unit[2], Value_Para_Title[7]);
-            Preset_Para.Amplitude = new Value(10, Amp_Unit[0], Value_Para_Title[8]);
+            Preset_Para.Pulse_Delay = new Value(100, Time_Unit[2], Value_Para_Title[(int)ValueIndex.Delay_Time]);
+            Preset_Para.Amplitude = new Value(10, Amp_Unit[0], Value_Para_Title[(int)ValueIndex.Amplitude]);
             Preset_Para.Fix_Att_30dB_Switch = new Switch(false, Switch_Para_Title[1]);
 
             Preset_Para.IQ_Mode = 0;
@@ -605,16 +604,16 @@ public partial class frmMain
             Preset_Para.Digital_Mode = 255;
             Preset_Para.Phase_Mode = 255;
             Preset_Para.LF_Output = 255;
-            Preset_Para.IQ_Step_Count = new Value(200, "", Value_Para_Title[10]);
+            Preset_Para.IQ_Step_Count = new Value(200, "", Value_Para_Title[(int)ValueIndex.IQ_Step_Time]);
                      
             Preset_Para.Clock_Mode = 0;
             Preset_Para.System_Switch = new Switch(false, "");    
             Preset_Para.Syn_Mode = new Switch(false, Switch_Para_Title[3]);
-            Preset_Para.Freq_Cal = new Value(0, Freq_Unit[2], Value_Para_Title[11]);
-            Preset_Para.AMP_Cal= new Value(0, dB_Unit[0], Value_Para_Title[12]);
+            Preset_Para.Freq_Cal = new Value(0, Freq_Unit[2], Value_Para_Title[(int)ValueIndex.Freq_Cal]);
+            Preset_Para.AMP_Cal= new Value(0, dB_Unit[0], Value_Para_Title[(int)ValueIndex.AMP_Cal]);
 
-            Preset_Para.IQ_Amplitude_Shift = new Value(0, "", Value_Para_Title[13]);
-            Preset_Para.IQ_Phase_Shift = new Value(0, "", Value_Para_Title[14]);
+            Preset_Para.IQ_Amplitude_Shift = new Value(0, "", Value_Para_Title[(int)ValueIndex.IQ_Amp]);
+            Preset_Para.IQ_Phase_Shift = new Value(0, "", Value_Para_Title[(int)ValueIndex.IQ_Phase]);
             }
         /// <summary>
         /// Rebuilds the list from scratch with no parameters to keep, unlike the TSG list.
@@ -622,24 +621,24 @@ public partial class frmMain
         private void Make_USB_Dongle_Para_Array(UInt16 uVID ,UInt16 uPID, List<USBDongle> _USBDongle )
         {
             IntPtr[] lngDevHandle = new IntPtr[HID_Max_Count];
-            String[] strDevPath = new String[HID_Max_Count];
-            uint uintDevCount = Get_Hid_Handle(uVID, uPID, ref lngDevHandle, ref strDevPath);
+            String[] strDevSerial = new String[HID_Max_Count];
+            uint uintDevCount = Get_Hid_Handle(uVID, uPID, ref lngDevHandle, ref strDevSerial);
             _USBDongle.Clear();
             for (int i = 0; i < uintDevCount; i++)
                 {
                 _USBDongle.Add(new USBDongle());
                 _USBDongle[i].Device_Handle = lngDevHandle[i];
-                _USBDongle[i].Serial_Number = strDevPath[i];
+                _USBDongle[i].Serial_Number = strDevSerial[i];
                 }
           }
     
 
         /// <summary>
-        /// Enumerates present HID interfaces and fills DevHandle and DevPath with open handles and
-        /// serials of devices matching uVID and uPID. It returns how many it found. Both arrays
+        /// Enumerates present HID interfaces and fills DevHandle and DevSerial with open handles
+        /// and serials of devices matching uVID and uPID. It returns how many it found. Both arrays
         /// hold HID_Max_Count slots, and that many matches is the upper limit.
         /// </summary>
-        private uint Get_Hid_Handle(UInt16 uVID, UInt16 uPID, ref  IntPtr[] DevHandle, ref string[] DevPath)
+        private uint Get_Hid_Handle(UInt16 uVID, UInt16 uPID, ref  IntPtr[] DevHandle, ref string[] DevSerial)
             {
             bool noMoreItems = false;
             uint uiDevCount = 0;
@@ -661,17 +660,18 @@ public partial class frmMain
                     }
                 if (bln_status == true)
                     {
-                        int iBuffer = 0;
+                        int iBufferSize = 0;
                         API.USB.SP_DEVINFO_DATA sp_devinfo_data = new API.USB.SP_DEVINFO_DATA();
                         // The first call passes a null buffer and size 0 only to learn the
-                        // required size in iBuffer; the second call fills a buffer of that size.
-                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData,IntPtr.Zero, 0, ref iBuffer, sp_devinfo_data);
-                        IntPtr pBuffer = Marshal.AllocHGlobal(iBuffer);
+                        // required size in iBufferSize; the second call fills a buffer of that
+                        // size.
+                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData,IntPtr.Zero, 0, ref iBufferSize, sp_devinfo_data);
+                        IntPtr pBuffer = Marshal.AllocHGlobal(iBufferSize);
                         // cbSize must hold the size of the fixed struct, not the size of the
                         // allocated buffer, or the detail call rejects it. It is written into the
                         // buffer before the second call.
                         Marshal.StructureToPtr(new API.USB.SP_DEVICE_INTERFACE_DETAIL_DATA() {cbSize = Marshal.SizeOf(typeof(API.USB.SP_DEVICE_INTERFACE_DETAIL_DATA))}, pBuffer, false);
-                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData, pBuffer, iBuffer, ref iBuffer, sp_devinfo_data);
+                        API.USB.SetupDiGetDeviceInterfaceDetail(hDevInfo, ref structDeviceInterfaceData, pBuffer, iBufferSize, ref iBufferSize, sp_devinfo_data);
                         // SP_DEVICE_INTERFACE_DETAIL_DATA begins with a 4-byte cbSize field, so
                         // the device path string starts 4 bytes into the buffer. The pointer is
                         // cast through long, so this arithmetic holds in a 64-bit process too.
@@ -690,20 +690,20 @@ public partial class frmMain
                             {
                             DevHandle[uiDevCount] = ptrDevHandle;
 
-                            Splash.IO.PORTS.PnPEntityInfo[] strTemp = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
+                            Splash.IO.PORTS.PnPEntityInfo[] PnP_Entities = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
                             // PnP IDs and interface paths can differ in letter case, so both sides
                             // are compared in lower case.
                             strDevicePath = strDevicePath.ToLower();
-                            for (int j = strTemp.GetLowerBound(0); j <= strTemp.GetUpperBound(0); j++)
+                            for (int j = PnP_Entities.GetLowerBound(0); j <= PnP_Entities.GetUpperBound(0); j++)
                                 {
-                                string Serial_Number_Temp = strTemp[j].PNPDeviceID.Substring(strTemp[j].PNPDeviceID.LastIndexOf(@"\") + 1);
+                                string Serial_Number_Temp = PnP_Entities[j].PNPDeviceID.Substring(PnP_Entities[j].PNPDeviceID.LastIndexOf(@"\") + 1);
                                 if (strDevicePath.Contains(Serial_Number_Temp.ToLower()))
                                     {
                                     // The serial is taken from the entry just before the matching
                                     // one in the PnP list. This relies on the entries arriving in
                                     // pairs, the same pairing If_Need_Create_HID assumes when it
                                     // halves the count. A match at j = 0 would index -1.
-                                    DevPath[uiDevCount] = strTemp[j - 1].PNPDeviceID.Substring(strTemp[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
+                                    DevSerial[uiDevCount] = PnP_Entities[j - 1].PNPDeviceID.Substring(PnP_Entities[j - 1].PNPDeviceID.LastIndexOf(@"\") + 1);
                                     break;
                                     }
                                 }
@@ -723,10 +723,10 @@ public partial class frmMain
             }
         private bool If_Need_Create_HID(UInt16 uVID, UInt16 uPID, List<USBDongle> _USBDongle)
             {
-            Splash.IO.PORTS.PnPEntityInfo[] strTemp = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
+            Splash.IO.PORTS.PnPEntityInfo[] PnP_Entities = Splash.IO.PORTS.USB.WhoUsbDevice(uVID, uPID);
             // No PnP entries means nothing is attached, so a rescan is needed only if dongles are
             // still listed.
-            if (strTemp == null)
+            if (PnP_Entities == null)
                 {
                 if (_USBDongle.Count == 0)
                     {
@@ -742,7 +742,7 @@ public partial class frmMain
                 // WhoUsbDevice reports two entries per attached device, so the list length is
                 // halved. For example, 6 entries against 3 known dongles means no rescan unless a
                 // serial differs.
-                if (_USBDongle.Count != strTemp.GetLength(0)/2)
+                if (_USBDongle.Count != PnP_Entities.GetLength(0)/2)
                     {
                     return true;
                     }
@@ -750,18 +750,18 @@ public partial class frmMain
                     {
                     // Stepping by 2 reads the first entry of each pair, whose last path segment is
                     // compared with the stored serials.
-                    for (int i = strTemp.GetLowerBound(0); i <= strTemp.GetUpperBound(0); i+=2)
+                    for (int i = PnP_Entities.GetLowerBound(0); i <= PnP_Entities.GetUpperBound(0); i+=2)
                         {
-                        string strTempSN = strTemp[i].PNPDeviceID.Substring(strTemp[i].PNPDeviceID.LastIndexOf(@"\") + 1);
-                        bool Temp_Compliant = false;
+                        string strTempSN = PnP_Entities[i].PNPDeviceID.Substring(PnP_Entities[i].PNPDeviceID.LastIndexOf(@"\") + 1);
+                        bool SN_Found = false;
                         for (int j = 0; j < _USBDongle.Count; j++)
                             {
                             if (strTempSN == _USBDongle[j].Serial_Number)
                                 {
-                                Temp_Compliant = true;
+                                SN_Found = true;
                                 }
                             }
-                        if (Temp_Compliant ==  false)
+                        if (SN_Found ==  false)
                             {
                             return true;
                             }
@@ -791,20 +791,17 @@ public partial class frmMain
                     Make_TSG_Dongle_Para_Array();
                     // Combo boxes belong to the UI thread, so their refresh is posted with
                     // BeginInvoke instead of being called from this worker thread.
-                    MyInvoke My_Delegate = new MyInvoke(Remake_TSG_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_TSG_SN_ComboBox));
                 }
                 if (If_Need_Create_HID(Vendor_ID[1], Product_ID[1], TSADongle))
                 {
                     Make_USB_Dongle_Para_Array(Vendor_ID[1], Product_ID[1], TSADongle);
-                    MyInvoke My_Delegate = new MyInvoke(Remake_TSA_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_TSA_SN_ComboBox));
                 }
                 if (If_Need_Create_HID(Vendor_ID[2], Product_ID[2], ATTDongle))
                 {
                     Make_USB_Dongle_Para_Array(Vendor_ID[2], Product_ID[2], ATTDongle);
-                    MyInvoke My_Delegate = new MyInvoke(Remake_ATT_SN_ComboBox);
-                    System.IAsyncResult ar = this.BeginInvoke(My_Delegate);
+                    this.BeginInvoke(new MyInvoke(Remake_ATT_SN_ComboBox));
                 }
             } while (flgFind_HID);
             }
@@ -820,8 +817,8 @@ public partial class frmMain
         /// </summary>
         private void Send_Command_To_Dongle(IntPtr _Handle, byte[] _TX_Buffer)
             {
-            UInt32 lngnumber = 0;
-            bool blFlag = API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref lngnumber, IntPtr.Zero);
+            UInt32 Bytes_Written = 0;
+            API.USB.WriteFile(_Handle, _TX_Buffer, 65, ref Bytes_Written, IntPtr.Zero);
             }  
         private UInt16 Return_SubID(UInt16 _SubID)
             {
