@@ -21,7 +21,7 @@ namespace TSG
         /// </summary>
         private string Return_Best_Unit(string _Title, uint _Num)
         {
-            if ((_Title == Value_Para_Title[0]) || (_Title == Value_Para_Title[1]) || (_Title == Value_Para_Title[2]) || (_Title == Value_Para_Title[11])) // Freq Value
+            if ((_Title == Value_Para_Title[(int)ValueIndex.Start_Freq]) || (_Title == Value_Para_Title[(int)ValueIndex.Stop_Freq]) || (_Title == Value_Para_Title[(int)ValueIndex.Freq_Scan_Step]) || (_Title == Value_Para_Title[(int)ValueIndex.Freq_Cal])) // Freq Value
             {
                 if (_Num >= Step_Max_Value)
                 {
@@ -36,7 +36,7 @@ namespace TSG
                     return Freq_Unit[2];
                 }
             }
-            else if ((_Title == Value_Para_Title[4]) || (_Title == Value_Para_Title[5]) || (_Title == Value_Para_Title[7]))     // Time Value
+            else if ((_Title == Value_Para_Title[(int)ValueIndex.Pulse_Period]) || (_Title == Value_Para_Title[(int)ValueIndex.Pulse_Width]) || (_Title == Value_Para_Title[(int)ValueIndex.Delay_Time]))     // Time Value
             {
                 if (_Num >= 1000000)
                 {
@@ -51,15 +51,15 @@ namespace TSG
                     return Time_Unit[2];
                 }
             }
-            else if (_Title == Value_Para_Title[8])  // Amp Value
+            else if (_Title == Value_Para_Title[(int)ValueIndex.Amplitude])  // Amp Value
             {
                 return Amp_Unit[0];
             }
-            else if (_Title == Value_Para_Title[9])  // dB Value
+            else if (_Title == Value_Para_Title[(int)ValueIndex.ATT_90dB_Val])  // dB Value
             {
                 return dB_Unit[0];
             }
-            else if (_Title == Value_Para_Title[12])  // Att Value
+            else if (_Title == Value_Para_Title[(int)ValueIndex.AMP_Cal])  // Att Value
             {
                 return dB_Unit[0];
             }
@@ -310,7 +310,7 @@ namespace TSG
                 dgvHopping.Rows[i / BlockCount].Cells[(i % BlockCount) * 3 + 0].Value = i + 1;
                 dgvHopping.Rows[i / BlockCount].Cells[(i % BlockCount) * 3 + 0].Style.Alignment = DataGridViewContentAlignment.MiddleRight;
 
-                string Temp_Unit = Return_Best_Unit(Value_Para_Title[0], Hopping_Freq[i]);
+                string Temp_Unit = Return_Best_Unit(Value_Para_Title[(int)ValueIndex.Start_Freq], Hopping_Freq[i]);
 
                 dgvHopping.Rows[i / BlockCount].Cells[(i % BlockCount) * 3 + 2].Value = Temp_Unit;
                 dgvHopping.Rows[i / BlockCount].Cells[(i % BlockCount) * 3 + 2].Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
