@@ -237,7 +237,7 @@ namespace TSG
         private void Set_Hopping_DataGridView_Format(int HoppingCount)
         {
             int GridView_Width = 0;
-            int BlockCount = 0;
+            int RowCount = 0;
             int NewVerticalScrollBarWidth = 0;
 
             for (int i = 0; i < Min_Hopping_Columns_Width.GetLength(0); i++)
@@ -245,16 +245,16 @@ namespace TSG
                 GridView_Width += Min_Hopping_Columns_Width[i];
             }
 
-            BlockCount = HoppingCount / ColumnsGroup;
+            RowCount = HoppingCount / ColumnsGroup;
 
             if ((HoppingCount % ColumnsGroup) != 0)
             {
-                BlockCount = BlockCount + 1;
+                RowCount = RowCount + 1;
             }
 
             int GridView_Height = dgvHopping.ColumnHeadersHeight;
 
-            for (int i = 0; i < BlockCount; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 GridView_Height += RowHeight;
             }
@@ -282,7 +282,7 @@ namespace TSG
                 dgvHopping.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
             }
 
-            for (int i = 0; i < BlockCount; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 dgvHopping.Rows.Add();
                 dgvHopping.Rows[i].Height = RowHeight;
@@ -373,10 +373,10 @@ namespace TSG
 
             UInt16 Value_Head = 0;
             UInt16 Value_Tail = 0;
-            bool Temp_bool = false;
+            bool Tail_Found = false;
 
             // Head takes the last multiple of 8 not above the minimum; Tail takes the first
-            // multiple of 8 at or above the maximum, latched by Temp_bool so later steps cannot
+            // multiple of 8 at or above the maximum, latched by Tail_Found so later steps cannot
             // move it.
             for(UInt16 i = 0 ; i <= 4096 ;i+=8)
             {                
@@ -385,12 +385,12 @@ namespace TSG
                     Value_Head = i;                    
                 }
 
-                if(Temp_bool == false)
+                if(Tail_Found == false)
                 {
                     if(Temp_Max_Value <= i )
                     {
                         Value_Tail = i;
-                        Temp_bool = true;
+                        Tail_Found = true;
                     }
                 }                
             }
@@ -464,8 +464,8 @@ namespace TSG
             short Temp_Max_Q_Value = 4096;
             List<short> Temp_I = new List<short>();
             List<short> Temp_Q = new List<short>();
-            int Head=0, Tail=0;
-            bool Temp_Max_I = false, Temp_Max_Q = false;
+            int I_Axis_Max=0, Q_Axis_Max=0;
+            bool I_Axis_Max_Found = false, Q_Axis_Max_Found = false;
 
             if (_IQ.Count != 0)
             {
@@ -476,40 +476,40 @@ namespace TSG
 
             for (short i = 4096; i >= 0; i -= 8)
             {
-                if (Temp_Max_I == false)
+                if (I_Axis_Max_Found == false)
                 {
                     if (Temp_Max_I_Value > i)
                     {
-                        Head = i + 8;                        
-                        Temp_Max_I = true;
+                        I_Axis_Max = i + 8;                        
+                        I_Axis_Max_Found = true;
                     }
                 }
 
-                if (Temp_Max_Q == false)
+                if (Q_Axis_Max_Found == false)
                 {
                     if (Temp_Max_Q_Value > i)
                     {
-                        Tail = i + 8;
-                        Temp_Max_Q = true;
+                        Q_Axis_Max = i + 8;
+                        Q_Axis_Max_Found = true;
                     }
                 }
             }
 
-            if((Head + 8) <= 4096)
+            if((I_Axis_Max + 8) <= 4096)
             {
-                Head = Convert.ToUInt16(Head + 8);
+                I_Axis_Max = I_Axis_Max + 8;
             }
 
-            if((Tail + 8) <= 4096)
+            if((Q_Axis_Max + 8) <= 4096)
             {
-                Tail = Convert.ToUInt16((Tail + 8));
+                Q_Axis_Max = Q_Axis_Max + 8;
             }
             
 
-            tChart.Axis.Left.SetMinMax(0, Tail);
+            tChart.Axis.Left.SetMinMax(0, Q_Axis_Max);
             tChart.Axis.Left.Increment = (tChart.Axis.Left.Maximum - tChart.Axis.Left.Minimum) / 8;
 
-            tChart.Axis.Bottom.SetMinMax(0, Head);            
+            tChart.Axis.Bottom.SetMinMax(0, I_Axis_Max);            
             tChart.Axis.Bottom.Increment = (tChart.Axis.Bottom.Maximum - tChart.Axis.Bottom.Minimum) / 8;
 
             // Only series 0 is cleared and refilled; this method does not create series, so the
@@ -540,7 +540,7 @@ namespace TSG
         /// </summary>
         private void tchConstellation_OnGetSeriesMark(object sender, ITChartEvents_OnGetSeriesMarkEvent e)
         {
-            bool IQ_Index_Equal_Number = false;
+            bool Symbol_Matched = false;
 
             for (int i = 0; i < Pattern.PatternIQ.Count; i = i + Pattern.PatternLength)
             {
@@ -550,14 +550,14 @@ namespace TSG
                     (((Pattern.PatternIQ[i] >> 16) & 0x0000ffff) == ((AxTChart)sender).Series(0).XValues.get_Value(e.valueIndex)))
                 {
                     e.markText = Return_Binary_String_Length(Convert.ToString((i / Pattern.PatternLength), 2), Pattern.P);
-                    IQ_Index_Equal_Number = true;
+                    Symbol_Matched = true;
                     break;
                 }
             }
 
             // Any point that matches no symbol start gets an empty mark, so the chart draws no
             // stale text for it.
-            if (IQ_Index_Equal_Number == false)
+            if (Symbol_Matched == false)
             {
                 e.markText = "";
             }
@@ -628,7 +628,7 @@ namespace TSG
 
             // The displayed amplitude adds the offset stored on S1 button 0, and subtracts 30 more
             // when the F4 button 1 switch is on.
-            _Temp_Amp = _Temp_Amp + Convert.ToDouble(Return_Legal_Double_Number(((Value)(btnSencond_Function_Button_S1[0].Tag)).Title, ((Value)(btnSencond_Function_Button_S1[0].Tag)).Num, ((Value)(btnSencond_Function_Button_S1[0].Tag)).Unit));
+            _Temp_Amp = _Temp_Amp + Return_Legal_Double_Number(((Value)(btnSencond_Function_Button_S1[0].Tag)).Title, ((Value)(btnSencond_Function_Button_S1[0].Tag)).Num, ((Value)(btnSencond_Function_Button_S1[0].Tag)).Unit);
 
             if (((Switch)btnSencond_Function_Button_F4[1].Tag).Status == true)
             {
