@@ -64,7 +64,7 @@ namespace TSG
 
                             // The IQ step time is shared by several buttons, so all of them are
                             // set instead of only this button's Tag.
-                            if (((Value)sd.Tag).Title == Value_Para_Title[10])
+                            if (((Value)sd.Tag).Title == Value_Para_Title[(int)ValueIndex.IQ_Step_Time])
                             {
                                 Set_All_IQ_Step_Time_Button(_input_value);
                             }
@@ -143,7 +143,7 @@ namespace TSG
                                 Byte[] TX_Buffer = new Byte[65];
                                 UInt32 BytesWritten = 0;
 
-                                UInt16 SubID = Return_SubID((Byte)0);
+                                UInt16 SubID = Return_SubID(0);
                                 Byte ATT_1 = 0;
                                 Byte ATT_2 = 0;
                                 Byte ATT_3 = 0;
@@ -151,20 +151,20 @@ namespace TSG
                                 // The requested total is split into the three stage values before
                                 // they are sent.
                                 ATTDongleArray.Var_Att_90dB_Value = (Value)btnSencond_Function_Button_F4[3].Tag;
-                                Return_ATT_Each_Value(Convert.ToUInt32(((Value)btnSencond_Function_Button_F4[3].Tag).Num), ref ATT_1, ref ATT_2, ref ATT_3);
+                                Return_ATT_Each_Value(((Value)btnSencond_Function_Button_F4[3].Tag).Num, ref ATT_1, ref ATT_2, ref ATT_3);
 
                                 TX_Buffer[1] = Convert.ToByte(16);
                                 TX_Buffer[2] = Convert.ToByte(97);
                                 TX_Buffer[3] = Convert.ToByte(SubID & 0xFF);
                                 TX_Buffer[4] = Convert.ToByte((SubID >> 8) & 0xFF);
                                 TX_Buffer[5] = Convert.ToByte(0x03); //Write ATT Command
-                                TX_Buffer[6] = Convert.ToByte(ATT_1);
-                                TX_Buffer[7] = Convert.ToByte(ATT_2);
-                                TX_Buffer[8] = Convert.ToByte(ATT_3);
+                                TX_Buffer[6] = ATT_1;
+                                TX_Buffer[7] = ATT_2;
+                                TX_Buffer[8] = ATT_3;
                                 TX_Buffer[9] = Convert.ToByte(170);     //Reserved field
                                 TX_Buffer[10] = Convert.ToByte(170);    //Reserved field
-                                TX_Buffer[11] = Convert.ToByte(16);
-                                TX_Buffer[12] = Convert.ToByte(3);
+                                TX_Buffer[11] = Convert.ToByte(ID.Data_Link_Escape);
+                                TX_Buffer[12] = Convert.ToByte(ID.End_Of_Text);
 
                                 Boolean Success_Sent = API.USB.WriteFile(ATTDongle[this.cboATT_SN.SelectedIndex].Device_Handle, TX_Buffer, 65, ref BytesWritten, IntPtr.Zero);
 
@@ -626,7 +626,7 @@ namespace TSG
             Byte[] TX_Buffer = new Byte[65];
             UInt32 BytesWritten = 0;
 
-            UInt16 subid = Return_SubID((Byte)0);
+            UInt16 subid = Return_SubID(0);
 
             TX_Buffer[1] = Convert.ToByte(16);
             TX_Buffer[2] = Convert.ToByte(98);
@@ -635,8 +635,8 @@ namespace TSG
             TX_Buffer[5] = Convert.ToByte(0x00); //Set ATT Value to 0
             TX_Buffer[6] = Convert.ToByte(170);     //Reserved field
             TX_Buffer[7] = Convert.ToByte(170);    //Reserved field
-            TX_Buffer[8] = Convert.ToByte(16);
-            TX_Buffer[9] = Convert.ToByte(3);
+            TX_Buffer[8] = Convert.ToByte(ID.Data_Link_Escape);
+            TX_Buffer[9] = Convert.ToByte(ID.End_Of_Text);
 
             Boolean Success_Sent = API.USB.WriteFile(ATTDongle[((ComboBox)sender).SelectedIndex].Device_Handle, TX_Buffer, 65, ref BytesWritten, IntPtr.Zero);
 
@@ -679,7 +679,7 @@ namespace TSG
                     }
                 }
 
-                Set_IQ_Chart(IQ_Array, chkPatternDataStairs.Checked, tchPattern[i], (Byte)16);
+                Set_IQ_Chart(IQ_Array, chkPatternDataStairs.Checked, tchPattern[i], 16);
             }
         }
         #endregion
