@@ -22,21 +22,19 @@ namespace TSG
         {
             txtInput.Focus();
 
-            Button sd = Get_Sender_Button();
+            Button edited_button = Get_Sender_Button();
 
-            if (sd != null)
+            if (edited_button != null)
             {
-                if (sd.Tag is Value)
+                if (edited_button.Tag is Value)
                 {
-                    Byte _unit = Get_Value_Unit_Type(((Value)sd.Tag).Unit);
+                    Byte _unit_type = Get_Value_Unit_Type(((Value)edited_button.Tag).Unit);
                     
                     // Unit buttons 0 to 2 apply only to values whose unit type is below 3. Unit
                     // types 3 and 4 accept any Enter button.
-                    if ((_unit < 3 && Convert.ToInt32(((Button)sender).Tag) < 3) || _unit == 3 || _unit == 4)
+                    if ((_unit_type < 3 && Convert.ToInt32(((Button)sender).Tag) < 3) || _unit_type == 3 || _unit_type == 4)
                     {
-                        String _unit_string = "";
-                        
-                        _unit_string = Return_Value_Uint_String(_unit, Convert.ToInt32(((Button)sender).Tag));
+                        String _unit_string = Return_Value_Uint_String(_unit_type, Convert.ToInt32(((Button)sender).Tag));
 
                         // An empty box is treated as zero so the parse below has a number.
                         if (txtInput.Text == "")
@@ -45,7 +43,7 @@ namespace TSG
                         }
                         
                             #region Get legal value and modify it if necessary
-                            Value _input_value = Modify_Value_Num(((Value)sd.Tag).Title, txtInput.Text, _unit_string);
+                            Value _input_value = Modify_Value_Num(((Value)edited_button.Tag).Title, txtInput.Text, _unit_string);
                             
                             double _value = Return_Legal_Double_Number(_input_value.Title, _input_value.Num, _input_value.Unit);
 
@@ -60,54 +58,54 @@ namespace TSG
                             lblUnit.Text = _unit_string;
                             #endregion
 
-                            Set_Input_TextBox_Location_And_Size(sd);
+                            Set_Input_TextBox_Location_And_Size(edited_button);
 
                             // The IQ step time is shared by several buttons, so all of them are
                             // set instead of only this button's Tag.
-                            if (((Value)sd.Tag).Title == Value_Para_Title[(int)ValueIndex.IQ_Step_Time])
+                            if (((Value)edited_button.Tag).Title == Value_Para_Title[(int)ValueIndex.IQ_Step_Time])
                             {
                                 Set_All_IQ_Step_Time_Button(_input_value);
                             }
                             else
                             {
-                                sd.Tag = _input_value;
-                                sd.Text = Return_Button_Text(sd.Tag);
+                                edited_button.Tag = _input_value;
+                                edited_button.Text = Return_Button_Text(edited_button.Tag);
                             }
 
                             #region 1.Frequency 2.Amplitude 3.IQ_Step_Count need to send command to modify
                             // Only these settings go to the generator right away. A frequency goes
                             // only in single-frequency mode. Other buttons only update the form
                             // state.
-                            if ((Return_Option_Byte(sd) == SubIDOption.Frequency && Convert.ToInt32(sd.Name) == 0 && If_Single_Frequency()) 
-                                || ((Return_Option_Byte(sd) == SubIDOption.IQ_Step_Count) && (sd.Tag is Value)) 
-                                || (Return_Option_Byte(sd) == SubIDOption.Amplitude && Convert.ToInt32(sd.Name) == 0))
+                            if ((Return_Option_Byte(edited_button) == SubIDOption.Frequency && Convert.ToInt32(edited_button.Name) == 0 && If_Single_Frequency()) 
+                                || ((Return_Option_Byte(edited_button) == SubIDOption.IQ_Step_Count) && (edited_button.Tag is Value)) 
+                                || (Return_Option_Byte(edited_button) == SubIDOption.Amplitude && Convert.ToInt32(edited_button.Name) == 0))
                             {
-                                Byte _modify_button_index = Convert.ToByte(Return_Option_Byte(sd));
+                                Byte _option_byte = Convert.ToByte(Return_Option_Byte(edited_button));
 
-                                Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(_modify_button_index));
+                                Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(_option_byte));
 
                                 Boolean Is_Device_Work_Properly = Processing_Config_Command(this.cboTSG_SN.SelectedIndex, TX_Buffer, false);
 
                                 Show_Upload_Message(-1, Is_Device_Work_Properly); 
                             }
 
-                            else if (Return_Option_Byte(sd) == SubIDOption.Frequency && Convert.ToInt32(sd.Name) == 2)
+                            else if (Return_Option_Byte(edited_button) == SubIDOption.Frequency && Convert.ToInt32(edited_button.Name) == 2)
                             {
-                                ((Value)btnSencond_Function_Button_F1[3].Tag).Num = (((Value)btnSencond_Function_Button_F1[1].Tag).Num - ((Value)btnSencond_Function_Button_F1[0].Tag).Num) / ((Value)sd.Tag).Num + 1;
+                                ((Value)btnSencond_Function_Button_F1[3].Tag).Num = (((Value)btnSencond_Function_Button_F1[1].Tag).Num - ((Value)btnSencond_Function_Button_F1[0].Tag).Num) / ((Value)edited_button.Tag).Num + 1;
                                 btnSencond_Function_Button_F1[3].Text = Return_Button_Text(btnSencond_Function_Button_F1[3].Tag);
 
-                                ((Value)btnSencond_Function_Button_F1[1].Tag).Num = ((Value)btnSencond_Function_Button_F1[0].Tag).Num + ((Value)sd.Tag).Num * (((Value)btnSencond_Function_Button_F1[3].Tag).Num - 1);
+                                ((Value)btnSencond_Function_Button_F1[1].Tag).Num = ((Value)btnSencond_Function_Button_F1[0].Tag).Num + ((Value)edited_button.Tag).Num * (((Value)btnSencond_Function_Button_F1[3].Tag).Num - 1);
                                 btnSencond_Function_Button_F1[1].Text = Return_Button_Text(btnSencond_Function_Button_F1[1].Tag);
                             }
 
-                            else if (Return_Option_Byte(sd) == SubIDOption.Frequency && Convert.ToInt32(sd.Name) == 3)
+                            else if (Return_Option_Byte(edited_button) == SubIDOption.Frequency && Convert.ToInt32(edited_button.Name) == 3)
                             {
-                                ((Value)btnSencond_Function_Button_F1[1].Tag).Num = ((Value)btnSencond_Function_Button_F1[0].Tag).Num + ((Value)btnSencond_Function_Button_F1[2].Tag).Num * (((Value)sd.Tag).Num - 1);
+                                ((Value)btnSencond_Function_Button_F1[1].Tag).Num = ((Value)btnSencond_Function_Button_F1[0].Tag).Num + ((Value)btnSencond_Function_Button_F1[2].Tag).Num * (((Value)edited_button.Tag).Num - 1);
                                 btnSencond_Function_Button_F1[1].Text = Return_Button_Text(btnSencond_Function_Button_F1[1].Tag);
                             }
 
                             #region Calibration Setting
-                            else if (Convert.ToString(sd.Parent.Tag) == "S1")
+                            else if (Convert.ToString(edited_button.Parent.Tag) == "S1")
                             {
                                 DongleArray[this.cboTSG_SN.SelectedIndex].AMP_Cal = (Value)btnSencond_Function_Button_S1[0].Tag;
                                 DongleArray[this.cboTSG_SN.SelectedIndex].IQ_Amplitude_Shift = (Value)btnSencond_Function_Button_S1[1].Tag;
@@ -119,11 +117,11 @@ namespace TSG
                             }
                             #endregion
                             #region Trace
-                            else if (Convert.ToString(sd.Parent.Tag) == "F11")
+                            else if (Convert.ToString(edited_button.Parent.Tag) == "F11")
                             {
                                 // Editing the start frequency also redraws the amplitude button
                                 // text.
-                                if (sd.Name == "3")
+                                if (edited_button.Name == "3")
                                 {
                                     btnSencond_Function_Button_F11[5].Text = Return_Button_Text(btnSencond_Function_Button_F11[5].Tag);
                                 }
@@ -136,7 +134,7 @@ namespace TSG
                             }
                             #endregion
 
-                            else if (Return_Option_Byte(sd) == SubIDOption.Amplitude && Convert.ToInt32(sd.Name) == 3)
+                            else if (Return_Option_Byte(edited_button) == SubIDOption.Amplitude && Convert.ToInt32(edited_button.Name) == 3)
                             {
                                 // A 65-byte report. Byte 0 is left at 0 and the command starts at
                                 // byte 1.
@@ -267,8 +265,7 @@ namespace TSG
             // before the list moves on.
             if (Last_TSG_SN != "" && Last_TSG_SN_Exist == false)
             {
-                string last_setting_path = Default_Path + Setting_PresetPath[6];
-                Save_Setting_File(last_setting_path, Last_TSG_SN);
+                Save_Setting_File(Default_Path + Setting_PresetPath[6], Last_TSG_SN);
             }
 
             if (cboTSG_SN.Items.Count != 0)
@@ -759,11 +756,11 @@ namespace TSG
                     }
 
                     Double step = Math.Pow(10, cursor_step);
-                    Double original_num = 0;
+                    Double new_num = 0;
 
-                    Button _sd = Get_Sender_Button();
+                    Button edited_button = Get_Sender_Button();
 
-                    if (_sd.Text == btnSencond_Function_Button_F4[3].Text)
+                    if (edited_button.Text == btnSencond_Function_Button_F4[3].Text)
                     {
                         if (step == 0.1)
                         {
@@ -773,11 +770,11 @@ namespace TSG
 
                     if (e.KeyValue == 38) // Up key
                     {
-                        original_num = Convert.ToDouble(((TextBox)sender).Text) + step;
+                        new_num = Convert.ToDouble(((TextBox)sender).Text) + step;
                     }
                     else if (e.KeyValue == 40)  // Down key
                     {
-                        original_num = Convert.ToDouble(((TextBox)sender).Text) - step;
+                        new_num = Convert.ToDouble(((TextBox)sender).Text) - step;
                     }
 
                     int MB_Length = 0;
@@ -809,7 +806,7 @@ namespace TSG
                         old_num_format = old_num_format + "0";
                     }
 
-                    ((TextBox)sender).Text = original_num.ToString(old_num_format);
+                    ((TextBox)sender).Text = new_num.ToString(old_num_format);
                     DecimalPos = ((TextBox)sender).Text.IndexOf(btnKey[10].Text);
 
                     if (DecimalPos == -1)
@@ -835,9 +832,7 @@ namespace TSG
 
                     // Commits the stepped value at once through the Enter button of the current
                     // unit.
-                    Button _btnEnter = Get_Enter_Button(lblUnit.Text);
-
-                    _btnEnter.PerformClick();
+                    Get_Enter_Button(lblUnit.Text).PerformClick();
                 }
             } // end of Up and Down key handling
 
@@ -926,14 +921,14 @@ namespace TSG
 
         private OpenFileDialog OpenFileDialog_Initial(String PathString, String FilterString)
         {
-            OpenFileDialog OpenFileDialog = new OpenFileDialog();
+            OpenFileDialog dialog = new OpenFileDialog();
 
-            OpenFileDialog.InitialDirectory = PathString;
-            OpenFileDialog.Filter = FilterString;
-            OpenFileDialog.RestoreDirectory = true;
-            OpenFileDialog.FilterIndex = 1;
+            dialog.InitialDirectory = PathString;
+            dialog.Filter = FilterString;
+            dialog.RestoreDirectory = true;
+            dialog.FilterIndex = 1;
 
-            return OpenFileDialog;
+            return dialog;
         }
 
         /// <summary>
@@ -950,24 +945,24 @@ namespace TSG
 
                 if (index == 0) //Use load button and folder dialog
                 {
-                    OpenFileDialog OpenFileDialog = OpenFileDialog_Initial(Default_Path + Initial_Path, "Text File|*.txt");
+                    OpenFileDialog dialog = OpenFileDialog_Initial(Default_Path + Initial_Path, "Text File|*.txt");
 
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
+                    if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        File_Path = OpenFileDialog.FileName;
+                        File_Path = dialog.FileName;
                     }
                 }
                 else if (index <= Demo_File_Path_Array.GetUpperBound(0) + 1) // Use Preset Button
                 {
-                    string hopping = Default_Path + Demo_File_Path_Array[index - 1];
+                    string demo_file_path = Default_Path + Demo_File_Path_Array[index - 1];
 
-                    if (File.Exists(hopping) == false)
+                    if (File.Exists(demo_file_path) == false)
                     {
                         Show_MessageBox(((Button)sender).Text, MessageBoxType.FileDoNotExist);
                     }
                     else
                     {
-                        File_Path = hopping;
+                        File_Path = demo_file_path;
                     }
                 }
             }
@@ -988,10 +983,10 @@ namespace TSG
 
                 UInt16 Temp_Hopping_Counter = 0;
 
-                StreamReader r = new StreamReader(File_Path);
+                StreamReader reader = new StreamReader(File_Path);
                 do
                 {
-                    String oneline = r.ReadLine();
+                    String oneline = reader.ReadLine();
                     
                     if (oneline == null)
                     {
@@ -1019,9 +1014,9 @@ namespace TSG
                         }
                     }
 
-                } while (r.EndOfStream == false);
+                } while (reader.EndOfStream == false);
                 
-                r.Close();
+                reader.Close();
             }
             else
             {                
@@ -1050,11 +1045,11 @@ namespace TSG
 
                 UInt16 Temp_IQ_Counter = 0;
 
-                StreamReader r = new StreamReader(File_Path);
+                StreamReader reader = new StreamReader(File_Path);
 
                 do
                 {
-                    String oneline = r.ReadLine();
+                    String oneline = reader.ReadLine();
 
                     if (oneline == null) // Reach the end of file. File Error!
                     {
@@ -1063,8 +1058,8 @@ namespace TSG
 
                     if (Is_Legal == true)
                     {
-                        char[] arr = { ',' };
-                        string[] Splited_Strings = oneline.Split(arr);
+                        char[] separator = { ',' };
+                        string[] Splited_Strings = oneline.Split(separator);
 
                         if (Splited_Strings.GetLength(0) != 2)
                         {
@@ -1095,9 +1090,9 @@ namespace TSG
                         }
                     }
 
-                } while (r.EndOfStream == false);
+                } while (reader.EndOfStream == false);
 
-                r.Close();
+                reader.Close();
             }
             else
             {                
