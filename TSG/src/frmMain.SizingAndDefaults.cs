@@ -535,9 +535,9 @@ namespace TSG
                     // buttons. Their captions are written directly below.
                     btnSencond_Function_Button_S1[index].Tag = "";
                 }
-                btnSencond_Function_Button_S1[0].Text = Value_Para_Title[12] + Environment.NewLine + "0 dB";
-                btnSencond_Function_Button_S1[1].Text = Value_Para_Title[13] + Environment.NewLine + "0";
-                btnSencond_Function_Button_S1[2].Text = Value_Para_Title[14] + Environment.NewLine + "0 ";
+                btnSencond_Function_Button_S1[0].Text = Value_Para_Title[(int)ValueIndex.AMP_Cal] + Environment.NewLine + "0 dB";
+                btnSencond_Function_Button_S1[1].Text = Value_Para_Title[(int)ValueIndex.IQ_Amp] + Environment.NewLine + "0";
+                btnSencond_Function_Button_S1[2].Text = Value_Para_Title[(int)ValueIndex.IQ_Phase] + Environment.NewLine + "0 ";
             }
 
             private void Controls_Default()

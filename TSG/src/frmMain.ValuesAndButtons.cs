@@ -801,7 +801,7 @@ namespace TSG
                 // For the measurement amplitude title, the input plus 60, minus the offset
                 // returned for the selected serial and start frequency, is divided by 10. With a
                 // zero offset, -20 dBm gives (-20 + 60) / 10 = 4.
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     data = (_Num + 60 - Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num)) /10;
                 }
@@ -824,7 +824,7 @@ namespace TSG
             }
             else if (_Unit == this.Amp_Unit[1]) // mW
             {
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     data = (_Num + 60 - Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num) - 47) / 10;
                 }
@@ -846,7 +846,7 @@ namespace TSG
             }
             else if (_Unit == this.Amp_Unit[2]) // uW
             {
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     data = (_Num + 60 - Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num) - 117) / 10;
                 }
@@ -886,7 +886,7 @@ namespace TSG
                 {
                     data = Math.Round(_Num * 2,0);  // unit: 0.5dB
                 }
-                else if (_Title == MeasurementPara_Title[0])
+                else if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Loss])
                 {
                     data = Math.Round(_Num * 2, 0);  // unit: 0.5dB
                 }
@@ -912,7 +912,7 @@ namespace TSG
                 else
                     return Convert.ToUInt32(Math.Min(Max, Math.Max(Min, data)));
             }
-            else if (_Title == MeasurementPara_Title[0])
+            else if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Loss])
             {
                 if (data < 0)
                     return (UInt32)(Convert.ToInt32(Math.Min(Max, Math.Max(Min, Math.Abs(data)))) * -1);
@@ -973,7 +973,7 @@ namespace TSG
             }
             else if (_Unit == this.Amp_Unit[0]) // dBm
             {
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     // The measurement amplitude is scaled back up by 10. The multiplication is done
                     // in UInt32 before conversion to double.
@@ -994,7 +994,7 @@ namespace TSG
             }
             else if (_Unit == this.Amp_Unit[1]) // mW
             {
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     data = Convert.ToDouble(_Num * 10) + 47 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
                 }
@@ -1012,7 +1012,7 @@ namespace TSG
             }
             else if (_Unit == this.Amp_Unit[2]) // uW
             {
-                if (_Title == MeasurementPara_Title[3])
+                if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Amplitude])
                 {
                     data = Convert.ToDouble(_Num * 10) + 117 - 60 + Return_TSA_Amp_Offset(cboTSA_SN.Text, ((Value)btnSencond_Function_Button_F11[3].Tag).Num);
                 }
@@ -1053,7 +1053,7 @@ namespace TSG
                 {
                     data = Convert.ToDouble((sbyte)_Num) * 0.5;  // unit: 0.5dB
                 }
-                else if (_Title == MeasurementPara_Title[0])
+                else if (_Title == MeasurementPara_Title[(int)MeasurementParaIndex.Loss])
                 {
                     data = Convert.ToDouble((sbyte)_Num) * 0.5;  // unit: 0.5dB
                 }
