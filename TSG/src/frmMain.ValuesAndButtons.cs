@@ -252,16 +252,16 @@ namespace TSG
                     }
                     else
                     {
-                        int data = Convert.ToInt32(btnSencond_Function_Button_F11[1].Tag);
-                        if (data == 0)
+                        int mode = Convert.ToInt32(btnSencond_Function_Button_F11[1].Tag);
+                        if (mode == 0)
                         {
                             btnSencond_Function_Button_F11[i].Text = "Mode" + Environment.NewLine + "S11";
                         }
-                        else if (data == 1)
+                        else if (mode == 1)
                         {
                             btnSencond_Function_Button_F11[i].Text = "Mode" + Environment.NewLine + "S21 with loss";
                         }
-                        else if (data == 2)
+                        else if (mode == 2)
                         {
                             btnSencond_Function_Button_F11[i].Text = "Mode" + Environment.NewLine + "S21 with gain";
                         }
@@ -282,8 +282,8 @@ namespace TSG
 
         /// <summary> The function is setting color for function buttons </summary>
         /// <param name="ParentControl">The control is including button array</param>
-        /// <param name="color"> true: on mode, false: off mode</param>
-        private void Set_Second_Function_Button_Color(Control ParentControl, Boolean color)
+        /// <param name="highlight"> true: on mode, false: off mode</param>
+        private void Set_Second_Function_Button_Color(Control ParentControl, Boolean highlight)
         {
             foreach (Control con in ParentControl.Controls)
             {
@@ -291,7 +291,7 @@ namespace TSG
                 {
                     // With false, every button is shown unselected. With true, only the button
                     // tagged "-" is highlighted, so the tags must be set before this call.
-                    if (color == false)
+                    if (highlight == false)
                     {   // Set button color to off mode
                         con.BackColor = clrUnselected;
                     }
@@ -426,15 +426,15 @@ namespace TSG
         /// </summary>
         private ushort Return_Switch_Button_Byte(String _Text, int _bits)
         {
-            char[] array1;
-            string[] array2;
-            array1 = new char[] { ' ' };
-            array2 = _Text.Split(array1);
-            if (array2.GetLength(0) == 2)
+            char[] separator;
+            string[] words;
+            separator = new char[] { ' ' };
+            words = _Text.Split(separator);
+            if (words.GetLength(0) == 2)
             {
-                if (array2[1] == "OFF")
+                if (words[1] == "OFF")
                     return 0;
-                else if (array2[1] == "ON")
+                else if (words[1] == "ON")
                     return Convert.ToUInt16(1 << _bits);
             }
             return 0xFF;    // error
@@ -442,32 +442,32 @@ namespace TSG
 
         private string Invert_Switch_Button_Text(string _Text)
         {
-            char[] array1;
-            string[] array2;
-            array1 = new char[] { ' ' };
-            array2 = _Text.Split(array1);
+            char[] separator;
+            string[] words;
+            separator = new char[] { ' ' };
+            words = _Text.Split(separator);
             // This expects exactly "Name State" with a single space. Text without a space throws,
             // and extra words after the second are dropped.
-            if (array2[1] == "ON")
-                array2[1] = "OFF";
-            else if (array2[1] == "OFF")
-                array2[1] = "ON";
+            if (words[1] == "ON")
+                words[1] = "OFF";
+            else if (words[1] == "OFF")
+                words[1] = "ON";
 
-            return (array2[0] + array1[0] + array2[1]);
+            return (words[0] + separator[0] + words[1]);
         }
 
         private string Set_Switch_Button_Text(string _Text, Boolean status)
         {
-            char[] array1;
-            string[] array2;
-            array1 = new char[] { ' ' };
-            array2 = _Text.Split(array1);
+            char[] separator;
+            string[] words;
+            separator = new char[] { ' ' };
+            words = _Text.Split(separator);
             if (status == false)
-                array2[1] = "OFF";
+                words[1] = "OFF";
             else
-                array2[1] = "ON";
+                words[1] = "ON";
 
-            return (array2[0] + array1[0] + array2[1]);
+            return (words[0] + separator[0] + words[1]);
         }
 
         private Button Get_Enter_Button(String Unit)
