@@ -299,16 +299,16 @@ namespace TSG
             {
                 // A throwaway label measures text. PreferredSize includes the FixedSingle border,
                 // so results are slightly wider than the bare text.
-                Label lblMaxLabel = new Label();
+                Label lblProbe = new Label();
 
-                lblMaxLabel.Size = new System.Drawing.Size(0, 0);
-                lblMaxLabel.BorderStyle = BorderStyle.FixedSingle;
-                lblMaxLabel.Font = Ref_Font;
-                lblMaxLabel.Text = Ref_Text;
-                lblMaxLabel.Refresh();
-                int Result = lblMaxLabel.PreferredSize.Width;
+                lblProbe.Size = new System.Drawing.Size(0, 0);
+                lblProbe.BorderStyle = BorderStyle.FixedSingle;
+                lblProbe.Font = Ref_Font;
+                lblProbe.Text = Ref_Text;
+                lblProbe.Refresh();
+                int Result = lblProbe.PreferredSize.Width;
 
-                lblMaxLabel.Dispose();
+                lblProbe.Dispose();
 
                 return Result;
             }
@@ -444,9 +444,9 @@ namespace TSG
                 txtNewSN.Location = new System.Drawing.Point(lblSNDesc[1].Location.X + lblSNDesc[1].Width + tempLeft, lblSNDesc[1].Location.Y);
 
                 // The free width is split into three equal gaps around the two buttons.
-                int tempPicDoWhatHorizontalSpacing = (cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X - (btnSendSN[0].Width * 2)) / 3;
-                btnSendSN[0].Location = new System.Drawing.Point(tempPicDoWhatHorizontalSpacing, txtNewSN.Location.Y + txtNewSN.Height + tempTop);
-                btnSendSN[1].Location = new System.Drawing.Point(btnSendSN[0].Location.X + btnSendSN[0].Width + tempPicDoWhatHorizontalSpacing, btnSendSN[0].Location.Y);
+                int Button_Spacing = (cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X - (btnSendSN[0].Width * 2)) / 3;
+                btnSendSN[0].Location = new System.Drawing.Point(Button_Spacing, txtNewSN.Location.Y + txtNewSN.Height + tempTop);
+                btnSendSN[1].Location = new System.Drawing.Point(btnSendSN[0].Location.X + btnSendSN[0].Width + Button_Spacing, btnSendSN[0].Location.Y);
 
                 this.pnlSetSN.Size = new System.Drawing.Size(cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X, btnSendSN[0].Location.Y + btnSendSN[0].Height + tempTop);
                 // The panel is centred over the first details panel. Its offsets are summed
@@ -473,9 +473,9 @@ namespace TSG
                 this.lblPasswordDesc.Location = new System.Drawing.Point(tempLeft, tempTop);
                 this.txtPassword.Location = new System.Drawing.Point(lblPasswordDesc.Location.X + lblPasswordDesc.Width + tempLeft, lblPasswordDesc.Location.Y);
 
-                int tempPicDoWhatHorizontalSpacing = (this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X - (this.btnPassword[0].Width * 2)) / 3;
-                this.btnPassword[0].Location = new Point(tempPicDoWhatHorizontalSpacing, txtPassword.Location.Y + txtPassword.Height + tempTop);
-                this.btnPassword[1].Location = new Point(btnPassword[0].Location.X + btnPassword[0].Width + tempPicDoWhatHorizontalSpacing, btnPassword[0].Location.Y);
+                int Button_Spacing = (this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X - (this.btnPassword[0].Width * 2)) / 3;
+                this.btnPassword[0].Location = new Point(Button_Spacing, txtPassword.Location.Y + txtPassword.Height + tempTop);
+                this.btnPassword[1].Location = new Point(btnPassword[0].Location.X + btnPassword[0].Width + Button_Spacing, btnPassword[0].Location.Y);
 
                 this.pnlPassword.Size = new Size(this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X, this.btnPassword[0].Location.Y + this.btnPassword[0].Height + tempTop);
                 this.pnlPassword.Location = new Point(this.pnlCenter.Left + this.pnlMain.Left + this.pnlFunction_Area.Left + (this.pnlFunction_Area_Details[0].Width - this.pnlPassword.Width) / 2, this.pnlCenter.Top + this.pnlMain.Top + this.pnlFunction_Area.Top + this.pnlFunction_Area_Details[0].Top + (this.pnlFunction_Area_Details[0].Height - this.pnlPassword.Height) / 2);
@@ -689,11 +689,11 @@ namespace TSG
             {
                 if (objTag is Value)
                 {
-                    double REV = Return_Legal_Double_Number(((Value)objTag).Title, ((Value)objTag).Num, ((Value)objTag).Unit);
+                    double Display_Value = Return_Legal_Double_Number(((Value)objTag).Title, ((Value)objTag).Num, ((Value)objTag).Unit);
                     // The caption is the title, a line break, then the value from
                     // Return_Legal_Double_Number and its unit. Switch tags show ON or OFF, and any
                     // other tag gives "".
-                    return ((Value)objTag).Title + System.Environment.NewLine + REV + " " + ((Value)objTag).Unit;
+                    return ((Value)objTag).Title + System.Environment.NewLine + Display_Value + " " + ((Value)objTag).Unit;
 
                 }
                 else if (objTag is Switch)
