@@ -166,18 +166,18 @@ namespace TSG
                                 Max_Link_Width = Math.Max(Max_Link_Width, Get_Lable_Width(lblLink_Label[Index].Font, lblLink_Label[Index].Text));
                             }
                             int Right_Width = Get_Lable_Width(cboTSG_SN.Font, "Disconnected");
-                            int Function_Button_Height = cboTSG_SN.PreferredSize.Height;
+                            int Link_Row_Height = cboTSG_SN.PreferredSize.Height;
 
-                            // Left is scaled from the form height and Top from the form width.
-                            // They are used as the base vertical and horizontal spacings below.
-                            int Left = (int)(this.Size.Height * para[1]);
-                            int Top = (int)(this.Size.Width * para[0]);
+                            // Vertical_Gap is scaled from the form height and Horizontal_Gap from the
+                            // form width. They are used as the base vertical and horizontal spacings below.
+                            int Vertical_Gap = (int)(this.Size.Height * para[1]);
+                            int Horizontal_Gap = (int)(this.Size.Width * para[0]);
                             // The link area holds two label-plus-status pairs side by side with
-                            // five gaps of Top.
-                            int Left_Top_Width = (Max_Link_Width + Right_Width) * 2 + Top * 5;
+                            // five gaps of Horizontal_Gap.
+                            int Link_Area_Width = (Max_Link_Width + Right_Width) * 2 + Horizontal_Gap * 5;
 
-                            int Function_Button_Horizontal_Spacing = Top;
-                            int Function_Button_Vertical_Spacing = Left;
+                            int Function_Button_Horizontal_Spacing = Horizontal_Gap;
+                            int Function_Button_Vertical_Spacing = Vertical_Gap;
                             string[] btnFunction_Content = new string[this.btnFunction.GetUpperBound(0) + 1];
                             for (int Index = btnFunction_Content.GetLowerBound(0); Index <= btnFunction_Content.GetUpperBound(0); Index++)
                             {
@@ -187,15 +187,15 @@ namespace TSG
                             int Function_Button_Width = Function_Button_Size.Width;
                             // The function-button height never falls below the button-to-button
                             // ratio in para[2], nor below the height the captions need.
-                            int Function_Button_Height2 = Math.Max((int)(Function_Button_Width / para[2]), Function_Button_Size.Height);
+                            int Function_Button_Height = Math.Max((int)(Function_Button_Width / para[2]), Function_Button_Size.Height);
                             int Function_Panel_Vertical_Spacing = Function_Button_Vertical_Spacing;
 
                             int Function_Button_Panel_Width = Function_Button_Horizontal_Spacing * 2 + Function_Button_Width * 4;
-                            int SystemPanel_Width = Math.Max(Function_Button_Panel_Width, Left_Top_Width);
+                            int Right_Column_Width = Math.Max(Function_Button_Panel_Width, Link_Area_Width);
                             // Extra width beyond four buttons and two edge gaps is split across
                             // the three gaps between them. Example: 500 wide, edge 10, buttons 100
                             // give (500−20−400)/3 = 26.
-                            int Function_Button_Panel_Horizontal_Spacing = (SystemPanel_Width - Function_Button_Horizontal_Spacing * 2 - (Function_Button_Width * 4)) / 3;
+                            int Function_Button_Panel_Horizontal_Spacing = (Right_Column_Width - Function_Button_Horizontal_Spacing * 2 - (Function_Button_Width * 4)) / 3;
 
                             string[] btnKey_Content = new string[this.btnKey.GetUpperBound(0) + 1];
                             for (int Index = btnKey_Content.GetLowerBound(0); Index <= btnKey_Content.GetUpperBound(0); Index++)
@@ -219,43 +219,43 @@ namespace TSG
                             int BackSpace_Button_Width = Enter_Button_Size_W;
                             int Key_Vertical_Spacing = Horizontal_Spacing;
 
-                            int Input_Panel_Horizontal_Spacing = Top;
-                            int Input_Panel_Vertical_Spacing = Left;
+                            int Input_Panel_Horizontal_Spacing = Horizontal_Gap;
+                            int Input_Panel_Vertical_Spacing = Vertical_Gap;
                             int Center_Panel_Vertical_Spacing = (int)(Function_Button_Vertical_Spacing * para[5]);
 
-                            // Left is recomputed here as the vertical gap for the right-hand
+                            // Vertical_Gap is recomputed here as the gap for the right-hand
                             // column: the client height, minus six link rows, three
                             // function-button rows and a five-row keypad with four gaps, split
                             // into 14 gaps and rounded up by one. Example: height 800, row 30
                             // (180), function row 60 (180), keypad 5×50+4×5 = 270, so 170 / 14 =
-                            // 12, and Left becomes 13.
-                            Left = (this.ClientRectangle.Height - (Function_Button_Height * 6) - Function_Button_Height2 * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4)) / 14;
-                            Left = Left + 1;
+                            // 12, and Vertical_Gap becomes 13.
+                            Vertical_Gap = (this.ClientRectangle.Height - (Link_Row_Height * 6) - Function_Button_Height * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4)) / 14;
+                            Vertical_Gap = Vertical_Gap + 1;
                             
-                            Function_Button_Vertical_Spacing = Left; Function_Panel_Vertical_Spacing = Left;
+                            Function_Button_Vertical_Spacing = Vertical_Gap; Function_Panel_Vertical_Spacing = Vertical_Gap;
                             
-                            // The input panel's gap takes Left plus half of whatever the 14 gaps
+                            // The input panel's gap takes Vertical_Gap plus half of whatever the 14 gaps
                             // leave over, so the keypad stays roughly centred. With the numbers
                             // above, 170 − 14×13 = −12, halved to −6, so the gap is 13 − 6 = 7.
                             // Because of the +1, the leftover can be negative and shrink this gap
-                            // below Left.
-                            Input_Panel_Vertical_Spacing = Left + (this.ClientRectangle.Height - (Function_Button_Height * 6) - Function_Button_Height2 * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4) - 14 * Left) / 2;
+                            // below Vertical_Gap.
+                            Input_Panel_Vertical_Spacing = Vertical_Gap + (this.ClientRectangle.Height - (Link_Row_Height * 6) - Function_Button_Height * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4) - 14 * Vertical_Gap) / 2;
 
-                            int System_Panel_Vertical_Spacing = Get_System_Pannel_Vertical_Spacing(Function_Button_Height2, (int)(Function_Panel_Vertical_Spacing * para[4]));
+                            int System_Panel_Vertical_Spacing = Get_System_Pannel_Vertical_Spacing(Function_Button_Height, (int)(Function_Panel_Vertical_Spacing * para[4]));
 
-                            int System_Panel_0_Height = Get_System_Panel_0_Height(Function_Button_Height2, System_Panel_Vertical_Spacing, (int)(this.ClientRectangle.Size.Height * para[9]));
+                            int System_Panel_0_Height = Get_System_Panel_0_Height(Function_Button_Height, System_Panel_Vertical_Spacing, (int)(this.ClientRectangle.Size.Height * para[9]));
                     #endregion
 
                     #region PANEL_SIZE
-                            pnlSystem[0].Size = new System.Drawing.Size(Top * 2 + Function_Button_Width, System_Panel_0_Height);
+                            pnlSystem[0].Size = new System.Drawing.Size(Horizontal_Gap * 2 + Function_Button_Width, System_Panel_0_Height);
                             // Panel 1 takes whatever height panel 0 leaves, so the two always fill
                             // the client height together.
                             pnlSystem[1].Size = new System.Drawing.Size(pnlSystem[0].Size.Width, this.ClientRectangle.Size.Height - pnlSystem[0].Size.Height);
 
-                            pnlLink[0].Size = new Size(SystemPanel_Width, (Function_Button_Height * 3) + (Left * 4));
+                            pnlLink[0].Size = new Size(Right_Column_Width, (Link_Row_Height * 3) + (Vertical_Gap * 4));
                             pnlLink[1].Size = pnlLink[0].Size;
 
-                            pnlFunction.Size = new System.Drawing.Size(pnlLink[0].Size.Width, Left * 2 + Function_Panel_Vertical_Spacing * 2 + Function_Button_Height2 * 3);
+                            pnlFunction.Size = new System.Drawing.Size(pnlLink[0].Size.Width, Vertical_Gap * 2 + Function_Panel_Vertical_Spacing * 2 + Function_Button_Height * 3);
                             // The input panel gets the height left after the two link panels and
                             // the function panel, so it absorbs any rounding.
                             pnlInput.Size = new System.Drawing.Size(pnlFunction.Size.Width, this.ClientRectangle.Height - pnlLink[0].Size.Height - pnlLink[1].Size.Height - pnlFunction.Size.Height);
@@ -278,14 +278,14 @@ namespace TSG
                     #endregion
                     
                     #region SetControls_Size_And_Location
-                            Set_System_Button_Panel_Controls_Size_And_Location(Function_Button_Width, Function_Button_Height2, System_Panel_Vertical_Spacing);
-                            Set_Function_Button_Panel_Controls_Size_And_Location(Function_Button_Panel_Horizontal_Spacing, Function_Panel_Vertical_Spacing, Function_Button_Horizontal_Spacing, Left);
+                            Set_System_Button_Panel_Controls_Size_And_Location(Function_Button_Width, Function_Button_Height, System_Panel_Vertical_Spacing);
+                            Set_Function_Button_Panel_Controls_Size_And_Location(Function_Button_Panel_Horizontal_Spacing, Function_Panel_Vertical_Spacing, Function_Button_Horizontal_Spacing, Vertical_Gap);
                             Set_Input_Panel_Controls_Size_And_Location(Enter_Button_Size_W, BackSpace_Button_Width, Horizontal_Spacing, Key_Vertical_Spacing, Input_Panel_Horizontal_Spacing, Input_Panel_Vertical_Spacing);
-                            Set_USB_Status_Panel_Controls_Size_And_Location(Function_Button_Height, Max_Link_Width, Right_Width);
+                            Set_USB_Status_Panel_Controls_Size_And_Location(Link_Row_Height, Max_Link_Width, Right_Width);
                             Set_Center_Panel_Controls_Size_And_Location(Function_Button_Horizontal_Spacing, Center_Panel_Vertical_Spacing);
-                            // Top and Left go in as the message margins, and Left here is the
-                            // recomputed gap, not the original scaled value.
-                            Set_Message_Panel_Size_And_Location(Top, Left);
+                            // Horizontal_Gap and Vertical_Gap go in as the message margins, and
+                            // Vertical_Gap here is the recomputed gap, not the original scaled value.
+                            Set_Message_Panel_Size_And_Location(Horizontal_Gap, Vertical_Gap);
                             // The SN and password panels are placed after the centre panel is
                             // sized and located, because they read its position and button sizes.
                             Set_SN_Panel_Size_And_Location();
@@ -648,10 +648,10 @@ namespace TSG
                     Max_Link_Width = Math.Max(Max_Link_Width, Get_Lable_Width(lblLink_Label[Index].Font, lblLink_Label[Index].Text));
                 }
                 int Right_Width = Get_Lable_Width(Ref_Font, "Disconnected");
-                int Top = (int)(this.Size.Width * para[0]);
-                int Left_Top_Width = (Max_Link_Width + Right_Width) * 2 + Top * 5;
+                int Horizontal_Gap = (int)(this.Size.Width * para[0]);
+                int Link_Area_Width = (Max_Link_Width + Right_Width) * 2 + Horizontal_Gap * 5;
 
-                int Function_Button_Horizontal_Spacing = Top;
+                int Function_Button_Horizontal_Spacing = Horizontal_Gap;
                 string[] btnFunction_Content = new string[this.btnFunction.GetUpperBound(0) + 1];
                 for (int Index = btnFunction_Content.GetLowerBound(0); Index <= btnFunction_Content.GetUpperBound(0); Index++)
                 {
@@ -660,9 +660,9 @@ namespace TSG
                 int Function_Button_Width = Get_Button_Size(Ref_Font, btnFunction_Content).Width;
 
                 int Function_Button_Panel_Width = Function_Button_Horizontal_Spacing * 2 + Function_Button_Width * 4;
-                int SystemPanel_Width = Math.Max(Function_Button_Panel_Width, Left_Top_Width);
+                int Right_Column_Width = Math.Max(Function_Button_Panel_Width, Link_Area_Width);
 
-                int InputPanel_Width = this.ClientRectangle.Size.Width - SystemPanel_Width - (Function_Button_Width + Top * 2);
+                int Center_Panel_Width = this.ClientRectangle.Size.Width - Right_Column_Width - (Function_Button_Width + Horizontal_Gap * 2);
 
                 int Max_Mode_Info_Width = 0;
                 for (int Index = lblMode_Info_Label.GetLowerBound(0); Index < lblMode_Info_Label.GetLength(0); Index++)
@@ -673,9 +673,9 @@ namespace TSG
                 int MaxFreq_Width = Get_Lable_Width(Ref_Font, "1200.032 MHz");
                 Ref_Font.Dispose();
 
-                // The width left for the input area is split into seven parts around four edge
-                // gaps of Top.
-                int Horizontal_Spacing = (InputPanel_Width - (Top * 4)) / 7;
+                // The width left for the centre panel is split into seven parts around four edge
+                // gaps of Horizontal_Gap.
+                int Horizontal_Spacing = (Center_Panel_Width - (Horizontal_Gap * 4)) / 7;
 
                 int ModeInfo_Spacing = (Horizontal_Spacing * 6 - (Max_Mode_Info_Width + MaxFreq_Width) * 3) / 7;
 
