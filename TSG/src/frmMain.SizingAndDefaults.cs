@@ -166,18 +166,18 @@ namespace TSG
                                 Max_Link_Width = Math.Max(Max_Link_Width, Get_Lable_Width(lblLink_Label[Index].Font, lblLink_Label[Index].Text));
                             }
                             int Right_Width = Get_Lable_Width(cboTSG_SN.Font, "Disconnected");
-                            int Function_Button_Height = cboTSG_SN.PreferredSize.Height;
+                            int Link_Row_Height = cboTSG_SN.PreferredSize.Height;
 
-                            // Left is scaled from the form height and Top from the form width.
-                            // They are used as the base vertical and horizontal spacings below.
-                            int Left = (int)(this.Size.Height * para[1]);
-                            int Top = (int)(this.Size.Width * para[0]);
+                            // Vertical_Gap is scaled from the form height and Horizontal_Gap from the
+                            // form width. They are used as the base vertical and horizontal spacings below.
+                            int Vertical_Gap = (int)(this.Size.Height * para[1]);
+                            int Horizontal_Gap = (int)(this.Size.Width * para[0]);
                             // The link area holds two label-plus-status pairs side by side with
-                            // five gaps of Top.
-                            int Left_Top_Width = (Max_Link_Width + Right_Width) * 2 + Top * 5;
+                            // five gaps of Horizontal_Gap.
+                            int Link_Area_Width = (Max_Link_Width + Right_Width) * 2 + Horizontal_Gap * 5;
 
-                            int Function_Button_Horizontal_Spacing = Top;
-                            int Function_Button_Vertical_Spacing = Left;
+                            int Function_Button_Horizontal_Spacing = Horizontal_Gap;
+                            int Function_Button_Vertical_Spacing = Vertical_Gap;
                             string[] btnFunction_Content = new string[this.btnFunction.GetUpperBound(0) + 1];
                             for (int Index = btnFunction_Content.GetLowerBound(0); Index <= btnFunction_Content.GetUpperBound(0); Index++)
                             {
@@ -187,15 +187,15 @@ namespace TSG
                             int Function_Button_Width = Function_Button_Size.Width;
                             // The function-button height never falls below the button-to-button
                             // ratio in para[2], nor below the height the captions need.
-                            int Function_Button_Height2 = Math.Max((int)(Function_Button_Width / para[2]), Function_Button_Size.Height);
+                            int Function_Button_Height = Math.Max((int)(Function_Button_Width / para[2]), Function_Button_Size.Height);
                             int Function_Panel_Vertical_Spacing = Function_Button_Vertical_Spacing;
 
                             int Function_Button_Panel_Width = Function_Button_Horizontal_Spacing * 2 + Function_Button_Width * 4;
-                            int SystemPanel_Width = Math.Max(Function_Button_Panel_Width, Left_Top_Width);
+                            int Right_Column_Width = Math.Max(Function_Button_Panel_Width, Link_Area_Width);
                             // Extra width beyond four buttons and two edge gaps is split across
                             // the three gaps between them. Example: 500 wide, edge 10, buttons 100
                             // give (500−20−400)/3 = 26.
-                            int Function_Button_Panel_Horizontal_Spacing = (SystemPanel_Width - Function_Button_Horizontal_Spacing * 2 - (Function_Button_Width * 4)) / 3;
+                            int Function_Button_Panel_Horizontal_Spacing = (Right_Column_Width - Function_Button_Horizontal_Spacing * 2 - (Function_Button_Width * 4)) / 3;
 
                             string[] btnKey_Content = new string[this.btnKey.GetUpperBound(0) + 1];
                             for (int Index = btnKey_Content.GetLowerBound(0); Index <= btnKey_Content.GetUpperBound(0); Index++)
@@ -219,43 +219,43 @@ namespace TSG
                             int BackSpace_Button_Width = Enter_Button_Size_W;
                             int Key_Vertical_Spacing = Horizontal_Spacing;
 
-                            int Input_Panel_Horizontal_Spacing = Top;
-                            int Input_Panel_Vertical_Spacing = Left;
+                            int Input_Panel_Horizontal_Spacing = Horizontal_Gap;
+                            int Input_Panel_Vertical_Spacing = Vertical_Gap;
                             int Center_Panel_Vertical_Spacing = (int)(Function_Button_Vertical_Spacing * para[5]);
 
-                            // Left is recomputed here as the vertical gap for the right-hand
+                            // Vertical_Gap is recomputed here as the gap for the right-hand
                             // column: the client height, minus six link rows, three
                             // function-button rows and a five-row keypad with four gaps, split
                             // into 14 gaps and rounded up by one. Example: height 800, row 30
                             // (180), function row 60 (180), keypad 5×50+4×5 = 270, so 170 / 14 =
-                            // 12, and Left becomes 13.
-                            Left = (this.ClientRectangle.Height - (Function_Button_Height * 6) - Function_Button_Height2 * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4)) / 14;
-                            Left = Left + 1;
+                            // 12, and Vertical_Gap becomes 13.
+                            Vertical_Gap = (this.ClientRectangle.Height - (Link_Row_Height * 6) - Function_Button_Height * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4)) / 14;
+                            Vertical_Gap = Vertical_Gap + 1;
                             
-                            Function_Button_Vertical_Spacing = Left; Function_Panel_Vertical_Spacing = Left;
+                            Function_Button_Vertical_Spacing = Vertical_Gap; Function_Panel_Vertical_Spacing = Vertical_Gap;
                             
-                            // The input panel's gap takes Left plus half of whatever the 14 gaps
+                            // The input panel's gap takes Vertical_Gap plus half of whatever the 14 gaps
                             // leave over, so the keypad stays roughly centred. With the numbers
                             // above, 170 − 14×13 = −12, halved to −6, so the gap is 13 − 6 = 7.
                             // Because of the +1, the leftover can be negative and shrink this gap
-                            // below Left.
-                            Input_Panel_Vertical_Spacing = Left + (this.ClientRectangle.Height - (Function_Button_Height * 6) - Function_Button_Height2 * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4) - 14 * Left) / 2;
+                            // below Vertical_Gap.
+                            Input_Panel_Vertical_Spacing = Vertical_Gap + (this.ClientRectangle.Height - (Link_Row_Height * 6) - Function_Button_Height * 3 - (BackSpace_Button_Width * 5 + Key_Vertical_Spacing * 4) - 14 * Vertical_Gap) / 2;
 
-                            int System_Panel_Vertical_Spacing = Get_System_Pannel_Vertical_Spacing(Function_Button_Height2, (int)(Function_Panel_Vertical_Spacing * para[4]));
+                            int System_Panel_Vertical_Spacing = Get_System_Pannel_Vertical_Spacing(Function_Button_Height, (int)(Function_Panel_Vertical_Spacing * para[4]));
 
-                            int System_Panel_0_Height = Get_System_Panel_0_Height(Function_Button_Height2, System_Panel_Vertical_Spacing, (int)(this.ClientRectangle.Size.Height * para[9]));
+                            int System_Panel_0_Height = Get_System_Panel_0_Height(Function_Button_Height, System_Panel_Vertical_Spacing, (int)(this.ClientRectangle.Size.Height * para[9]));
                     #endregion
 
                     #region PANEL_SIZE
-                            pnlSystem[0].Size = new System.Drawing.Size(Top * 2 + Function_Button_Width, System_Panel_0_Height);
+                            pnlSystem[0].Size = new System.Drawing.Size(Horizontal_Gap * 2 + Function_Button_Width, System_Panel_0_Height);
                             // Panel 1 takes whatever height panel 0 leaves, so the two always fill
                             // the client height together.
                             pnlSystem[1].Size = new System.Drawing.Size(pnlSystem[0].Size.Width, this.ClientRectangle.Size.Height - pnlSystem[0].Size.Height);
 
-                            pnlLink[0].Size = new Size(SystemPanel_Width, (Function_Button_Height * 3) + (Left * 4));
+                            pnlLink[0].Size = new Size(Right_Column_Width, (Link_Row_Height * 3) + (Vertical_Gap * 4));
                             pnlLink[1].Size = pnlLink[0].Size;
 
-                            pnlFunction.Size = new System.Drawing.Size(pnlLink[0].Size.Width, Left * 2 + Function_Panel_Vertical_Spacing * 2 + Function_Button_Height2 * 3);
+                            pnlFunction.Size = new System.Drawing.Size(pnlLink[0].Size.Width, Vertical_Gap * 2 + Function_Panel_Vertical_Spacing * 2 + Function_Button_Height * 3);
                             // The input panel gets the height left after the two link panels and
                             // the function panel, so it absorbs any rounding.
                             pnlInput.Size = new System.Drawing.Size(pnlFunction.Size.Width, this.ClientRectangle.Height - pnlLink[0].Size.Height - pnlLink[1].Size.Height - pnlFunction.Size.Height);
@@ -278,14 +278,14 @@ namespace TSG
                     #endregion
                     
                     #region SetControls_Size_And_Location
-                            Set_System_Button_Panel_Controls_Size_And_Location(Function_Button_Width, Function_Button_Height2, System_Panel_Vertical_Spacing);
-                            Set_Function_Button_Panel_Controls_Size_And_Location(Function_Button_Panel_Horizontal_Spacing, Function_Panel_Vertical_Spacing, Function_Button_Horizontal_Spacing, Left);
+                            Set_System_Button_Panel_Controls_Size_And_Location(Function_Button_Width, Function_Button_Height, System_Panel_Vertical_Spacing);
+                            Set_Function_Button_Panel_Controls_Size_And_Location(Function_Button_Panel_Horizontal_Spacing, Function_Panel_Vertical_Spacing, Function_Button_Horizontal_Spacing, Vertical_Gap);
                             Set_Input_Panel_Controls_Size_And_Location(Enter_Button_Size_W, BackSpace_Button_Width, Horizontal_Spacing, Key_Vertical_Spacing, Input_Panel_Horizontal_Spacing, Input_Panel_Vertical_Spacing);
-                            Set_USB_Status_Panel_Controls_Size_And_Location(Function_Button_Height, Max_Link_Width, Right_Width);
+                            Set_USB_Status_Panel_Controls_Size_And_Location(Link_Row_Height, Max_Link_Width, Right_Width);
                             Set_Center_Panel_Controls_Size_And_Location(Function_Button_Horizontal_Spacing, Center_Panel_Vertical_Spacing);
-                            // Top and Left go in as the message margins, and Left here is the
-                            // recomputed gap, not the original scaled value.
-                            Set_Message_Panel_Size_And_Location(Top, Left);
+                            // Horizontal_Gap and Vertical_Gap go in as the message margins, and
+                            // Vertical_Gap here is the recomputed gap, not the original scaled value.
+                            Set_Message_Panel_Size_And_Location(Horizontal_Gap, Vertical_Gap);
                             // The SN and password panels are placed after the centre panel is
                             // sized and located, because they read its position and button sizes.
                             Set_SN_Panel_Size_And_Location();
@@ -299,16 +299,16 @@ namespace TSG
             {
                 // A throwaway label measures text. PreferredSize includes the FixedSingle border,
                 // so results are slightly wider than the bare text.
-                Label lblMaxLabel = new Label();
+                Label lblProbe = new Label();
 
-                lblMaxLabel.Size = new System.Drawing.Size(0, 0);
-                lblMaxLabel.BorderStyle = BorderStyle.FixedSingle;
-                lblMaxLabel.Font = Ref_Font;
-                lblMaxLabel.Text = Ref_Text;
-                lblMaxLabel.Refresh();
-                int Result = lblMaxLabel.PreferredSize.Width;
+                lblProbe.Size = new System.Drawing.Size(0, 0);
+                lblProbe.BorderStyle = BorderStyle.FixedSingle;
+                lblProbe.Font = Ref_Font;
+                lblProbe.Text = Ref_Text;
+                lblProbe.Refresh();
+                int Result = lblProbe.PreferredSize.Width;
 
-                lblMaxLabel.Dispose();
+                lblProbe.Dispose();
 
                 return Result;
             }
@@ -444,9 +444,9 @@ namespace TSG
                 txtNewSN.Location = new System.Drawing.Point(lblSNDesc[1].Location.X + lblSNDesc[1].Width + tempLeft, lblSNDesc[1].Location.Y);
 
                 // The free width is split into three equal gaps around the two buttons.
-                int tempPicDoWhatHorizontalSpacing = (cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X - (btnSendSN[0].Width * 2)) / 3;
-                btnSendSN[0].Location = new System.Drawing.Point(tempPicDoWhatHorizontalSpacing, txtNewSN.Location.Y + txtNewSN.Height + tempTop);
-                btnSendSN[1].Location = new System.Drawing.Point(btnSendSN[0].Location.X + btnSendSN[0].Width + tempPicDoWhatHorizontalSpacing, btnSendSN[0].Location.Y);
+                int Button_Spacing = (cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X - (btnSendSN[0].Width * 2)) / 3;
+                btnSendSN[0].Location = new System.Drawing.Point(Button_Spacing, txtNewSN.Location.Y + txtNewSN.Height + tempTop);
+                btnSendSN[1].Location = new System.Drawing.Point(btnSendSN[0].Location.X + btnSendSN[0].Width + Button_Spacing, btnSendSN[0].Location.Y);
 
                 this.pnlSetSN.Size = new System.Drawing.Size(cboDevice.Location.X + cboDevice.Width + lblSNDesc[0].Location.X, btnSendSN[0].Location.Y + btnSendSN[0].Height + tempTop);
                 // The panel is centred over the first details panel. Its offsets are summed
@@ -473,9 +473,9 @@ namespace TSG
                 this.lblPasswordDesc.Location = new System.Drawing.Point(tempLeft, tempTop);
                 this.txtPassword.Location = new System.Drawing.Point(lblPasswordDesc.Location.X + lblPasswordDesc.Width + tempLeft, lblPasswordDesc.Location.Y);
 
-                int tempPicDoWhatHorizontalSpacing = (this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X - (this.btnPassword[0].Width * 2)) / 3;
-                this.btnPassword[0].Location = new Point(tempPicDoWhatHorizontalSpacing, txtPassword.Location.Y + txtPassword.Height + tempTop);
-                this.btnPassword[1].Location = new Point(btnPassword[0].Location.X + btnPassword[0].Width + tempPicDoWhatHorizontalSpacing, btnPassword[0].Location.Y);
+                int Button_Spacing = (this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X - (this.btnPassword[0].Width * 2)) / 3;
+                this.btnPassword[0].Location = new Point(Button_Spacing, txtPassword.Location.Y + txtPassword.Height + tempTop);
+                this.btnPassword[1].Location = new Point(btnPassword[0].Location.X + btnPassword[0].Width + Button_Spacing, btnPassword[0].Location.Y);
 
                 this.pnlPassword.Size = new Size(this.txtPassword.Location.X + this.txtPassword.Width + this.lblPasswordDesc.Location.X, this.btnPassword[0].Location.Y + this.btnPassword[0].Height + tempTop);
                 this.pnlPassword.Location = new Point(this.pnlCenter.Left + this.pnlMain.Left + this.pnlFunction_Area.Left + (this.pnlFunction_Area_Details[0].Width - this.pnlPassword.Width) / 2, this.pnlCenter.Top + this.pnlMain.Top + this.pnlFunction_Area.Top + this.pnlFunction_Area_Details[0].Top + (this.pnlFunction_Area_Details[0].Height - this.pnlPassword.Height) / 2);
@@ -535,9 +535,9 @@ namespace TSG
                     // buttons. Their captions are written directly below.
                     btnSencond_Function_Button_S1[index].Tag = "";
                 }
-                btnSencond_Function_Button_S1[0].Text = Value_Para_Title[12] + Environment.NewLine + "0 dB";
-                btnSencond_Function_Button_S1[1].Text = Value_Para_Title[13] + Environment.NewLine + "0";
-                btnSencond_Function_Button_S1[2].Text = Value_Para_Title[14] + Environment.NewLine + "0 ";
+                btnSencond_Function_Button_S1[0].Text = Value_Para_Title[(int)ValueIndex.AMP_Cal] + Environment.NewLine + "0 dB";
+                btnSencond_Function_Button_S1[1].Text = Value_Para_Title[(int)ValueIndex.IQ_Amp] + Environment.NewLine + "0";
+                btnSencond_Function_Button_S1[2].Text = Value_Para_Title[(int)ValueIndex.IQ_Phase] + Environment.NewLine + "0 ";
             }
 
             private void Controls_Default()
@@ -648,10 +648,10 @@ namespace TSG
                     Max_Link_Width = Math.Max(Max_Link_Width, Get_Lable_Width(lblLink_Label[Index].Font, lblLink_Label[Index].Text));
                 }
                 int Right_Width = Get_Lable_Width(Ref_Font, "Disconnected");
-                int Top = (int)(this.Size.Width * para[0]);
-                int Left_Top_Width = (Max_Link_Width + Right_Width) * 2 + Top * 5;
+                int Horizontal_Gap = (int)(this.Size.Width * para[0]);
+                int Link_Area_Width = (Max_Link_Width + Right_Width) * 2 + Horizontal_Gap * 5;
 
-                int Function_Button_Horizontal_Spacing = Top;
+                int Function_Button_Horizontal_Spacing = Horizontal_Gap;
                 string[] btnFunction_Content = new string[this.btnFunction.GetUpperBound(0) + 1];
                 for (int Index = btnFunction_Content.GetLowerBound(0); Index <= btnFunction_Content.GetUpperBound(0); Index++)
                 {
@@ -660,9 +660,9 @@ namespace TSG
                 int Function_Button_Width = Get_Button_Size(Ref_Font, btnFunction_Content).Width;
 
                 int Function_Button_Panel_Width = Function_Button_Horizontal_Spacing * 2 + Function_Button_Width * 4;
-                int SystemPanel_Width = Math.Max(Function_Button_Panel_Width, Left_Top_Width);
+                int Right_Column_Width = Math.Max(Function_Button_Panel_Width, Link_Area_Width);
 
-                int InputPanel_Width = this.ClientRectangle.Size.Width - SystemPanel_Width - (Function_Button_Width + Top * 2);
+                int Center_Panel_Width = this.ClientRectangle.Size.Width - Right_Column_Width - (Function_Button_Width + Horizontal_Gap * 2);
 
                 int Max_Mode_Info_Width = 0;
                 for (int Index = lblMode_Info_Label.GetLowerBound(0); Index < lblMode_Info_Label.GetLength(0); Index++)
@@ -673,9 +673,9 @@ namespace TSG
                 int MaxFreq_Width = Get_Lable_Width(Ref_Font, "1200.032 MHz");
                 Ref_Font.Dispose();
 
-                // The width left for the input area is split into seven parts around four edge
-                // gaps of Top.
-                int Horizontal_Spacing = (InputPanel_Width - (Top * 4)) / 7;
+                // The width left for the centre panel is split into seven parts around four edge
+                // gaps of Horizontal_Gap.
+                int Horizontal_Spacing = (Center_Panel_Width - (Horizontal_Gap * 4)) / 7;
 
                 int ModeInfo_Spacing = (Horizontal_Spacing * 6 - (Max_Mode_Info_Width + MaxFreq_Width) * 3) / 7;
 
@@ -689,11 +689,11 @@ namespace TSG
             {
                 if (objTag is Value)
                 {
-                    double REV = Return_Legal_Double_Number(((Value)objTag).Title, ((Value)objTag).Num, ((Value)objTag).Unit);
+                    double Display_Value = Return_Legal_Double_Number(((Value)objTag).Title, ((Value)objTag).Num, ((Value)objTag).Unit);
                     // The caption is the title, a line break, then the value from
                     // Return_Legal_Double_Number and its unit. Switch tags show ON or OFF, and any
                     // other tag gives "".
-                    return ((Value)objTag).Title + System.Environment.NewLine + REV + " " + ((Value)objTag).Unit;
+                    return ((Value)objTag).Title + System.Environment.NewLine + Display_Value + " " + ((Value)objTag).Unit;
 
                 }
                 else if (objTag is Switch)
