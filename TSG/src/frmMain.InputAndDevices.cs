@@ -712,7 +712,7 @@ namespace TSG
 
         private void txtInput_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 38 || e.KeyValue == 40) // Up && Down key
+            if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
             {
                 e.Handled = true;
 
@@ -768,11 +768,11 @@ namespace TSG
                         }
                     }
 
-                    if (e.KeyValue == 38) // Up key
+                    if (e.KeyCode == Keys.Up)
                     {
                         new_num = Convert.ToDouble(((TextBox)sender).Text) + step;
                     }
-                    else if (e.KeyValue == 40)  // Down key
+                    else if (e.KeyCode == Keys.Down)
                     {
                         new_num = Convert.ToDouble(((TextBox)sender).Text) - step;
                     }
@@ -836,7 +836,7 @@ namespace TSG
                 }
             } // end of Up and Down key handling
 
-            else if (e.KeyValue == 37) // Left key
+            else if (e.KeyCode == Keys.Left)
             {
                 // Moving left onto the first digit adds a leading zero instead, so a higher digit
                 // is always there to step with the Up and Down keys.
@@ -855,7 +855,7 @@ namespace TSG
                 }
             }
 
-            else if (e.KeyValue == 39) // right key
+            else if (e.KeyCode == Keys.Right)
             {
                 // Moving right past the end appends a zero, so a lower digit is always there to
                 // step.
