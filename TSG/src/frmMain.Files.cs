@@ -53,9 +53,7 @@ namespace TSG
                     if (Success_Flag)
                     {
                         // Split line.
-                        char[] Split_Char = { ',' };
-                        string[] Split_String = { };
-                        Split_String = Line.Split(Split_Char);
+                        string[] Split_String = Line.Split(',');
 
                         // Match format.
                         if (Line_Index == 1)
@@ -202,21 +200,21 @@ namespace TSG
                     { Success_Flag = false; }
 
                     // Check if it is over limit.
-                    uint RepeatTimesR = 0;
+                    uint Bits_Per_Symbol = 0;
                     // ASK, PSK and QPSK (S 1..3) use P bits per symbol; MSK (S 4) uses one bit per
-                    // symbol. Any other S, or a P of 0, leaves RepeatTimesR at 0 and fails the file.
+                    // symbol. Any other S, or a P of 0, leaves Bits_Per_Symbol at 0 and fails the file.
                     if (_Pattern.S >= 1 && _Pattern.S <= 3)
                     {
-                        RepeatTimesR = _Pattern.P;
+                        Bits_Per_Symbol = _Pattern.P;
                     }
                     else if (_Pattern.S == 4)
                     {
-                        RepeatTimesR = 1;
+                        Bits_Per_Symbol = 1;
                     }
                     // Limits the produced sample count to 4096: samples per point times symbol
                     // count, where symbol count is bits after R-fold repetition divided by bits
                     // per symbol; e.g. length 2, bit stream 10 bits, R=4, P=2 gives 2*(40/2) = 40.
-                    if (RepeatTimesR == 0 || (_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / RepeatTimesR)) > 4096)
+                    if (Bits_Per_Symbol == 0 || (_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / Bits_Per_Symbol)) > 4096)
                     {
                         Success_Flag = false;
                     }
@@ -254,7 +252,7 @@ namespace TSG
                 // Combine pattern.
                 for (int i = 0; i < _II.Count; i++)
                 {
-                    _Pattern.PatternIQ.Add((uint)(Convert.ToUInt32(_II[i]) << 16 | Convert.ToUInt32(_QQ[i])));
+                    _Pattern.PatternIQ.Add(Convert.ToUInt32(_II[i]) << 16 | Convert.ToUInt32(_QQ[i]));
                 }
 
                 // Process signal.
@@ -282,46 +280,46 @@ namespace TSG
             // Get data stream string Array.
             List<String> DataStreamString = new List<String>();
             List<int> Index = new List<int>();
-            uint RepeatTimesR = 0;
+            uint Bits_Per_Symbol = 0;
             // MSK codes are three characters: the current data bit followed by a two-bit state.
             // The sequence starts from state "00", and this seed entry is skipped when the output
             // is built.
             string CurMSKString = "000";
             if (_Pattern.S >= 1 && _Pattern.S <= 3) // Not MSK.
             {
-                RepeatTimesR = _Pattern.P;
+                Bits_Per_Symbol = _Pattern.P;
             }
             else if (_Pattern.S == 4) // MSK.
             {
-                RepeatTimesR = 1;
+                Bits_Per_Symbol = 1;
                 DataStreamString.Add(CurMSKString);
             }
             // Symbol count is the bit count divided by bits per symbol, using integer division, so
             // leftover bits are ignored.
-            for (int i = 0; i < _Pattern.DataStream.Length / RepeatTimesR; i++)
+            for (int i = 0; i < _Pattern.DataStream.Length / Bits_Per_Symbol; i++)
             {
                 if (_Pattern.S >= 1 && _Pattern.S <= 2) // ASK or PSK.
                 {
-                    DataStreamString.Add(_Pattern.DataStream.Substring(Convert.ToInt32(i * RepeatTimesR), Convert.ToInt32(RepeatTimesR)));
+                    DataStreamString.Add(_Pattern.DataStream.Substring(Convert.ToInt32(i * Bits_Per_Symbol), Convert.ToInt32(Bits_Per_Symbol)));
                 }
                 else if (_Pattern.S == 3) // QPSK.
                 {
-                    string Tmp = "";
-                    for (int j = 0; j < RepeatTimesR; j++)
+                    string QPSK_Symbol = "";
+                    for (int j = 0; j < Bits_Per_Symbol; j++)
                     {
                         // QPSK takes one bit from each of P interleaved positions spaced a P-th of
                         // the stream apart, rather than P consecutive bits; e.g. P=2 with 8 bits
                         // and i=1 take bits 1 and 5.
-                        Tmp = Tmp + _Pattern.DataStream.Substring(Convert.ToInt32(j * (_Pattern.DataStream.Length / RepeatTimesR) + i), 1);
+                        QPSK_Symbol = QPSK_Symbol + _Pattern.DataStream.Substring(Convert.ToInt32(j * (_Pattern.DataStream.Length / Bits_Per_Symbol) + i), 1);
                     }
 
-                    DataStreamString.Add(Tmp);
+                    DataStreamString.Add(QPSK_Symbol);
                 }
                 else if (_Pattern.S == 4) // MSK.
                 {
                     // Each MSK code depends on the previous code's state bits, so codes must be
                     // produced in stream order.
-                    CurMSKString = Return_Next_MSK_Code(_Pattern.DataStream.Substring(i, Convert.ToInt32(RepeatTimesR)), CurMSKString);
+                    CurMSKString = Return_Next_MSK_Code(_Pattern.DataStream.Substring(i, Convert.ToInt32(Bits_Per_Symbol)), CurMSKString);
                     DataStreamString.Add(CurMSKString);
                 }
             }
@@ -363,7 +361,7 @@ namespace TSG
                     // Index selects a constellation point, and PatternLength consecutive packed
                     // samples of that point are copied; an index of 2^P or more lies outside
                     // PatternIQ.
-                    _IQ.Add((uint)(_Pattern.PatternIQ[Index[i] * _Pattern.PatternLength + j]));
+                    _IQ.Add(_Pattern.PatternIQ[Index[i] * _Pattern.PatternLength + j]);
                 }
             }
         }
@@ -450,7 +448,7 @@ namespace TSG
             Int16 AfterPhaseShift_Q = (Int16)((AfterShift_Q - 683) * Math.Cos(Math.PI / 180 * (_IQPhaseShiftValue)) + (AfterShift_I - 683) * Math.Sin(Math.PI / 180 * (_IQPhaseShiftValue)) + 683);
 
             // A shifted component below zero is held at 0, the lowest sample.
-            return (uint)(Convert.ToUInt32(Math.Max(AfterPhaseShift_I, (short)0)) << 16 | Convert.ToUInt32(Math.Max(AfterPhaseShift_Q, (short)0)));
+            return Convert.ToUInt32(Math.Max(AfterPhaseShift_I, (short)0)) << 16 | Convert.ToUInt32(Math.Max(AfterPhaseShift_Q, (short)0));
         }
         #endregion
 
@@ -469,24 +467,23 @@ namespace TSG
                 System.IO.File.Create(File_Path + "\\ofst_zero.dat").Close();
 
                 // Read SN.
-                int Index = 0;
-                int Length = 0;
+                int SN_Start = 0;
+                int SN_Length = 0;
                 // The serial number is taken as the last path segment of the folder, and it is
                 // written as the first line of the file.
-                Index = File_Path.LastIndexOf("\\") + 1;
-                Length = File_Path.Length - Index;
+                SN_Start = File_Path.LastIndexOf("\\") + 1;
+                SN_Length = File_Path.Length - SN_Start;
 
                 // Create empty file.
                 StreamWriter Sw = new StreamWriter(File_Path + "\\ofst_zero.dat");
-                string tStr = File_Path.Substring(Index, Length);
-                Sw.WriteLine(tStr);  // SN.
-                string tStr2 = "";
+                Sw.WriteLine(File_Path.Substring(SN_Start, SN_Length));  // SN.
+                string Zeros_Line = "";
                 // Writes 69 zeros, the count Read_Cal_File requires on line 2.
                 for (int i = 0; i < 69; i++)
                 {
-                    tStr2 = tStr2 + "0,";
+                    Zeros_Line = Zeros_Line + "0,";
                 }
-                Sw.WriteLine(tStr2.Substring(0, tStr2.Length - 1));  // Zeros.
+                Sw.WriteLine(Zeros_Line.Substring(0, Zeros_Line.Length - 1));  // Zeros.
                 Sw.Close();
             }
         }
@@ -509,7 +506,7 @@ namespace TSG
             else
             {
                 Cal_File_Array.Clear();
-                int index = 0;
+                int Line_Index = 0;
                 StreamReader Sr = new StreamReader(File_Path);
                 do
                 {
@@ -520,11 +517,11 @@ namespace TSG
                     {
                         Success_Flag = false;
                     }
-                    index++;
+                    Line_Index++;
                     if (Success_Flag)
                     {
                         // Match table.
-                        if (index == 1)
+                        if (Line_Index == 1)
                         {
                             // The first line must match the serial number selected in the combo
                             // box, so a calibration file from another unit is rejected.
@@ -542,7 +539,7 @@ namespace TSG
                                 }
                             }
                         }
-                        else if (index == 2)
+                        else if (Line_Index == 2)
                         {
                             // Nine placeholder bytes (4+1+2+2) are written after the serial number
                             // bytes, ahead of the 69 calibration values, so the buffer layout
@@ -553,9 +550,7 @@ namespace TSG
                             Add_Data_To_Buffer(0, 2, ref File_Array_Index, ref Cal_File_Array); // Reserved for sweep power.
 
                             // Match format.
-                            char[] Split_Char = { ',' };
-                            string[] Split_String = { };
-                            Split_String = Line.Split(Split_Char);
+                            string[] Split_String = Line.Split(',');
                             // Exactly 69 comma-separated values are required; each is stored below
                             // as one byte.
                             if (Split_String.GetLongLength(0) != 69)
@@ -607,7 +602,7 @@ namespace TSG
         private bool Read_SystemPara_File(string File_Path, DonglePara dlpArray)
         {
             bool Success_Flag = true;
-            int index = 0;
+            int Line_Index = 0;
             if (!File.Exists(File_Path))
             {
                 Success_Flag = false;
@@ -624,14 +619,12 @@ namespace TSG
                     {
                         Success_Flag = false;
                     }
-                    index++;
+                    Line_Index++;
                     if (Success_Flag)
                     {
-                        if (index == 1)
+                        if (Line_Index == 1)
                         {
-                            char[] Split_Char = { ',' };
-                            string[] Split_String = { };
-                            Split_String = Line.Split(Split_Char);
+                            string[] Split_String = Line.Split(',');
                             if (Split_String.GetLength(0) != 3)
                             {
                                 Success_Flag = false;
@@ -687,8 +680,7 @@ namespace TSG
             StreamWriter Sw = new StreamWriter(File_Path);
             // The sbyte and short casts reverse the uint storage so negative values are written
             // with their sign, e.g. -5 rather than 4294967291.
-            string tStr = ((sbyte)dlpArray.AMP_Cal.Num).ToString() + "," + ((sbyte)dlpArray.IQ_Amplitude_Shift.Num).ToString() + "," + ((short)dlpArray.IQ_Phase_Shift.Num).ToString();
-            Sw.WriteLine(tStr);
+            Sw.WriteLine(((sbyte)dlpArray.AMP_Cal.Num).ToString() + "," + ((sbyte)dlpArray.IQ_Amplitude_Shift.Num).ToString() + "," + ((short)dlpArray.IQ_Phase_Shift.Num).ToString());
             Sw.Close();
         }
 
@@ -768,11 +760,10 @@ namespace TSG
         // "Return the string with the appended '0's to meet the global length.
         private string Return_Binary_String_Length(string strIN, uint Length)
         {
-            int Org_Length = strIN.Length;
             string Final_String = strIN;
             // Left-pads with zeros up to Length; a longer input is returned unchanged, not
             // truncated.
-            for (int i = Org_Length; i < Length; i++)
+            for (int i = strIN.Length; i < Length; i++)
                 Final_String = "0" + Final_String;
             return Final_String;
         }
@@ -807,7 +798,6 @@ namespace TSG
 
         private string Return_GMSK_Code(List<String> DataStreamString, int CurDataStreamIndex)
         {
-            string GMSKOutput = "";
             // At the first and last entries a missing neighbour is treated as "1".
             string StringBefore = "1";
             string StringAfter = "1";
@@ -817,13 +807,11 @@ namespace TSG
             }
             if (CurDataStreamIndex != DataStreamString.Count - 1)
             {
-                StringAfter = DataStreamString[CurDataStreamIndex + 1].Substring(0, 1);;
+                StringAfter = DataStreamString[CurDataStreamIndex + 1].Substring(0, 1);
             }
             // Result is previous first bit + current first bit + next first bit + the rest of the
             // current code; e.g. neighbours "1" and "0" around "011" give "1011".
-            GMSKOutput = StringBefore + DataStreamString[CurDataStreamIndex].Substring(0, 1) + StringAfter + DataStreamString[CurDataStreamIndex].Substring(1);
-
-            return GMSKOutput;
+            return StringBefore + DataStreamString[CurDataStreamIndex].Substring(0, 1) + StringAfter + DataStreamString[CurDataStreamIndex].Substring(1);
         }
 
         /// <summary>
@@ -866,9 +854,7 @@ namespace TSG
                         // Check format and collect data.
                         if (Success_Flag)
                         {
-                            char[] Split_Char = { ',' };
-                            string[] Split_String = { };
-                            Split_String = Line.Split(Split_Char);
+                            string[] Split_String = Line.Split(',');
                             if (Split_String.GetLength(0) != 2)
                             {
                                 Success_Flag = false;
@@ -887,7 +873,7 @@ namespace TSG
                                             {
                                                 if (Convert.ToInt32(Split_String[1]) == 0) // Preset Mode.
                                                 {                                                    
-                                                    _Mode.Add((byte)0); 
+                                                    _Mode.Add(0); 
                                                 }
                                                 else if (Convert.ToInt32(Split_String[1]) == 1) // Sweep Mode.
                                                 {                                                    
@@ -1166,8 +1152,8 @@ namespace TSG
             Set_Second_Function_Button_Color(((Button)sender).Parent, true);          
 
             // Send new information to the TSG.
-            byte Current_Index = Convert.ToByte(Return_Option_Byte(sender));
-            Make_Command(ref TX_Buffer, (byte)ID.Set_Configuration_To_Dongle, Return_SubID(Current_Index));
+            byte Option = Convert.ToByte(Return_Option_Byte(sender));
+            Make_Command(ref TX_Buffer, (byte)ID.Set_Configuration_To_Dongle, Return_SubID(Option));
             // A negative first argument to Show_Upload_Message reports result only, without a
             // percentage.
             bool Success_Flag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
@@ -1180,7 +1166,7 @@ namespace TSG
         {
             if (txtInput.Visible)
             {
-                Button btnEnter = (Button)Get_Enter_Button(lblUnit.Text);
+                Button btnEnter = Get_Enter_Button(lblUnit.Text);
                 // Commits any open input box before a new button is handled, so its value is not
                 // lost.
                 btnEnter.PerformClick();  // Exit the text box if there was one appeared previously.
@@ -1212,8 +1198,8 @@ namespace TSG
                 Exit_Input_TextBox();
 
                 // Send new information to the TSG.
-                byte Current_Index = Convert.ToByte(Return_Option_Byte(sender));
-                Make_Command(ref TX_Buffer, (byte)ID.Set_Configuration_To_Dongle, Return_SubID(Current_Index));
+                byte Option = Convert.ToByte(Return_Option_Byte(sender));
+                Make_Command(ref TX_Buffer, (byte)ID.Set_Configuration_To_Dongle, Return_SubID(Option));
                 bool Success_Flag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
 
                 // Test progress.
