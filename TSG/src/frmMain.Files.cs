@@ -642,9 +642,9 @@ namespace TSG
                             if (Success_Flag)
                             {
                                 // AMP_Cal, IQ_Amplitude_Shift and IQ_Phase_Shift.
-                                dlpArray.AMP_Cal = new Value((uint)Convert.ToInt32(Split_String[0]), dB_Unit[0], Value_Para_Title[12]); 
-                                dlpArray.IQ_Amplitude_Shift = new Value((uint)Convert.ToInt32(Split_String[1]), "", Value_Para_Title[13]);
-                                dlpArray.IQ_Phase_Shift = new Value((uint)Convert.ToInt32(Split_String[2]), "", Value_Para_Title[14]);
+                                dlpArray.AMP_Cal = new Value((uint)Convert.ToInt32(Split_String[0]), dB_Unit[0], Value_Para_Title[(int)ValueIndex.AMP_Cal]); 
+                                dlpArray.IQ_Amplitude_Shift = new Value((uint)Convert.ToInt32(Split_String[1]), "", Value_Para_Title[(int)ValueIndex.IQ_Amp]);
+                                dlpArray.IQ_Phase_Shift = new Value((uint)Convert.ToInt32(Split_String[2]), "", Value_Para_Title[(int)ValueIndex.IQ_Phase]);
                             }
                         }
                     }
@@ -995,7 +995,7 @@ namespace TSG
                                         }
                                         else if (Index == 6) // Span Frequency in Hz.
                                         { 
-                                            if (Convert.ToInt32(Split_String[1]) <= 100000000 && Convert.ToInt32(Split_String[1]) >= 100)
+                                            if (Convert.ToInt32(Split_String[1]) <= Step_Max_Value && Convert.ToInt32(Split_String[1]) >= 100)
                                             {
                                                 Add_Data_To_Buffer(Convert.ToUInt32(Split_String[1]), 4, ref File_Array_Index, ref _Mode);
                                             }
@@ -1017,7 +1017,7 @@ namespace TSG
                                         }
                                         else if (Index == 8) // Satellite Frequency in Hz.
                                         { 
-                                            if (Convert.ToInt32(Split_String[1]) <= 20000000 && Convert.ToInt32(Split_String[1]) >= 400)
+                                            if (Convert.ToInt32(Split_String[1]) <= Time_Period_Max_Value && Convert.ToInt32(Split_String[1]) >= Time_Period_Min_Value)
                                             {
                                                 Add_Data_To_Buffer(Convert.ToUInt32(Split_String[1]), 4, ref File_Array_Index, ref _Mode);
                                             }
@@ -1028,7 +1028,7 @@ namespace TSG
                                         }                                        
                                         else if (Index == 9) // Entry Frequency in Hz.
                                         { 
-                                            if (Convert.ToInt32(Split_String[1]) <= 5000000 && Convert.ToInt32(Split_String[1]) >= 10)
+                                            if (Convert.ToInt32(Split_String[1]) <= 5000000 && Convert.ToInt32(Split_String[1]) >= Pulse_Width_Min_Value)
                                             {
                                                 Add_Data_To_Buffer(Convert.ToUInt32(Split_String[1]), 4, ref File_Array_Index, ref _Mode);
                                             }
@@ -1072,7 +1072,7 @@ namespace TSG
                                         }
                                         else if (Index == 13) // Dwell Time.
                                         {
-                                            if (Convert.ToInt32(Split_String[1]) <= 65000 && Convert.ToInt32(Split_String[1]) >= 30)
+                                            if (Convert.ToInt32(Split_String[1]) <= IQ_Step_Time_Max_Value && Convert.ToInt32(Split_String[1]) >= IQ_Step_Time_Min_Value)
                                             {
                                                 Add_Data_To_Buffer(Convert.ToUInt32(Split_String[1]), 4, ref File_Array_Index, ref _Mode);
                                             }
