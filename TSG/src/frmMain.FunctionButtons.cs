@@ -66,9 +66,9 @@ namespace TSG
                 {
                     // The option byte chosen by the button becomes the sub ID of a single
                     // configuration command.
-                    byte bByte = Convert.ToByte(Return_Option_Byte(sender));
+                    byte Option = Convert.ToByte(Return_Option_Byte(sender));
 
-                    Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(bByte));
+                    Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(Option));
 
                     bFlag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
                     // A progress of -1 shows a plain success or failure message rather than a
@@ -137,9 +137,9 @@ namespace TSG
             Set_Second_Function_Button_Tag(((Button)sender).Parent, Convert.ToByte(((Button)sender).Name));
             Set_Second_Function_Button_Color(((Button)sender).Parent, true);
 
-            byte bByte = Convert.ToByte(Return_Option_Byte(sender));
+            byte Option = Convert.ToByte(Return_Option_Byte(sender));
 
-            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(bByte));
+            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(Option));
 
             bool bFlag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
             Show_Upload_Message(-1, bFlag);
@@ -415,9 +415,9 @@ namespace TSG
             Set_Second_Function_Button_Tag(((Button)sender).Parent, Convert.ToByte(((Button)sender).Name));
             Set_Second_Function_Button_Color(((Button)sender).Parent, true);
 
-            byte bByte = Convert.ToByte(Return_Option_Byte(sender));
+            byte Option = Convert.ToByte(Return_Option_Byte(sender));
 
-            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(bByte));
+            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(Option));
 
             bool bFlag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
             Show_Upload_Message(-1, bFlag);
@@ -446,9 +446,9 @@ namespace TSG
                     ((Switch)((Button)sender).Tag).Status = !((Switch)((Button)sender).Tag).Status;
                     ((Button)sender).Text = Return_Button_Text(((Button)sender).Tag);
 
-                    byte bByte = Convert.ToByte(Return_Option_Byte(sender));
+                    byte Option = Convert.ToByte(Return_Option_Byte(sender));
 
-                    Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(bByte));
+                    Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(Option));
 
                     bFlag = Processing_Config_Command(cboTSG_SN.SelectedIndex, TX_Buffer, false);
                     Show_Upload_Message(-1, bFlag);
@@ -485,8 +485,8 @@ namespace TSG
 
                             // The last entry is the second text line, whether a new line is CR LF
                             // or LF.
-                            string[] Temp_Array = btnSencond_Function_Button_F0[0].Text.Split(Environment.NewLine.ToCharArray());
-                            lblMode.Text = Temp_Array[0] + " " + Temp_Array[Temp_Array.Length - 1];
+                            string[] Mode_Text_Lines = btnSencond_Function_Button_F0[0].Text.Split(Environment.NewLine.ToCharArray());
+                            lblMode.Text = Mode_Text_Lines[0] + " " + Mode_Text_Lines[Mode_Text_Lines.Length - 1];
                             lblIQTime.Text = "-";
 
                             // While measuring, the function, link and system panels are locked so
@@ -673,10 +673,10 @@ namespace TSG
             if (cboTSG_SN.SelectedIndex != -1)
             {
                 // The button position in its parent decides the action: 0 saves and 1 loads.
-                byte bByte = Get_Button_Index(((Button)sender).Parent, ((Button)sender).Text);
+                byte Button_Index = Get_Button_Index(((Button)sender).Parent, ((Button)sender).Text);
                 string FolderPath;
 
-                if (bByte == 0)
+                if (Button_Index == 0)
                 {
                     FolderPath = Return_Selected_Folder("Save");
 
@@ -687,7 +687,7 @@ namespace TSG
                         MessageBox.Show("Files have been save!!!", "Exclamation", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
                 }
-                else if (bByte == 1)
+                else if (Button_Index == 1)
                 {
                     FolderPath = Return_Selected_Folder("Load");
                     if (FolderPath != "")
@@ -773,7 +773,7 @@ namespace TSG
                                     // The packet count must fit in a byte; more than 255 packets
                                     // makes Convert.ToByte throw.
                                     TX_Buffer[6] = Convert.ToByte(ModeArray.Count / sizeof(byte) / 38);
-                                    TX_Buffer[7] = Convert.ToByte(0);
+                                    TX_Buffer[7] = 0;
 
                                     Array_Index = 8;
                                 }
@@ -901,15 +901,15 @@ namespace TSG
                 {
                     if (i == 0)
                     {
-                        List<byte> Array_Data = new List<byte>();
+                        List<byte> Mode_Data = new List<byte>();
                         bool bFlag;
 
                         // Mode data is sent as one configuration packet with sub ID 0x7FFF and
                         // then queried back so the panels match the device.
-                        bFlag = Read_Mode_File(FilePath, ref Array_Data);
+                        bFlag = Read_Mode_File(FilePath, ref Mode_Data);
                         if (bFlag)
                         {
-                            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(0x7FFF), Array_Data);
+                            Make_Command(ref TX_Buffer, Convert.ToByte(ID.Set_Configuration_To_Dongle), Return_SubID(0x7FFF), Mode_Data);
                             bFlag = Processing_Array_Command(cboTSG_SN.SelectedIndex, TX_Buffer);
 
                             Show_Upload_Message(-1, bFlag);
