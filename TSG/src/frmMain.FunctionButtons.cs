@@ -790,8 +790,8 @@ namespace TSG
                                 TX_Buffer[6 + Buffer_Length] = Convert.ToByte((nCRC) & 0xFF);
                                 TX_Buffer[7 + Buffer_Length] = Convert.ToByte((((nCRC) >> 8) & 0xFF));
 
-                                TX_Buffer[8 + Buffer_Length] = 16;
-                                TX_Buffer[9 + Buffer_Length] = 3;
+                                TX_Buffer[8 + Buffer_Length] = Convert.ToByte(ID.Data_Link_Escape);
+                                TX_Buffer[9 + Buffer_Length] = Convert.ToByte(ID.End_Of_Text);
 
                                 bUpload_Flag = Processing_Array_Command(cboTSG_SN.SelectedIndex, TX_Buffer);
                                 if (bUpload_Flag == false)
