@@ -420,8 +420,6 @@ namespace TSG
             btnKey[14].Location = new System.Drawing.Point(btnKey[15].Location.X, btnEnter[3].Location.Y);
             btnKey[12].Location = new System.Drawing.Point(btnKey[15].Location.X - Key_Button_Horizontal_Spacing - btnKey[12].Size.Width, btnKey[15].Location.Y);
             btnKey[13].Location = new System.Drawing.Point(btnKey[15].Location.X + btnKey[15].Size.Width + Key_Button_Horizontal_Spacing, btnKey[15].Location.Y);
-
-            int intSide = System.Math.Min((btnKey[14].Location.Y - 2 * btnEnter[0].Location.Y) / 2, (pnlInput.Width - btnEnter[0].Left - btnEnter[0].Width - 2 * btnKey[0].Left) / 2);
         }
 
         /// <summary>

@@ -214,7 +214,7 @@ namespace TSG
                     // Limits the produced sample count to 4096: samples per point times symbol
                     // count, where symbol count is bits after R-fold repetition divided by bits
                     // per symbol; e.g. length 2, bit stream 10 bits, R=4, P=2 gives 2*(40/2) = 40.
-                    if (Bits_Per_Symbol == 0 || (_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / Bits_Per_Symbol)) > 4096)
+                    if (Bits_Per_Symbol == 0 || (_Pattern.PatternLength * ((_Pattern.DataStream.Length * _Pattern.R) / Bits_Per_Symbol)) > IQ_AxisX_MaxValue)
                     {
                         Success_Flag = false;
                     }

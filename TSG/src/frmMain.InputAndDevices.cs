@@ -1067,7 +1067,7 @@ namespace TSG
                         }
                         else 
                         {
-                            if (Temp_IQ_Counter >= 4096)
+                            if (Temp_IQ_Counter >= IQ_AxisX_MaxValue)
                             {
                                 Is_Legal = false;
                             }
