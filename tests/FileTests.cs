@@ -175,7 +175,7 @@ namespace TSG.Tests
                     Assert.Equal(992, raw.Axis.Left.Minimum);
                     Assert.Equal(2008, raw.Axis.Left.Maximum);
                     Assert.All(app.Get<AxTChart[]>("tchPattern"), c => Assert.True(c.Series(0).Count == 0 && c.Header.Text.Count == 0));
-                    Assert.Equal(0, app.Get<ComboBox>("cboPatternGroup").Items.Count);
+                    Assert.Empty(app.Get<ComboBox>("cboPatternGroup").Items);
                     Assert.True(app.Get<Panel[]>("pnlFunction_Area_Details")[2].Visible);
                     Assert.Equal("LTE", app.Get<Label[]>("lblFileName")[1].Text);
                     Assert.Equal("12.00KHz", app.Get<Label>("lblIQTime").Text);
